@@ -1,0 +1,11 @@
+using System;
+
+namespace TaobaoDataAction.Object
+{
+    public enum DataTypes
+    {
+        IsNumber,
+        IsString,
+        IsEnum
+    }
+}
