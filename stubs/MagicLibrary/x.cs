@@ -1,0 +1,1 @@
+namespace Crownwood.Magic.Controls { public class TabControl : System.Windows.Forms.TabControl { public enum VisualAppearance { MultiDocument } public VisualAppearance Appearance; } }
