@@ -131,9 +131,9 @@ namespace EShopAssistantData
 		{
 			if(this.cmbCategory.SelectedIndex != -1)
 			{
-				// Entries whose text contains "javascript" in any case are refused with a warning,
+				// Entries whose link contains "javascript" in any case are refused with a warning,
 				// and nothing is written.
-				if(this.cmbCategory.SelectedItem.ToString().ToLower().IndexOf("javascript") == -1)
+				if(((O_CategoryInfo)m_CategoryList[this.cmbCategory.SelectedIndex]).Url.ToLower().IndexOf("javascript") == -1)
 				{
 					string sql = "select ProductID,ShopCategoryID from M_StockProductList where ";
 

@@ -9,7 +9,8 @@ using EShopAssistantAction;
 using EShopAssistantCommon;
 using RenveRix.Common;
 using RenveRix.DB;
-using TaobaoDataAction.DataOperator;
+using Global = EShopAssistantAction.Global;
+using Util = RenveRix.DB.Util;
 using TaobaoDataAction;
 using RenveRix.Control;
 

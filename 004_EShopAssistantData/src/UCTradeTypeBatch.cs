@@ -8,7 +8,8 @@ using EShopAssistantAction;
 using EShopAssistantCommon;
 using RenveRix.Common;
 using RenveRix.DB;
-using TaobaoDataAction.DataOperator;
+using Global = EShopAssistantAction.Global;
+using Util = RenveRix.DB.Util;
 using TaobaoDataAction;
 
 namespace EShopAssistantData

@@ -151,6 +151,7 @@ namespace EShopAssistantData
             lbItemList.Items.Add(new O_BatchItem("图片", "EShopAssistantData.UCImageBatch"));
             lbItemList.Items.Add(new O_BatchItem("上架时间", "EShopAssistantData.UCUpshelfTypeBatch"));
             lbItemList.Items.Add(new O_BatchItem("其它", "EShopAssistantData.UCOtherBatch"));
+            lbItemList.Items.Add(new O_BatchItem("交易类型", "EShopAssistantData.UCTradeTypeBatch"));
             // Fires SelectedIndexChanged, so a handler is already in ContextPanel before Save can
             // be clicked.
             lbItemList.SelectedIndex = 0;
