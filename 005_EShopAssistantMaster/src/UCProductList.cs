@@ -426,7 +426,6 @@ namespace EShopAssistantMaster
                             productInfo.ProductID = (string)this.m_ContextGrid[i, 0].Tag;
                             ObjectManage op = new ObjectManage();
                             op.DeleteObject(productInfo);
-                            btnSearch_Click(null, null);
                         }
                         catch (Exception ex)
                         {
@@ -441,6 +440,7 @@ namespace EShopAssistantMaster
                         }
                     }
                 }
+                btnSearch_Click(null, null);
             }
         }
 

@@ -744,13 +744,13 @@ namespace EShopAssistantMaster
                 m_AttributeGrid[m_AttributeGrid.Rows.Count - 1, 2].Editor.RegexMatchTemplate = "^.{0,20}$";
             }
 
-            // Table rows 20 to 23 supply the captions of the free-text parameter tabs. This needs
-            // at least 24 rows in the table.
+            // Table rows 20 to 24 supply the captions of the free-text parameter tabs. This needs
+            // at least 25 rows in the table.
             tabPage3.Text = dtData.Rows[20]["CustomText"].ToString();
             tabPage4.Text = dtData.Rows[21]["CustomText"].ToString();
             tabPage5.Text = dtData.Rows[22]["CustomText"].ToString();
             tabPage6.Text = dtData.Rows[23]["CustomText"].ToString();
-            tabPage7.Text = dtData.Rows[23]["CustomText"].ToString();
+            tabPage7.Text = dtData.Rows[24]["CustomText"].ToString();
  
         }
 
@@ -852,6 +852,7 @@ namespace EShopAssistantMaster
             // A blank field is stored as 0, so a cleared stock, alert level or price saves as zero
             // rather than failing.
             oProductInfo.StockQuantity = txtStockQuantity.Text.Trim() == "" ? 0 : int.Parse(txtStockQuantity.Text.Trim());
+            oProductInfo.LimitStockQuantity = txtLimitStockQuantity.Text.Trim() == "" ? 0 : int.Parse(txtLimitStockQuantity.Text.Trim());
             // Tag holds the path of the last image that existed on disk. With no image, an empty
             // path is stored.
             oProductInfo.ProductImage = pbProductImage.Tag == null ? "" : pbProductImage.Tag.ToString();
