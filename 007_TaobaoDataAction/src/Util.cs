@@ -51,5 +51,29 @@ namespace TaobaoDataAction
             return m_MachineCode;
         }
 
+        /// <summary>
+        /// 取路径中的文件名
+        /// </summary>
+        public static string GetFileName(string filePath)
+        {
+            return filePath.Substring(filePath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+        }
+
+        /// <summary>
+        /// 按指定代码页读取文件内容
+        /// </summary>
+        public static string GetFileContext(string fileName, int codePage)
+        {
+            return System.IO.File.ReadAllText(fileName, System.Text.Encoding.GetEncoding(codePage));
+        }
+
+        /// <summary>
+        /// 按指定代码页写入文件内容
+        /// </summary>
+        public static void WriteFileContext(string fileName, string context, int codePage)
+        {
+            System.IO.File.WriteAllText(fileName, context, System.Text.Encoding.GetEncoding(codePage));
+        }
+
     }
 }
