@@ -56,6 +56,11 @@ namespace EShopAssistantPrint
         public int CurrentIndex = 0;
 
         /// <summary>
+        /// 模板项目位置是否已换算
+        /// </summary>
+        private bool m_Scaled = false;
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="_PrinterPageSetting">打印机页面设置</param>
@@ -199,11 +204,10 @@ namespace EShopAssistantPrint
                 for (int i = 0; i < m_ExpressTemplate.ItemList.Count; i++)
                 {
                     O_Item item = (O_Item)(m_ExpressTemplate.ItemList[i]);
-                    // On the first page, X and Y are multiplied by 1.15 and 1.35, so X=100 becomes
-                    // 115 and Y=100 becomes 135. The result is stored back into the shared
-                    // template item, so later pages reuse it and each pass that starts at index 0
-                    // multiplies again.
-                    if (CurrentIndex == 0)
+                    // On the first page of the first run, X and Y are multiplied by 1.15 and 1.35, so
+                    // X=100 becomes 115 and Y=100 becomes 135. The result is stored back into the
+                    // template item, so later pages and later runs reuse it.
+                    if (CurrentIndex == 0 && !m_Scaled)
                     {
                         item.X = Convert.ToInt32(item.X * 1.15);
                         item.Y = Convert.ToInt32(item.Y * 1.35);
@@ -248,6 +252,7 @@ namespace EShopAssistantPrint
                     }
                 }
 
+                m_Scaled = true;
                 CurrentTop += tmp;
 
                 CurrentIndex++;
