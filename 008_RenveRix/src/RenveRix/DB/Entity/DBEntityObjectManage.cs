@@ -32,15 +32,15 @@ namespace RenveRix.DB.Entity
 			Hashtable parameters = new Hashtable();
 			foreach (PropertyInfo p in GetFieldProperties(obj))
 			{
-				DataFieldAttribute field = GetField(p);
+				string field = GetFieldName(p);
 				if (fields.Length > 0)
 				{
 					fields.Append(",");
 					values.Append(",");
 				}
-				fields.Append("[" + field.FieldName + "]");
-				values.Append("@" + field.FieldName);
-				parameters[field.FieldName] = GetValue(obj, p);
+				fields.Append("[" + field + "]");
+				values.Append("@" + field);
+				parameters[field] = GetValue(obj, p);
 			}
 			m_DBOperator.Exec("insert into [" + GetTableName(obj) + "] (" + fields + ") values (" + values + ")", parameters);
 		}
@@ -54,15 +54,15 @@ namespace RenveRix.DB.Entity
 			Hashtable parameters = new Hashtable();
 			foreach (PropertyInfo p in GetFieldProperties(obj))
 			{
-				DataFieldAttribute field = GetField(p);
-				parameters[field.FieldName] = GetValue(obj, p);
-				if (!field.IsKey)
+				string field = GetFieldName(p);
+				parameters[field] = GetValue(obj, p);
+				if (!GetField(p).IsKey)
 				{
 					if (sets.Length > 0)
 					{
 						sets.Append(",");
 					}
-					sets.Append("[" + field.FieldName + "] = @" + field.FieldName);
+					sets.Append("[" + field + "] = @" + field);
 				}
 			}
 			m_DBOperator.Exec("update [" + GetTableName(obj) + "] set " + sets + GetKeyWhere(obj), parameters);
@@ -76,8 +76,8 @@ namespace RenveRix.DB.Entity
 			Hashtable parameters = new Hashtable();
 			foreach (PropertyInfo p in GetFieldProperties(obj))
 			{
-				DataFieldAttribute field = GetField(p);
-				parameters[field.FieldName] = GetValue(obj, p);
+				string field = GetFieldName(p);
+				parameters[field] = GetValue(obj, p);
 			}
 			DataTable dt = m_DBOperator.Query("select * from [" + GetTableName(obj) + "]" + GetKeyWhere(obj), parameters).Tables[0];
 			if (dt.Rows.Count == 0)
@@ -86,7 +86,7 @@ namespace RenveRix.DB.Entity
 			}
 			foreach (PropertyInfo p in GetFieldProperties(obj))
 			{
-				string fieldName = GetField(p).FieldName;
+				string fieldName = GetFieldName(p);
 				if (!p.CanWrite || !dt.Columns.Contains(fieldName))
 				{
 					continue;
@@ -124,8 +124,8 @@ namespace RenveRix.DB.Entity
 			Hashtable parameters = new Hashtable();
 			foreach (PropertyInfo p in GetFieldProperties(obj))
 			{
-				DataFieldAttribute field = GetField(p);
-				parameters[field.FieldName] = GetValue(obj, p);
+				string field = GetFieldName(p);
+				parameters[field] = GetValue(obj, p);
 			}
 			m_DBOperator.Exec("delete from [" + GetTableName(obj) + "]" + GetKeyWhere(obj), parameters);
 		}
@@ -144,6 +144,14 @@ namespace RenveRix.DB.Entity
 		{
 			object[] attrs = p.GetCustomAttributes(typeof(DataFieldAttribute), true);
 			return attrs.Length == 0 ? null : (DataFieldAttribute)attrs[0];
+		}
+
+		/// <summary>
+		/// 字段名（标记中可写作 [名称]）
+		/// </summary>
+		private static string GetFieldName(PropertyInfo p)
+		{
+			return GetField(p).FieldName.Trim('[', ']');
 		}
 
 		private static ArrayList GetFieldProperties(object obj)
@@ -173,11 +181,11 @@ namespace RenveRix.DB.Entity
 			StringBuilder where = new StringBuilder();
 			foreach (PropertyInfo p in GetFieldProperties(obj))
 			{
-				DataFieldAttribute field = GetField(p);
-				if (field.IsKey)
+				string field = GetFieldName(p);
+				if (GetField(p).IsKey)
 				{
 					where.Append(where.Length == 0 ? " where " : " and ");
-					where.Append("[" + field.FieldName + "] = @" + field.FieldName);
+					where.Append("[" + field + "] = @" + field);
 				}
 			}
 			if (where.Length == 0)
