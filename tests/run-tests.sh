@@ -7,11 +7,10 @@ bin=tests/EShopAssistant.Tests/bin/Debug/net48
 export MONO_IOMAP=all
 out=$(mktemp)
 (cd $bin && xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe EShopAssistant.Tests.dll -noshadow -parallel none -xml "$out.xml") | tee "$out"
-total=$(grep -o 'total="[0-9]*"' "$out.xml" | head -1 | grep -o '[0-9]*')
-failed=$(grep -o 'failed="[0-9]*"' "$out.xml" | head -1 | grep -o '[0-9]*')
-errors=$(grep -o 'errors="[0-9]*"' "$out.xml" | head -1 | grep -o '[0-9]*')
-skipped=$(grep -o 'skipped="[0-9]*"' "$out.xml" | head -1 | grep -o '[0-9]*')
-failed=$(( ${failed:-1} + ${errors:-0} ))
-passed=$(( ${total:-0} - failed + ${errors:-0} - ${skipped:-0} ))
+attr() { grep -o "$1=\"[0-9]*\"" "$out.xml" 2>/dev/null | head -1 | grep -o '[0-9]*'; }
+passed=$(attr passed); failed=$(attr failed); errors=$(attr errors)
+# No result file means the runner itself broke: count that as one failure.
+[ -n "$passed" ] || { passed=0; failed=1; }
+failed=$(( ${failed:-0} + ${errors:-0} ))
 echo "$passed passed, $failed failed"
 [ "$failed" -eq 0 ]

@@ -1,0 +1,9 @@
+namespace RenveRix.Control
+{
+	/// <summary>
+	/// 标签
+	/// </summary>
+	public class LORVATECLabel : System.Windows.Forms.Label
+	{
+	}
+}
