@@ -12,7 +12,8 @@ namespace RenveRix.DB
 	/// <summary>
 	/// Access 数据库（DBPath\DBName）操作。
 	/// 本机没有 Access(Jet) 引擎：sql 交给 SQLite 执行（Mono.Data.Sqlite），
-	/// Access 特有的写法 top N 在此改写为 limit N，left()、val() 注册为函数。
+	/// Access 特有的写法 top N 在此改写为 limit N，left()（SQLite 中 left 是关键字）改名为 access_left()，
+	/// access_left()、val() 注册为函数。
 	/// 数据库文件不存在时新建，并执行同目录下同名的 .sql 文件（表结构与初始数据）。
 	/// </summary>
 	public class AccessDBOperator : IDBOperator
@@ -151,10 +152,11 @@ namespace RenveRix.DB
 		}
 
 		/// <summary>
-		/// select top N ... 改写为 select ... limit N
+		/// select top N ... 改写为 select ... limit N；left( 改为 access_left(
 		/// </summary>
 		private static string TranslateSql(string sql)
 		{
+			sql = Regex.Replace(sql, @"\bleft\s*\(", "access_left(", RegexOptions.IgnoreCase);
 			Match m = Regex.Match(sql, @"^(\s*select\s+)top\s+(\d+)\s+", RegexOptions.IgnoreCase);
 			if (m.Success)
 			{
@@ -204,7 +206,7 @@ namespace RenveRix.DB
 		/// <summary>
 		/// Access 的 left(文本, 长度)
 		/// </summary>
-		[SqliteFunction(Name = "left", Arguments = 2, FuncType = FunctionType.Scalar)]
+		[SqliteFunction(Name = "access_left", Arguments = 2, FuncType = FunctionType.Scalar)]
 		internal class LeftFunction : SqliteFunction
 		{
 			public override object Invoke(object[] args)
