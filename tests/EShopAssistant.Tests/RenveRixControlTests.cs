@@ -74,7 +74,7 @@ namespace EShopAssistant.Tests
 		}
 
 		[Fact]
-		public void EnterInASingleLineBoxIsSentOnAsDown()
+		public void EnterInASingleLineBoxMovesToTheNextField()
 		{
 			using (Form form = new Form())
 			{
@@ -99,6 +99,13 @@ namespace EShopAssistant.Tests
 					Pump();
 				}
 				Assert.Equal(new[] { "0:Enter", "0:Down", "40:Enter", "120:Enter" }, keys);
+
+				// The Down that Enter sends moves on to the next field.
+				single.Focus();
+				Pump();
+				Call(single, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+				Pump();
+				Assert.Same(multi, form.ActiveControl);
 			}
 		}
 

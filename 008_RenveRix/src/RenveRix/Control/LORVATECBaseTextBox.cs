@@ -85,10 +85,14 @@ namespace RenveRix.Control
 			{
 				if(e.KeyCode == Keys.Enter)
 				{
-					// Enter is turned into a Down-arrow keystroke sent to the focused control, so
-					// the key handling that follows decides which field gets focus next.
+					// Enter is turned into a Down-arrow keystroke sent to the focused control, and
+					// Down moves the focus to the next field.
 					System.Windows.Forms.SendKeys.Send("{DOWN}");
 				}
+			}
+			else if( m_RequireEnterEvent && !this.Multiline && e.KeyCode == Keys.Down && this.Parent != null)
+			{
+				this.Parent.SelectNextControl(this, true, true, true, true);
 			}
 		}
 
