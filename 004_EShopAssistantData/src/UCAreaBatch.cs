@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using RenveRix.DB;
 using EShopAssistantCommon;
 using EShopAssistantAction;
+using Global = EShopAssistantAction.Global;
 
 namespace EShopAssistantData
 {
