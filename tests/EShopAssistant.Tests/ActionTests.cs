@@ -199,7 +199,7 @@ namespace EShopAssistant.Tests
 				Assert.Equal("T恤,衬衫", read.Set.KeyWordList);
 				Assert.Equal(2.5, read.Set.PrintTop);
 				Assert.Equal("易碎", read.ReadData("Express", "CustomItem1"));
-				Assert.Equal("", read.ReadData("Express", "CustomItem2"));
+				Assert.Equal("d", read.ReadData("Express", "NoSuchItem", "d"));
 			}
 		}
 

@@ -173,18 +173,22 @@ namespace RenveRix.DB
 			RegisterFunction();
 			// SQLite 是本机代码，路径中的 "\" 要换成本系统的分隔符
 			string fileName = Path.Combine(m_DBPath, m_DBName).Replace('\\', Path.DirectorySeparatorChar);
-			bool isNew = !File.Exists(fileName);
-			string schemaFile = Path.ChangeExtension(fileName, ".sql");
-			string schema = isNew && File.Exists(schemaFile) ? File.ReadAllText(schemaFile, Encoding.UTF8) : null;
 			SqliteConnection conn = new SqliteConnection("Data Source=" + fileName + ";Version=3;");
-			conn.Open();
-			if (schema != null)
+			// 新建与执行表结构在锁内进行，多个线程同时首次打开时只建一次
+			lock (m_Lock)
 			{
-				using (SqliteTransaction trans = conn.BeginTransaction())
-				using (SqliteCommand cmd = new SqliteCommand(schema, conn, trans))
+				bool isNew = !File.Exists(fileName);
+				string schemaFile = Path.ChangeExtension(fileName, ".sql");
+				string schema = isNew && File.Exists(schemaFile) ? File.ReadAllText(schemaFile, Encoding.UTF8) : null;
+				conn.Open();
+				if (schema != null)
 				{
-					cmd.ExecuteNonQuery();
-					trans.Commit();
+					using (SqliteTransaction trans = conn.BeginTransaction())
+					using (SqliteCommand cmd = new SqliteCommand(schema, conn, trans))
+					{
+						cmd.ExecuteNonQuery();
+						trans.Commit();
+					}
 				}
 			}
 			return conn;
