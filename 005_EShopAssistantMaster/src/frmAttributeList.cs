@@ -144,7 +144,7 @@ namespace EShopAssistantMaster
 				O_Attribute attribute = (O_Attribute)attributeList[i];
 				m_AttributeGrid.Rows.Insert(m_AttributeGrid.Rows.Count);
 				m_AttributeGrid[m_AttributeGrid.Rows.Count - 1, 0] = new RenveRix.Control.LORVATECGrid.GridRowHeader("");
-				m_AttributeGrid[m_AttributeGrid.Rows.Count - 1, 1] = new RenveRix.Control.LORVATECGrid.GridCell(attribute.Text);
+				m_AttributeGrid[m_AttributeGrid.Rows.Count - 1, 1] = new RenveRix.Control.LORVATECGrid.GridCell(attribute.Text, (SourceGrid3.Cells.Editors.EditorControlBase)null);
 				m_AttributeGrid[m_AttributeGrid.Rows.Count - 1, 1].Tag = attribute.AttributeCode;
 				m_AttributeGrid[m_AttributeGrid.Rows.Count - 1, 2] = new RenveRix.Control.LORVATECGrid.GridCell(attribute.CustomText, typeof(string));
 			}
