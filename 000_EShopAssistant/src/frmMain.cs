@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Data;
 using System.Windows.Forms;
 
 namespace EShopAssistant
@@ -10,6 +12,7 @@ namespace EShopAssistant
 	{
 		public const string SoftName = "网店助手";
 		public Crownwood.Magic.Controls.TabControl tabMain;
+		public MainMenu mnuMain;
 
 		public frmMain()
 		{
@@ -20,6 +23,26 @@ namespace EShopAssistant
 			this.tabMain.Appearance = Crownwood.Magic.Controls.TabControl.VisualAppearance.MultiDocument;
 			this.tabMain.Dock = DockStyle.Fill;
 			this.Controls.Add(this.tabMain);
+			this.mnuMain = new MainMenu();
+			MenuItem mnuData = this.mnuMain.MenuItems.Add("数据");
+			mnuData.MenuItems.Add("批量更新库存商品", new EventHandler(this.mnuBatchUpdate_Click));
+			this.Menu = this.mnuMain;
+		}
+
+		/// <summary>
+		/// 批量更新库存商品(M_StockProductList)
+		/// </summary>
+		private void mnuBatchUpdate_Click(object sender, EventArgs e)
+		{
+			DataTable dt = new EShopAssistantAction.StockProductList().GetStockProductList(new EShopAssistantAction.Object.O_StockProductCondition());
+			ArrayList productList = new ArrayList();
+			for (int i = 0; i < dt.Rows.Count; i++)
+			{
+				productList.Add(dt.Rows[i]["ProductID"].ToString());
+			}
+			EShopAssistantData.frmBatchUpdate frm = new EShopAssistantData.frmBatchUpdate();
+			frm.ProductList = productList;
+			frm.ShowDialog(this);
 		}
 	}
 }
