@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace EShopAssistantCommon
 {
 	/// <summary>
-	/// Multi-choice picker: values are checked in a list, and each item's value is the bare ValueID
-	/// with no PropertyId prefix.
+	/// Multi-choice picker: values are checked in a list, and each item's value is
+	/// "PropertyId:ValueID".
 	/// </summary>
 	public class UCMultiProperty : System.Windows.Forms.UserControl,IProperty
 	{
@@ -96,7 +96,7 @@ namespace EShopAssistantCommon
 		}
 
 		/// <summary>
-		/// Each checked value ends with ';', so checking 3 and 7 gives "3;7;". With nothing checked
+		/// Each checked value ends with ';', so checking 3 and 7 gives "13:3;13:7;". With nothing checked
 		/// the result is "", which CheckData reads as unanswered.
 		/// </summary>
 		public string GetProperty()

@@ -103,8 +103,8 @@ namespace EShopAssistantCommon
 					DataTable PropertyValueTable=_CategoryProperty.GetCategoryPropertyValueList(categoryID,PropertyTable.Rows[i]["PropertyId"].ToString());
 					for(int j=0;j<PropertyValueTable.Rows.Count;j++)
 					{
-						// Multi-choice items carry the bare ValueID only.
-						_UCMultiProperty.AddItem(new PropertyItem(PropertyValueTable.Rows[j]["Value"].ToString(),PropertyValueTable.Rows[j]["ValueID"].ToString()));
+						// Multi-choice items carry "PropertyId:ValueID" too, the form NewProduct sends.
+						_UCMultiProperty.AddItem(new PropertyItem(PropertyValueTable.Rows[j]["Value"].ToString(),PropertyTable.Rows[i]["PropertyId"].ToString()+":"+PropertyValueTable.Rows[j]["ValueID"].ToString()));
 					}
 	
 					this.Controls.Add(_UCMultiProperty);
@@ -163,7 +163,7 @@ namespace EShopAssistantCommon
 
 		/// <summary>
 		/// Joins the non-empty answers with ';'. A multi picker keeps its own trailing ';', so
-		/// "12:5" and "3;7;" give "12:5;3;7;;".
+		/// "12:5" and "13:3;13:7;" give "12:5;13:3;13:7;;".
 		/// </summary>
 		public string GetPropertyValue()
 		{

@@ -5,8 +5,8 @@ namespace EShopAssistantCommon.Object
     #region 值内容表[TbValueContent]
 
     /// <summary>
-    /// Maps to table TbValueContent; the queries in CategoryProperty read the text from a column
-    /// ObjValue aliased as Value, not from this field's column name.
+    /// Maps to table TbValueContent; the text is in column ObjValue, which the queries in
+    /// CategoryProperty alias as Value.
     /// </summary>
     [RenveRix.DB.Entity.DataTable("TbValueContent")]
 	public class O_ValueContent
@@ -22,7 +22,7 @@ namespace EShopAssistantCommon.Object
 		}
 
 		private string m_Value;
-		[RenveRix.DB.Entity.DataField("[Value]",false)]
+		[RenveRix.DB.Entity.DataField("ObjValue",false)]
 		public string Value
 		{
 			get{ return m_Value ;}
