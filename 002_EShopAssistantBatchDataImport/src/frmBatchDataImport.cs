@@ -13,9 +13,11 @@ using EShopAssistantCommon;
 using TaobaoDataAction;
 using TaobaoDataAction.Object;
 using RenveRix.Common;
+using RenveRix.Common.CsvLib;
 using RenveRix.DB;
 using Crownwood.Magic.Controls;
 using RenveRix.Control;
+using Global = EShopAssistantAction.Global;
 namespace EShopAssistantBatchDataImport
 {
 	/// <summary>
@@ -175,7 +177,7 @@ namespace EShopAssistantBatchDataImport
 			if(m_FileList==null || m_FileList.Count ==0)
 			{
 				MessageBox.Show("请选择需要上传的Csv文件!",Global.SoftName,MessageBoxButtons.OK,MessageBoxIcon.Warning);
-				m_TabControl.SelectedIndex = 1;
+				m_TabControl.SelectedIndex = 0;
 				return false;
 			}
 			if(m_SellProductInfo.WebsiteCategory=="")
@@ -253,11 +255,11 @@ namespace EShopAssistantBatchDataImport
 									// name, 2 with it.
 									if(FlagNum==1)
 									{
-										_TaobaoOnlineProduct.NewProduct(m_SellProductInfo,ref strRet);
+										_TaobaoOnlineProduct.NewProduct(m_SellProductInfo,out strRet);
 									}
 									else
 									{
-										_TaobaoOnlineProduct.NewProduct(m_SellProductInfo,NowUserLogin.Name ,ref strRet);
+										_TaobaoOnlineProduct.NewProduct(m_SellProductInfo,NowUserLogin.Name ,out strRet);
 									}
 								}
 								catch(Exception exp)
@@ -269,12 +271,12 @@ namespace EShopAssistantBatchDataImport
 									{
 										if(FlagNum == 2)
 										{
-											_TaobaoOnlineProduct.NewProduct(m_SellProductInfo ,ref strRet);
+											_TaobaoOnlineProduct.NewProduct(m_SellProductInfo ,out strRet);
 											FlagNum = 1;
 										}
 										else
 										{
-											_TaobaoOnlineProduct.NewProduct(m_SellProductInfo ,NowUserLogin.Name ,ref strRet);
+											_TaobaoOnlineProduct.NewProduct(m_SellProductInfo ,NowUserLogin.Name ,out strRet);
 											FlagNum = 2;
 										}
 									}

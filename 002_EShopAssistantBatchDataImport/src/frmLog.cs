@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using RenveRix.Common;
 using RenveRix.DB;
 using RenveRix.Control;
-using MagicLocalLibrary;
 using TaobaoDataAction;
 using TaobaoDataAction.Object;
 using EShopAssistantCommon;

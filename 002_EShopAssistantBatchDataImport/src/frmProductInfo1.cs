@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using EShopAssistantAction;
 using EShopAssistantCommon;
 using TaobaoDataAction.Object;
+using Global = EShopAssistantCommon.Global;
 
 namespace EShopAssistantBatchDataImport
 {
