@@ -23,6 +23,9 @@ namespace EShopAssistant
 			this.tabMain.Appearance = Crownwood.Magic.Controls.TabControl.VisualAppearance.MultiDocument;
 			this.tabMain.Dock = DockStyle.Fill;
 			this.Controls.Add(this.tabMain);
+			EShopAssistantMaster.UCProductList ucProductList = new EShopAssistantMaster.UCProductList();
+			ucProductList.UpshelfProduct += new EShopAssistantMaster.UpshelfProductDelegate(this.ucProductList_UpshelfProduct);
+			this.tabMain.TabPages.Add(new EShopAssistantCommon.ChildTabPage(ucProductList, "商品管理"));
 			this.mnuMain = new MainMenu();
 			MenuItem mnuData = this.mnuMain.MenuItems.Add("数据");
 			mnuData.MenuItems.Add("批量更新库存商品", new EventHandler(this.mnuBatchUpdate_Click));
@@ -43,6 +46,47 @@ namespace EShopAssistant
 			EShopAssistantData.frmBatchUpdate frm = new EShopAssistantData.frmBatchUpdate();
 			frm.ProductList = productList;
 			frm.ShowDialog(this);
+		}
+
+		/// <summary>
+		/// 上传本地商品到当前登录的店铺
+		/// </summary>
+		private void ucProductList_UpshelfProduct(object sender, EShopAssistantMaster.UpshelfProductEventArgs e)
+		{
+			if (!EShopAssistantCommon.Global.IfSelectStore)
+			{
+				EShopAssistantAction.Util.ShowWarnMessage("请选择要上架的店铺");
+				return;
+			}
+			try
+			{
+				EShopAssistantAction.Object.O_LocalProductInfo productInfo = new EShopAssistantAction.Object.O_LocalProductInfo();
+				productInfo.ProductID = e.ProductID;
+				new EShopAssistantAction.ObjectManage().QueryObject(productInfo);
+				TaobaoDataAction.Object.O_SellProductInfo sellProductInfo = new TaobaoDataAction.Object.O_SellProductInfo();
+				sellProductInfo.Title = productInfo.ProductName;
+				sellProductInfo.Price = productInfo.SellPrice.ToString();
+				sellProductInfo.Quantity = productInfo.StockQuantity.ToString();
+				sellProductInfo.Remark = productInfo.Remark;
+				sellProductInfo.ImageFileName = productInfo.ProductImage;
+				TaobaoDataAction.TaobaoOnlineProduct onlineProduct = new TaobaoDataAction.TaobaoOnlineProduct();
+				onlineProduct.NowHttpRequest = EShopAssistantCommon.Global.NowUserLogin.NowHttpRequest;
+				string errorInfo;
+				onlineProduct.NewProduct(sellProductInfo, out errorInfo);
+				if (errorInfo == "")
+				{
+					EShopAssistantAction.Util.ShowOKMessage("上传成功!");
+				}
+				else
+				{
+					EShopAssistantAction.Util.ShowWarnMessage(errorInfo);
+				}
+			}
+			catch (Exception ex)
+			{
+				EShopAssistantAction.Util.WriteLog(ex.ToString());
+				EShopAssistantAction.Util.ShowWarnMessage(ex.Message);
+			}
 		}
 	}
 }
