@@ -86,11 +86,13 @@ insert into M_Zone (Id, Pid, Prov, City) values (6, '0', '四川省', '');
 insert into M_Zone (Id, Pid, Prov, City) values (601, '6', '四川省', '成都市');
 insert into M_Zone (Id, Pid, Prov, City) values (602, '6', '四川省', '绵阳市');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1001, '0', '服装');
-insert into M_TaobaoCategory (Id, Pid, Name) values (1101, '1001', 'T恤');
+-- 类目ID与淘宝(替身站点)的类目一致:连衣裙 50010850、T恤 50005701、手机 1512 有类目属性
+insert into M_TaobaoCategory (Id, Pid, Name) values (50010850, '1001', '连衣裙');
+insert into M_TaobaoCategory (Id, Pid, Name) values (50005701, '1001', 'T恤');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1102, '1001', '衬衫');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1103, '1001', '裤子');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1002, '0', '数码');
-insert into M_TaobaoCategory (Id, Pid, Name) values (1201, '1002', '手机');
+insert into M_TaobaoCategory (Id, Pid, Name) values (1512, '1002', '手机');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1202, '1002', '相机');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1003, '0', '家居');
 insert into M_TaobaoCategory (Id, Pid, Name) values (1301, '1003', '床上用品');
