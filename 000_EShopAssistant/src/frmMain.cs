@@ -142,16 +142,22 @@ namespace EShopAssistant
 			}
 			try
 			{
+				TaobaoDataAction.TaobaoOnlineProduct onlineProduct = new TaobaoDataAction.TaobaoOnlineProduct();
+				EShopAssistantCommon.frmTaobaoCategory frmCategory = new EShopAssistantCommon.frmTaobaoCategory();
+				if (frmCategory.ShowDialog() != DialogResult.OK)
+				{
+					return;
+				}
 				EShopAssistantAction.Object.O_LocalProductInfo productInfo = new EShopAssistantAction.Object.O_LocalProductInfo();
 				productInfo.ProductID = e.ProductID;
 				new EShopAssistantAction.ObjectManage().QueryObject(productInfo);
 				TaobaoDataAction.Object.O_SellProductInfo sellProductInfo = new TaobaoDataAction.Object.O_SellProductInfo();
 				sellProductInfo.Title = productInfo.ProductName;
+				sellProductInfo.WebsiteCategory = frmCategory.TaobaoCategoryID;
 				sellProductInfo.Price = productInfo.SellPrice.ToString();
 				sellProductInfo.Quantity = productInfo.StockQuantity.ToString();
 				sellProductInfo.Remark = productInfo.Remark;
 				sellProductInfo.ImageFileName = productInfo.ProductImage;
-				TaobaoDataAction.TaobaoOnlineProduct onlineProduct = new TaobaoDataAction.TaobaoOnlineProduct();
 				onlineProduct.NowHttpRequest = EShopAssistantCommon.Global.NowUserLogin.NowHttpRequest;
 				string errorInfo;
 				onlineProduct.NewProduct(sellProductInfo, out errorInfo);

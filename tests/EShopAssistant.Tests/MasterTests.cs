@@ -12,10 +12,13 @@ using Xunit;
 namespace EShopAssistant.Tests
 {
 	// Part 005 jobs (J1, J2): the local product list, the product editor and the attribute captions, on a new ProductStock.mdb.
-	public class MasterTests
+	public class MasterTests : IClassFixture<SiteFixture>
 	{
-		public MasterTests()
+		private readonly SiteFixture m_Site;
+
+		public MasterTests(SiteFixture site)
 		{
+			m_Site = site;
 			TestDatabase.ResetProgramDatabases();
 		}
 
@@ -129,6 +132,60 @@ namespace EShopAssistant.Tests
 			Assert.Equal("衣服颜色", grid[3, 1].Value);
 			Assert.Equal("洗涤说明", ((TabPage)Field(editor, "tabPage7")).Text);
 			editor.Close();
+		}
+
+		[Fact]
+		public void UploadLinkIsHandledByTheMainWindowWhichPublishesToTheLoggedInStore()
+		{
+			m_Site.Reset();
+			O_LocalProductInfo product = new O_LocalProductInfo();
+			product.ProductID = "P9"; product.ProductName = "羊毛围巾"; product.SellPrice = 35; product.StockQuantity = 4; product.ProductImage = "";
+			new ObjectManage().InsertObject(product);
+			string validCode = TaobaoDataAction.Global.ValidCode;
+			EShopAssistant.frmMain main = new EShopAssistant.frmMain();
+			try
+			{
+				main.Show();
+				Call(main, "btnLogin_Click");
+				Assert.True(EShopAssistantCommon.Global.IfSelectStore);
+				UCProductList list = Find<UCProductList>(main);
+				Call(list, "btnSearch_Click");
+				Grid grid = (Grid)Field(list, "m_ContextGrid");
+				CellContext link = new CellContext(grid, new Position(1, 8), grid[1, 8]);
+
+				TaobaoDataAction.Global.ValidCode = null;
+				Assert.Equal(new[] { "你没有使用当前dll的权限" }, Drive(delegate { Call(list, "upshelfProductClickEvent_Click", link); }, null));
+				TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
+				List<string> messages = Drive(delegate { Call(list, "upshelfProductClickEvent_Click", link); }, delegate(Form f)
+				{
+					TreeView tree = (TreeView)Field(f, "tvCategory");
+					tree.SelectedNode = tree.Nodes[0].Nodes[0];
+					Call(f, "btnOK_Click");
+				});
+				Assert.Equal(new[] { "上传成功!" }, messages);
+				TaobaoSite.Item item = m_Site.Site.FindSeller(SiteFixture.SellerName).Items.Find(delegate(TaobaoSite.Item i) { return i.Title == "羊毛围巾"; });
+				Assert.Equal(35m, item.Price);
+				Assert.Equal(4, item.Quantity);
+				Assert.Equal("1102", item["_fma.publi._0.ca"]);
+			}
+			finally
+			{
+				TaobaoDataAction.Global.ValidCode = validCode;
+				EShopAssistantCommon.Global.NowUserLogin = null;
+				EShopAssistantCommon.Global.IfSelectStore = false;
+				main.Close();
+			}
+		}
+
+		static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is T) return (T)c;
+				T found = Find<T>(c);
+				if (found != null) return found;
+			}
+			return null;
 		}
 
 		static void AddCategory(string code, string name, string parent)
