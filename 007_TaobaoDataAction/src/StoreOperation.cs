@@ -397,7 +397,7 @@ namespace TaobaoDataAction
         {
             ArrayList returnValue = new ArrayList();
             string serverUrl = "http://my.taobao.com/mytaobao/rate/my_rate.htm?current_page=" + pageNum.ToString();
-            string regexContext = "http...img.taobao.com.my.rate(?<itemContext>.+?)</tr>";
+            string regexContext = "(?<itemContext>http...img.taobao.com.my.rate.+?)</tr>";
             string responseHtml = NowHttpRequest.GetPageContextByGet(serverUrl);
             ArrayList itemList = ParseContext.GetHandleGroupResult(responseHtml, regexContext);
 
@@ -405,10 +405,10 @@ namespace TaobaoDataAction
             {
                 string itemContext = ((Capture)((GroupCollection)(itemList[i]))["itemContext"]).ToString();
                 O_RateInfo _O_RateInfo = new O_RateInfo();
-                _O_RateInfo.RateTypeText = ParseContext.GetHandleGroupResultValue(responseHtml, "img.taobao.com.my.rate.+?>.+?>(?<RateTypeText>.+?)</span>");
-                _O_RateInfo.ProductName = ParseContext.GetHandleGroupResultValue(responseHtml, "ItemName.+?title=.(?<ProductName>.+?).  target");
-                _O_RateInfo.BuyerName = ParseContext.GetHandleGroupResultValue(responseHtml, "买家.+?target=.blank>(?<BuyerName>.+?)</a>");
-                _O_RateInfo.Context = DeleteOtherChar(ParseContext.GetHandleGroupResultValue(responseHtml, "<td>Comment.+?Script>(?<Context>.*?)<em>"));
+                _O_RateInfo.RateTypeText = ParseContext.GetHandleGroupResultValue(itemContext, "img.taobao.com.my.rate.+?>.+?>(?<RateTypeText>.+?)</span>");
+                _O_RateInfo.ProductName = ParseContext.GetHandleGroupResultValue(itemContext, "ItemName.+?title=.(?<ProductName>.+?).  target");
+                _O_RateInfo.BuyerName = ParseContext.GetHandleGroupResultValue(itemContext, "买家.+?target=.blank>(?<BuyerName>.+?)</a>");
+                _O_RateInfo.Context = DeleteOtherChar(ParseContext.GetHandleGroupResultValue(itemContext, "<td>Comment.+?Script>(?<Context>.*?)<em>"));
                 returnValue.Add(_O_RateInfo);
             }
             return returnValue;
