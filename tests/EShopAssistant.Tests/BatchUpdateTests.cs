@@ -13,13 +13,15 @@ using Xunit;
 namespace EShopAssistant.Tests
 {
 	// Part 004 (J5): frmBatchUpdate and its panels, driven as a user would, on stock products in a fresh ProductStock.mdb.
-	public class BatchUpdateTests : IDisposable
+	public class BatchUpdateTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		static readonly string[] Listed = { "B1", "B2" };
 		readonly frmBatchUpdate m_Form = new frmBatchUpdate();
+		readonly SiteFixture m_Site;
 
-		public BatchUpdateTests()
+		public BatchUpdateTests(SiteFixture site)
 		{
+			m_Site = site;
 			TestDatabase.ResetProgramDatabases();
 			foreach (string id in new[] { "B1", "B2", "B3" })
 			{
@@ -34,6 +36,7 @@ namespace EShopAssistant.Tests
 		public void Dispose()
 		{
 			m_Form.Close();
+			EShopAssistantCommon.Global.NowUserLogin = null;
 		}
 
 		[Theory]
@@ -93,6 +96,50 @@ namespace EShopAssistant.Tests
 		}
 
 		[Fact]
+		public void CategoryAndAttributesArePickedAndWritten()
+		{
+			EShopAssistantCommon.Global.NowUserLogin = m_Site.Login();
+			UCBatchHandle panel = Select("类目属性");
+			Drive(() => Call(panel, "btnSelectCategory_Click"), f =>
+			{
+				if (f is EShopAssistantCommon.frmTaobaoCategory)
+				{
+					TreeView tree = (TreeView)Field(f, "tvCategory");
+					foreach (TreeNode node in tree.Nodes[0].Nodes) if (node.Text == "T恤") tree.SelectedNode = node;
+					Call(f, "btnOK_Click");
+				}
+				else if (f is EShopAssistantCommon.frmTaobaoCategoryProperty)
+				{
+					((EShopAssistantCommon.UCPropertyPanel)Field(f, "ucPropertyPanel")).SetPropertyValue("20000:3001;20509:28315;");
+					Call(f, "btnOK_Click");
+				}
+			});
+			Assert.Equal(new[] { "保存成功!" }, Save());
+			Assert.Equal(new[] { "50005701", "50005701" }, Read("WebsiteCategory"));
+			Assert.Equal(new[] { "服装>T恤", "服装>T恤" }, Read("WebsiteCategoryText"));
+			Assert.Equal(new[] { "20000:3001;20509:28315;;", "20000:3001;20509:28315;;" }, Read("ProductAttribute"));
+			Assert.Equal(new[] { "自有品牌;M;;", "自有品牌;M;;" }, Read("ProductAttributeText"));
+		}
+
+		[Fact]
+		public void ShopCategoryFromTheShopPageIsWrittenButNotATopOne()
+		{
+			m_Site.Reset();
+			EShopAssistantCommon.Global.NowUserLogin = new TaobaoDataAction.UserLogin(SiteFixture.SellerName, SiteFixture.SellerPassword);
+			ComboBox combo = (ComboBox)Field(Select("店铺类目"), "cmbCategory");
+			for (DateTime end = DateTime.Now.AddSeconds(20); combo.Items.Count == 0 && DateTime.Now < end; ) Application.DoEvents();
+
+			combo.SelectedItem = "服装";
+			Assert.Equal(new[] { "不能选择店铺大类目,请选择该类目下面的小分类!", "保存成功!" }, Save());
+			Assert.Equal(new[] { "", "" }, Read("ShopCategoryID"));
+
+			combo.SelectedItem = "T恤";
+			Assert.Equal(new[] { "保存成功!" }, Save());
+			string id = m_Site.Site.FindSeller(SiteFixture.SellerName).Cats.Find(c => c.Name == "T恤").Id.ToString();
+			Assert.Equal(new[] { id, id }, Read("ShopCategoryID"));
+		}
+
+		[Fact]
 		public void AFailedSaveIsLoggedAndReported()
 		{
 			Select("价格");
@@ -136,14 +183,13 @@ namespace EShopAssistant.Tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				foreach (Form f in new ArrayList(Application.OpenForms))
-				{
-					if (!f.Visible || seen.Contains(f)) continue;
-					seen.Add(f);
-					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-					if (text != null) { messages.Add((string)text.GetValue(f)); f.Close(); }
-					else handler(f);
-				}
+				// only the newest window, so one that is still loading under a modal child waits for it
+				Form f = Application.OpenForms.Count > 0 ? Application.OpenForms[Application.OpenForms.Count - 1] : null;
+				if (f == null || !f.Visible || seen.Contains(f)) return;
+				seen.Add(f);
+				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				if (text != null) { messages.Add((string)text.GetValue(f)); f.Close(); }
+				else if (handler != null) handler(f);
 			};
 			timer.Start();
 			try { click(); }
