@@ -32,6 +32,7 @@ namespace EShopAssistant
 			EShopAssistantMaster.UCProductList ucProductList = new EShopAssistantMaster.UCProductList();
 			ucProductList.UpshelfProduct += new EShopAssistantMaster.UpshelfProductDelegate(this.ucProductList_UpshelfProduct);
 			this.tabMain.TabPages.Add(new EShopAssistantCommon.ChildTabPage(ucProductList, "商品管理"));
+			this.tabMain.TabPages.Add(new EShopAssistantCommon.ChildTabPage(new EShopAssistantBatchDataImport.frmBatchDataImport(), "批量上传商品"));
 			this.mnuMain = new MainMenu();
 			MenuItem mnuData = this.mnuMain.MenuItems.Add("数据");
 			mnuData.MenuItems.Add("批量更新库存商品", new EventHandler(this.mnuBatchUpdate_Click));

@@ -327,6 +327,7 @@ namespace EShopAssistantBatchDataImport
 			finally
 			{
 				btnUpshelf.Text="上传商品";
+				btnUpshelf.Tag="0";
 			}
 		}
 		#endregion
@@ -384,13 +385,14 @@ namespace EShopAssistantBatchDataImport
 					{
 						return;
 					}
-					// Tag switches to "1" only after validation passes and the thread starts.
+					// Tag switches to "1" only after validation passes, before the thread starts (and
+					// the log is cleared) so a short run cannot finish first.
+					btnUpshelf.Tag="1";
+					m_frmLog.Clear();
 					m_MainThread=new Thread(new ThreadStart(UpshelfProduct));
 					m_MainThread.IsBackground=true;
 					m_MainThread.Start();
 
-					btnUpshelf.Tag="1";
-					m_frmLog.Clear();
 				}//end if(MessageBox.Show("确定要进行上传商品?",
 			}
 			else

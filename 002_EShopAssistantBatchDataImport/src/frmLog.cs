@@ -195,9 +195,7 @@ namespace EShopAssistantBatchDataImport
                 else
                 {
                     m_ErrorCount++;
-                    // A failed item is saved to the stock list only when it has no product URL.
-                    if (_O_SellProductInfo.ProductUrl == "")
-                        new StockProductList().SaveProduct(_O_SellProductInfo);
+                    // The failed item is saved to the stock list by the caller (UpshelfProduct), once.
                 }
 
                 m_ContextGrid[m_ContextGrid.RowsCount - 1, 3] = new SourceGrid3.Cells.Real.Cell(errorInfo);

@@ -18,8 +18,8 @@ namespace EShopAssistantBatchDataImport
 		private System.Windows.Forms.CheckBox chkWarranty;
 		private System.Windows.Forms.CheckBox chkInvoice;
 		private System.Windows.Forms.Panel panel1;
-		private System.Windows.Forms.RadioButton rbFreightPay1;
 		private System.Windows.Forms.RadioButton rbFreightPay2;
+		private System.Windows.Forms.RadioButton rbFreightPay1;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Label label4;
@@ -65,8 +65,8 @@ namespace EShopAssistantBatchDataImport
 			this.chkWarranty = new System.Windows.Forms.CheckBox();
 			this.chkInvoice = new System.Windows.Forms.CheckBox();
 			this.panel1 = new System.Windows.Forms.Panel();
-			this.rbFreightPay1 = new System.Windows.Forms.RadioButton();
 			this.rbFreightPay2 = new System.Windows.Forms.RadioButton();
+			this.rbFreightPay1 = new System.Windows.Forms.RadioButton();
 			this.label2 = new System.Windows.Forms.Label();
 			this.label3 = new System.Windows.Forms.Label();
 			this.label4 = new System.Windows.Forms.Label();
@@ -132,30 +132,30 @@ namespace EShopAssistantBatchDataImport
 			// 
 			// panel1
 			// 
-			this.panel1.Controls.Add(this.rbFreightPay2);
 			this.panel1.Controls.Add(this.rbFreightPay1);
+			this.panel1.Controls.Add(this.rbFreightPay2);
 			this.panel1.Location = new System.Drawing.Point(16, 136);
 			this.panel1.Name = "panel1";
 			this.panel1.Size = new System.Drawing.Size(400, 32);
 			this.panel1.TabIndex = 7;
 			// 
+			// rbFreightPay2
+			// 
+			this.rbFreightPay2.Location = new System.Drawing.Point(8, 4);
+			this.rbFreightPay2.Name = "rbFreightPay2";
+			this.rbFreightPay2.Size = new System.Drawing.Size(120, 24);
+			this.rbFreightPay2.TabIndex = 0;
+			this.rbFreightPay2.Text = "卖家承担运费";
+			// 
 			// rbFreightPay1
 			// 
 			this.rbFreightPay1.Checked = true;
-			this.rbFreightPay1.Location = new System.Drawing.Point(8, 4);
+			this.rbFreightPay1.Location = new System.Drawing.Point(152, 4);
 			this.rbFreightPay1.Name = "rbFreightPay1";
 			this.rbFreightPay1.Size = new System.Drawing.Size(120, 24);
-			this.rbFreightPay1.TabIndex = 0;
+			this.rbFreightPay1.TabIndex = 1;
 			this.rbFreightPay1.TabStop = true;
-			this.rbFreightPay1.Text = "卖家承担运费";
-			// 
-			// rbFreightPay2
-			// 
-			this.rbFreightPay2.Location = new System.Drawing.Point(152, 4);
-			this.rbFreightPay2.Name = "rbFreightPay2";
-			this.rbFreightPay2.Size = new System.Drawing.Size(120, 24);
-			this.rbFreightPay2.TabIndex = 1;
-			this.rbFreightPay2.Text = "买家承担运费";
+			this.rbFreightPay1.Text = "买家承担运费";
 			// 
 			// label2
 			// 
@@ -272,7 +272,7 @@ namespace EShopAssistantBatchDataImport
 		}
 
 		/// <summary>
-		/// 运费承担: "1" the seller, "2" the buyer
+		/// 运费承担: "2" the seller, "1" the buyer
 		/// </summary>
 		public string FreightPay
 		{

@@ -17,6 +17,7 @@ namespace EShopAssistantBatchDataImport
 		private System.Windows.Forms.Button btnDeleteFile;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.CheckedListBox clbStoreCategory;
+		private System.Windows.Forms.Button btnStoreCategory;
 		private System.Windows.Forms.OpenFileDialog openFileDialog;
 		/// <summary>
 		/// 必需的设计器变量。
@@ -55,6 +56,7 @@ namespace EShopAssistantBatchDataImport
 			this.btnDeleteFile = new System.Windows.Forms.Button();
 			this.label2 = new System.Windows.Forms.Label();
 			this.clbStoreCategory = new System.Windows.Forms.CheckedListBox();
+			this.btnStoreCategory = new System.Windows.Forms.Button();
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
 			this.SuspendLayout();
 			// 
@@ -109,6 +111,16 @@ namespace EShopAssistantBatchDataImport
 			this.clbStoreCategory.Size = new System.Drawing.Size(600, 196);
 			this.clbStoreCategory.TabIndex = 5;
 			// 
+			// btnStoreCategory
+			// 
+			this.btnStoreCategory.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.btnStoreCategory.Location = new System.Drawing.Point(640, 264);
+			this.btnStoreCategory.Name = "btnStoreCategory";
+			this.btnStoreCategory.Size = new System.Drawing.Size(96, 23);
+			this.btnStoreCategory.TabIndex = 6;
+			this.btnStoreCategory.Text = "读取店铺类目";
+			this.btnStoreCategory.Click += new System.EventHandler(this.frmSet_Load);
+			// 
 			// openFileDialog
 			// 
 			this.openFileDialog.Filter = "Csv文件|*.csv|所有文件|*.*";
@@ -118,6 +130,7 @@ namespace EShopAssistantBatchDataImport
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
 			this.ClientSize = new System.Drawing.Size(760, 480);
+			this.Controls.Add(this.btnStoreCategory);
 			this.Controls.Add(this.clbStoreCategory);
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.btnDeleteFile);
@@ -176,13 +189,15 @@ namespace EShopAssistantBatchDataImport
 		}
 
 		/// <summary>
-		/// 读取店铺类目: the categories shown on the logged-in store's shop page.
+		/// 读取店铺类目: the categories shown on the logged-in store's shop page, on load and on
+		/// the button (the login may come after the load).
 		/// </summary>
 		private void frmSet_Load(object sender, EventArgs e)
 		{
 			if (NowUserLogin == null) return;
 			try
 			{
+				clbStoreCategory.Items.Clear();
 				string url = "http://store.taobao.com/shop/view_shop.htm?asker=wangwang&shop_nick=" + RenveRix.Common.HtmlPage.GetFormatCodeText(NowUserLogin.Name, 54936);
 				clbStoreCategory.Items.AddRange(TaobaoStoreCategory.GetTaoBaoCategoryByUrl(url).ToArray());
 			}

@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using EShopAssistantBatchDataImport;
+using Xunit;
+
+namespace EShopAssistant.Tests
+{
+	// Part 002 (J3, J4): the batch upload screen, under Xvfb; message boxes and frmZone are answered in code.
+	public class BatchImportTests : IClassFixture<SiteFixture>, IDisposable
+	{
+		private readonly SiteFixture m_Site;
+		private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "batch_" + Guid.NewGuid().ToString("N"));
+		private readonly List<Form> m_Forms = new List<Form>();
+
+		public BatchImportTests(SiteFixture site)
+		{
+			m_Site = site;
+			m_Site.Reset();
+			TestDatabase.ResetProgramDatabases();
+			Directory.CreateDirectory(m_Dir);
+		}
+
+		public void Dispose()
+		{
+			TaobaoDataAction.Global.ValidCode = null;
+			foreach (Form f in m_Forms) f.Dispose();
+			Directory.Delete(m_Dir, true);
+		}
+
+		private static object Get(object o, string name)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (f != null) return f.GetValue(o);
+			}
+			throw new MissingFieldException(name);
+		}
+
+		// A listing file as the upload reads it: UTF-16, tab-separated, a header line; title in column 1, price in 8.
+		private string Csv(string name, params string[] titlesAndPrices)
+		{
+			StringBuilder sb = new StringBuilder("title" + new string('\t', 25) + "\r\n");
+			for (int i = 0; i < titlesAndPrices.Length; i += 2)
+			{
+				string[] cols = new string[26];
+				cols[0] = titlesAndPrices[i]; cols[7] = titlesAndPrices[i + 1]; cols[24] = "描述" + titlesAndPrices[i];
+				sb.Append(string.Join("\t", cols) + "\r\n");
+			}
+			string file = Path.Combine(m_Dir, name);
+			File.WriteAllText(file, sb.ToString(), Encoding.Unicode);
+			return file;
+		}
+
+		// Runs act while a timer answers the dialogs it opens: message boxes are noted and confirmed, frmZone takes its first province and city.
+		private static List<string> Answer(Action act)
+		{
+			List<string> texts = new List<string>();
+			List<Form> seen = new List<Form>();
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				List<Form> open = new List<Form>();
+				foreach (Form f in Application.OpenForms) open.Add(f);
+				foreach (Form f in open)
+				{
+					if (seen.Contains(f)) continue;
+					if (f.GetType().Name == "MessageBoxForm") { seen.Add(f); texts.Add((string)Get(f, "msgbox_text")); f.DialogResult = DialogResult.OK; }
+					else if (f is EShopAssistantCommon.frmZone && f.Visible) { seen.Add(f); ((Button)Get(f, "btnOK")).PerformClick(); }
+				}
+			};
+			timer.Start();
+			try { act(); }
+			finally { timer.Dispose(); }
+			return texts;
+		}
+
+		private static frmBatchDataImport Find(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				frmBatchDataImport found = c as frmBatchDataImport ?? Find(c);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		private static void WaitFor(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(60);
+			while (!done() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
+			for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(5); }
+			Assert.True(done());
+		}
+
+		private frmBatchDataImport OpenScreen(TaobaoDataAction.UserLogin login)
+		{
+			Form host = new Form();
+			m_Forms.Add(host);
+			host.Size = new System.Drawing.Size(900, 600);
+			frmBatchDataImport frm = new frmBatchDataImport();
+			frm.NowUserLogin = login;
+			host.Controls.Add(frm);
+			frm.Show();
+			host.Show();
+			Application.DoEvents();
+			return frm;
+		}
+
+		private static void Fill(frmBatchDataImport frm, string[] files, string category, string quantity, bool area)
+		{
+			((ListBox)Get(Get(frm, "m_frmSet"), "lstFile")).Items.AddRange(files);
+			frmProductInfo1 info1 = (frmProductInfo1)Get(frm, "m_frmProductInfo1");
+			info1.WebsiteCategory = category;
+			info1.Quantity = quantity;
+			if (!area) return;
+			((TabControl)Get(frm, "m_TabControl")).SelectedIndex = 2;
+			Application.DoEvents();
+			Answer(() => ((Button)Get(Get(frm, "m_frmProductInfo2"), "btnSelectArea")).PerformClick());
+		}
+
+		private static List<string> Press(frmBatchDataImport frm)
+		{
+			return Answer(() => ((Button)Get(frm, "btnUpshelf")).PerformClick());
+		}
+
+		private static void WaitDone(frmBatchDataImport frm)
+		{
+			Thread th = (Thread)Get(frm, "m_MainThread");
+			WaitFor(() => !th.IsAlive);
+		}
+
+		[Fact]
+		public void UploadFromTheMainWindowReachesTheSiteCountsAndKeepsRefusedRows()
+		{
+			TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
+			frmMain main = new frmMain();
+			m_Forms.Add(main);
+			main.Show();
+			Application.DoEvents();
+			Answer(() => ((Button)Get(main, "btnLogin")).PerformClick());
+			main.tabMain.SelectedIndex = 1;
+			Application.DoEvents();
+			frmBatchDataImport frm = Find(main.tabMain.TabPages[1]);
+			Assert.Same(EShopAssistantCommon.Global.NowUserLogin, frm.NowUserLogin);
+
+			object set = Get(frm, "m_frmSet");
+			((Button)Get(set, "btnStoreCategory")).PerformClick();
+			CheckedListBox cats = (CheckedListBox)Get(set, "clbStoreCategory");
+			Assert.True(cats.Items.Count > 1);
+			cats.SetItemChecked(1, true);
+			string catId = EShopAssistantCommon.TaobaoStoreCategory.GetStoreCategoryID(((EShopAssistantCommon.Object.O_CategoryInfo)cats.Items[1]).Url);
+			Fill(frm, new string[] { Csv("a.csv", "批量甲", "12.50", "批量乙", "0"), Csv("b.csv", "批量丙", "8"), Csv("c.csv", "批量丁", "9") }, "50010850", "3", true);
+			List<string> texts = Press(frm);
+			Assert.Contains(texts, t => t.IndexOf("一次只能上传两份数据文件") != -1);
+			WaitDone(frm);
+			Assert.Equal("0", ((Button)Get(frm, "btnUpshelf")).Tag);
+
+			List<string> titles = new List<string>();
+			foreach (TaobaoSite.Item item in m_Site.Site.FindSeller(SiteFixture.SellerName).Items)
+			{
+				titles.Add(item.Title);
+				if (item.Title == "批量甲") Assert.Equal(new string[] { "北京市", "东城区", "," + catId + ",", "3" }, new string[] { item["_fma.publi._0.pr"], item["_fma.publi._0.c"], item["_fma.publi._0.sho"], item["_fma.publi._0.q"] });
+			}
+			Assert.Contains("批量甲", titles);
+			Assert.Contains("批量丙", titles);
+			Assert.DoesNotContain("批量乙", titles);
+			Assert.DoesNotContain("批量丁", titles);
+
+			object log = Get(frm, "m_frmLog");
+			Assert.Equal("记录数:3条;已上架成功:2条;已上传失败:1条", ((Label)Get(log, "llRecordCount")).Text);
+			RenveRix.Control.LORVATECGrid grid = (RenveRix.Control.LORVATECGrid)Get(log, "m_ContextGrid");
+			Assert.Equal("批量甲 成功|批量乙 宝贝价格必须是大于0的数字|批量丙 成功", grid[1, 2].Value + " " + grid[1, 3].Value + "|" + grid[2, 2].Value + " " + grid[2, 3].Value + "|" + grid[3, 2].Value + " " + grid[3, 3].Value);
+			DataTable stock = new EShopAssistantAction.StockProductList().GetStockProductList(new EShopAssistantAction.Object.O_StockProductCondition());
+			Assert.Equal(new string[] { "批量乙" }, Array.ConvertAll(stock.Select(), r => r["Title"].ToString()));
+		}
+
+		[Fact]
+		public void MissingInputIsRefusedOnItsTab()
+		{
+			frmBatchDataImport frm = OpenScreen(null);
+			TabControl tabs = (TabControl)Get(frm, "m_TabControl");
+			frmProductInfo1 info1 = (frmProductInfo1)Get(frm, "m_frmProductInfo1");
+			string[] messages = { "请选择需要上传的Csv文件!", "请选择商品的淘宝类目!", "请输入商品数量!", "请输入卖家所在地(省份)!" };
+			int[] tabIndexes = { 0, 1, 1, 2 };
+			for (int step = 0; step < messages.Length; step++)
+			{
+				tabs.SelectedIndex = 4;
+				List<string> texts = Press(frm);
+				Assert.Equal(messages[step], texts[texts.Count - 1]);
+				Assert.Equal(tabIndexes[step], tabs.SelectedIndex);
+				Assert.Null(Get(frm, "m_MainThread"));
+				if (step == 0) ((ListBox)Get(Get(frm, "m_frmSet"), "lstFile")).Items.Add(Csv("a.csv", "甲", "1"));
+				if (step == 1) info1.WebsiteCategory = "50010850";
+				if (step == 2) info1.Quantity = "1";
+			}
+		}
+
+		[Fact]
+		public void WithoutTheLicenceCodeTheRefusalIsLogged()
+		{
+			TaobaoDataAction.Global.ValidCode = null;
+			string logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog", EShopAssistantAction.Global.LogFileName);
+			long before = File.Exists(logFile) ? new FileInfo(logFile).Length : 0;
+			frmBatchDataImport frm = OpenScreen(m_Site.Login());
+			Fill(frm, new string[] { Csv("a.csv", "无码甲", "1") }, "50010850", "1", true);
+			Press(frm);
+			WaitDone(frm);
+			Assert.Equal("上传商品", ((Button)Get(frm, "btnUpshelf")).Text);
+			byte[] all = File.ReadAllBytes(logFile);
+			Assert.Contains("你没有使用当前dll的权限", Encoding.Default.GetString(all, (int)before, all.Length - (int)before));
+			Assert.DoesNotContain(m_Site.Site.FindSeller(SiteFixture.SellerName).Items, i => i.Title == "无码甲");
+		}
+
+		[Fact]
+		public void ARunStopsOnTheButton()
+		{
+			TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
+			frmBatchDataImport frm = OpenScreen(m_Site.Login());
+			string[] rows = new string[300];
+			for (int i = 0; i < rows.Length; i += 2) { rows[i] = "停止" + i; rows[i + 1] = "5"; }
+			Fill(frm, new string[] { Csv("many.csv", rows) }, "50010850", "1", true);
+			Press(frm);
+			Thread th = (Thread)Get(frm, "m_MainThread");
+			Assert.Contains("确定要停止商品上传?", Press(frm));
+			WaitFor(() => !th.IsAlive);
+			Button btn = (Button)Get(frm, "btnUpshelf");
+			Assert.Equal("0" + "上传商品", btn.Tag + btn.Text);
+			Assert.InRange(m_Site.Site.FindSeller(SiteFixture.SellerName).Items.FindAll(i => i.Title.StartsWith("停止")).Count, 0, 149);
+		}
+
+		[Fact]
+		public void TheLogCountsRowsAndClears()
+		{
+			Form host = new Form();
+			m_Forms.Add(host);
+			frmLog log = new frmLog();
+			host.Controls.Add(log);
+			log.Show();
+			host.Show();
+			TaobaoDataAction.Object.O_SellProductInfo info = new TaobaoDataAction.Object.O_SellProductInfo();
+			info.Title = "日志甲";
+			log.AddUpshelfInfo(info, "宝贝数量必须是大于0的整数");
+			log.AddLog("a.csv已完成");
+			Label count = (Label)Get(log, "llRecordCount");
+			Assert.Equal("记录数:1条;已上架成功:0条;已上传失败:1条", count.Text);
+			log.Clear();
+			Assert.Equal(1, ((RenveRix.Control.LORVATECGrid)Get(log, "m_ContextGrid")).RowsCount);
+			Assert.Equal("", count.Text + ((TextBox)Get(log, "txtLog")).Text);
+			log.AddUpshelfInfo(info, "");
+			Assert.Equal("记录数:1条;已上架成功:1条;已上传失败:0条", count.Text);
+		}
+	}
+}
