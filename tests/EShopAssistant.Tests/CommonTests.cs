@@ -93,6 +93,17 @@ namespace EShopAssistant.Tests
 		}
 
 		[Fact]
+		public void PropertyPicker_CategoryWithoutAttributesClosesItself()
+		{
+			CommonGlobal.NowUserLogin = m_Site.Login();
+			frmTaobaoCategoryProperty frm = new frmTaobaoCategoryProperty();
+			frm.CategoryID = "1102";
+			List<string> messages = Drive(() => Assert.Equal(DialogResult.Cancel, frm.ShowDialog()));
+			Assert.Empty(messages);
+			Assert.False(frm.ExistProperty);
+		}
+
+		[Fact]
 		public void ShopCategories_FromShopPage()
 		{
 			ArrayList list = TaobaoStoreCategory.GetTaoBaoCategoryByUrl("http://store.taobao.com/shop/view_shop.htm?asker=wangwang&shop_nick=tbseller");
