@@ -165,6 +165,7 @@ namespace EShopAssistant.Tests
 			using (new SystemDataBackup("StoreList.csv", "UpShelfTime.csv"))
 			{
 				StoreList stores = new StoreList();
+				stores.Clear();
 				stores.AddStore("店一", "http://shop1.example/", "u1", "p1");
 				stores.AddStore("店二", "http://shop2.example/", "u2", "p,\"2\"");
 				stores.DeleteStore("店一");
