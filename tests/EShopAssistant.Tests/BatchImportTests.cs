@@ -84,12 +84,9 @@ namespace EShopAssistant.Tests
 
 		private static frmBatchDataImport Find(Control parent)
 		{
-			foreach (Control c in parent.Controls)
-			{
-				frmBatchDataImport found = c as frmBatchDataImport ?? Find(c);
-				if (found != null) return found;
-			}
-			return null;
+			frmBatchDataImport found = null;
+			foreach (Control c in parent.Controls) found = found ?? c as frmBatchDataImport ?? Find(c);
+			return found;
 		}
 
 		private static void WaitFor(Func<bool> done)
@@ -100,18 +97,23 @@ namespace EShopAssistant.Tests
 			Assert.True(done());
 		}
 
-		private frmBatchDataImport OpenScreen(TaobaoDataAction.UserLogin login)
+		private T Host<T>(T frm) where T : Form
 		{
 			Form host = new Form();
 			m_Forms.Add(host);
 			host.Size = new System.Drawing.Size(900, 600);
-			frmBatchDataImport frm = new frmBatchDataImport();
-			frm.NowUserLogin = login;
 			host.Controls.Add(frm);
 			frm.Show();
 			host.Show();
 			Application.DoEvents();
 			return frm;
+		}
+
+		private frmBatchDataImport OpenScreen(TaobaoDataAction.UserLogin login)
+		{
+			frmBatchDataImport frm = new frmBatchDataImport();
+			frm.NowUserLogin = login;
+			return Host(frm);
 		}
 
 		private static void Fill(frmBatchDataImport frm, string[] files, string category, string quantity, bool area)
@@ -129,12 +131,6 @@ namespace EShopAssistant.Tests
 		private static List<string> Press(frmBatchDataImport frm)
 		{
 			return Answer(() => ((Button)Get(frm, "btnUpshelf")).PerformClick());
-		}
-
-		private static void WaitDone(frmBatchDataImport frm)
-		{
-			Thread th = (Thread)Get(frm, "m_MainThread");
-			WaitFor(() => !th.IsAlive);
 		}
 
 		[Fact]
@@ -160,19 +156,13 @@ namespace EShopAssistant.Tests
 			Fill(frm, new string[] { Csv("a.csv", "批量甲", "12.50", "批量乙", "0"), Csv("b.csv", "批量丙", "8"), Csv("c.csv", "批量丁", "9") }, "50010850", "3", true);
 			List<string> texts = Press(frm);
 			Assert.Contains(texts, t => t.IndexOf("一次只能上传两份数据文件") != -1);
-			WaitDone(frm);
+			WaitFor(() => !((Thread)Get(frm, "m_MainThread")).IsAlive);
 			Assert.Equal("0", ((Button)Get(frm, "btnUpshelf")).Tag);
 
-			List<string> titles = new List<string>();
-			foreach (TaobaoSite.Item item in m_Site.Site.FindSeller(SiteFixture.SellerName).Items)
-			{
-				titles.Add(item.Title);
-				if (item.Title == "批量甲") Assert.Equal(new string[] { "北京市", "东城区", "," + catId + ",", "3" }, new string[] { item["_fma.publi._0.pr"], item["_fma.publi._0.c"], item["_fma.publi._0.sho"], item["_fma.publi._0.q"] });
-			}
-			Assert.Contains("批量甲", titles);
-			Assert.Contains("批量丙", titles);
-			Assert.DoesNotContain("批量乙", titles);
-			Assert.DoesNotContain("批量丁", titles);
+			List<TaobaoSite.Item> items = m_Site.Site.FindSeller(SiteFixture.SellerName).Items.FindAll(i => i.Title.StartsWith("批量"));
+			Assert.Equal(new string[] { "批量甲", "批量丙" }, items.ConvertAll(i => i.Title).ToArray());
+			TaobaoSite.Item first = items[0];
+			Assert.Equal(new string[] { "北京市", "东城区", "," + catId + ",", "3" }, new string[] { first["_fma.publi._0.pr"], first["_fma.publi._0.c"], first["_fma.publi._0.sho"], first["_fma.publi._0.q"] });
 
 			object log = Get(frm, "m_frmLog");
 			Assert.Equal("记录数:3条;已上架成功:2条;已上传失败:1条", ((Label)Get(log, "llRecordCount")).Text);
@@ -212,7 +202,7 @@ namespace EShopAssistant.Tests
 			frmBatchDataImport frm = OpenScreen(m_Site.Login());
 			Fill(frm, new string[] { Csv("a.csv", "无码甲", "1") }, "50010850", "1", true);
 			Press(frm);
-			WaitDone(frm);
+			WaitFor(() => !((Thread)Get(frm, "m_MainThread")).IsAlive);
 			Assert.Equal("上传商品", ((Button)Get(frm, "btnUpshelf")).Text);
 			byte[] all = File.ReadAllBytes(logFile);
 			Assert.Contains("你没有使用当前dll的权限", Encoding.Default.GetString(all, (int)before, all.Length - (int)before));
@@ -239,12 +229,7 @@ namespace EShopAssistant.Tests
 		[Fact]
 		public void TheLogCountsRowsAndClears()
 		{
-			Form host = new Form();
-			m_Forms.Add(host);
-			frmLog log = new frmLog();
-			host.Controls.Add(log);
-			log.Show();
-			host.Show();
+			frmLog log = Host(new frmLog());
 			TaobaoDataAction.Object.O_SellProductInfo info = new TaobaoDataAction.Object.O_SellProductInfo();
 			info.Title = "日志甲";
 			log.AddUpshelfInfo(info, "宝贝数量必须是大于0的整数");
