@@ -123,9 +123,9 @@ namespace EShopAssistantMaster
 
 		private void InitData()
 		{
-			cmbProductType.DataSource = GroupInfo.GetProductTypeInfo();
 			cmbProductType.DisplayMember = "Text1";
 			cmbProductType.ValueMember = "GroupDetailListCode";
+			cmbProductType.DataSource = GroupInfo.GetProductTypeInfo();
 		}
 
 		/// <summary>

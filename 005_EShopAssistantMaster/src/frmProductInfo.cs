@@ -710,9 +710,9 @@ namespace EShopAssistantMaster
 
         private void InitData()
         {
-            cmbProductType.DataSource = GroupInfo.GetProductTypeInfo();
             cmbProductType.DisplayMember = "Text1";
             cmbProductType.ValueMember = "GroupDetailListCode";
+            cmbProductType.DataSource = GroupInfo.GetProductTypeInfo();
         }
 
         private void ReadAttributeListData()

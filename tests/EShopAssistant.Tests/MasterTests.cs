@@ -49,8 +49,8 @@ namespace EShopAssistant.Tests
 
 				string shown = null;
 				Drive(delegate { Call(list, "productNameClickEvent_Click", new CellContext(grid, new Position(2, 2), grid[2, 2])); },
-					delegate(Form f) { shown = ((TextBox)Field(f, "txtProductName")).Text; f.Close(); });
-				Assert.Equal(grid[2, 2].Value, shown);
+					delegate(Form f) { shown = ((TextBox)Field(f, "txtProductName")).Text + ((Grid)Field(f, "m_AttributeGrid"))[3, 1].Value; f.Close(); });
+				Assert.Equal(grid[2, 2].Value + "颜色", shown);
 
 				grid[0, 1].Value = true;
 				Call(list, "checkBoxClickEvent_Click", new CellContext(grid, new Position(0, 1), grid[0, 1]));
@@ -77,7 +77,6 @@ namespace EShopAssistant.Tests
 			Text(editor, "txtSellPrice").Text = "99.5";
 			Text(editor, "txtBigAttribute5").Text = "详细介绍文字";
 			Drive(delegate { Call(editor, "llSelectCategory_LinkClicked"); }, delegate(Form f) { PickCategory(f, "00001"); });
-			((ComboBox)Field(editor, "cmbProductType")).SelectedValue = "002";
 			Grid grid = (Grid)Field(editor, "m_AttributeGrid");
 			grid[3, 2].Value = "灰色";
 			grid[20, 2].Value = "一年";
@@ -91,7 +90,7 @@ namespace EShopAssistant.Tests
 			Assert.Equal("服装", Text(reopened, "txtCategoryName").Text);
 			Assert.Equal("3", Text(reopened, "txtLimitStockQuantity").Text);
 			Assert.Equal("详细介绍文字", Text(reopened, "txtBigAttribute5").Text);
-			Assert.Equal("002", ((ComboBox)Field(reopened, "cmbProductType")).SelectedValue);
+			Assert.Equal("001", ((ComboBox)Field(reopened, "cmbProductType")).SelectedValue);
 			grid = (Grid)Field(reopened, "m_AttributeGrid");
 			Assert.Equal("灰色", grid[3, 2].Value);
 			Assert.Equal("一年", grid[20, 2].Value);
@@ -116,9 +115,9 @@ namespace EShopAssistant.Tests
 			Call(list, "btnAttributeList_Click");
 			frmAttributeList captions = null;
 			foreach (Form f in Application.OpenForms) if (f is frmAttributeList) captions = (frmAttributeList)f;
-			((ComboBox)Field(captions, "cmbProductType")).SelectedValue = "002";
 			Grid grid = (Grid)Field(captions, "m_AttributeGrid");
 			Assert.Equal(26, grid.RowsCount);
+			Assert.Equal("品牌", grid[1, 2].Value);
 			grid[3, 2].Value = "衣服颜色";
 			grid[25, 2].Value = "洗涤说明";
 			Assert.Equal(new[] { "保存成功!" }, Drive(delegate { Call(captions, "btnSave_Click"); }, null));
@@ -127,10 +126,11 @@ namespace EShopAssistant.Tests
 			frmProductInfo editor = new frmProductInfo();
 			editor.Show();
 			grid = (Grid)Field(editor, "m_AttributeGrid");
-			Assert.Equal("颜色", grid[3, 1].Value);
-			((ComboBox)Field(editor, "cmbProductType")).SelectedValue = "002";
 			Assert.Equal("衣服颜色", grid[3, 1].Value);
 			Assert.Equal("洗涤说明", ((TabPage)Field(editor, "tabPage7")).Text);
+			((ComboBox)Field(editor, "cmbProductType")).SelectedValue = "002";
+			Assert.Equal("颜色", grid[3, 1].Value);
+			Assert.Equal("详细介绍", ((TabPage)Field(editor, "tabPage7")).Text);
 			editor.Close();
 		}
 
@@ -198,7 +198,7 @@ namespace EShopAssistant.Tests
 		static void AddProduct(string id, string name, string category)
 		{
 			O_LocalProductInfo product = new O_LocalProductInfo();
-			product.ProductID = id; product.ProductName = name; product.CategoryCode = category;
+			product.ProductID = id; product.ProductName = name; product.CategoryCode = category; product.ProductType = "001";
 			new ObjectManage().InsertObject(product);
 		}
 
