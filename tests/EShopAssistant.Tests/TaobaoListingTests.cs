@@ -10,7 +10,7 @@ using Xunit;
 namespace EShopAssistant.Tests
 {
 	// Part 007 jobs J24 (read and edit listings) and J25 (publish), and the shop-category link, against the Taobao site stand-in.
-	public class TaobaoListingTests : IClassFixture<SiteFixture>
+	public class TaobaoListingTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		private readonly SiteFixture m_Site;
 
@@ -18,6 +18,12 @@ namespace EShopAssistant.Tests
 		{
 			m_Site = site;
 			site.Reset();
+		}
+
+		// The tests set the licence code themselves; the check is back in force for whatever runs next.
+		public void Dispose()
+		{
+			TaobaoDataAction.Global.ValidCode = null;
 		}
 
 		private static O_SellProductInfo Find(ArrayList items, string title)

@@ -11,7 +11,7 @@ using Xunit;
 namespace EShopAssistant.Tests
 {
 	// Part 007 jobs J19-J23, the order download of J13 and the network clock of J18, against the Taobao site stand-in.
-	public class TaobaoSiteTests : IClassFixture<SiteFixture>
+	public class TaobaoSiteTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		private readonly SiteFixture m_Site;
 
@@ -19,6 +19,12 @@ namespace EShopAssistant.Tests
 		{
 			m_Site = site;
 			site.Reset();
+		}
+
+		// The tests set the licence code themselves; the check is back in force for whatever runs next.
+		public void Dispose()
+		{
+			TaobaoDataAction.Global.ValidCode = null;
 		}
 
 		private StoreOperation Store()
