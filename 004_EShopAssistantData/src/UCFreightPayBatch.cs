@@ -112,8 +112,8 @@ namespace EShopAssistantData
 					DataTable newData = Global.GetProductListDBOperator().Query(sql).Tables[0];
 					for(int id =0;id<newData.Rows.Count;id++)
 					{
-						// 卖家承担运费 "1", 买家承担运费 "2"
-						newData.Rows[id]["FreightPay"] = (rbFreightPay1.Checked==true ? "1" : "2" );
+						// 卖家承担运费 "2", 买家承担运费 "1"
+						newData.Rows[id]["FreightPay"] = (rbFreightPay1.Checked==true ? "2" : "1" );
 					}
 					Global.GetProductListDBOperator().BatchUpdateExec(newData,"update M_StockProductList set ProductID = @ProductID ,FreightPay = @FreightPay where ProductID = @ProductID");
 					sql = sqlSelect;

@@ -14,7 +14,7 @@ namespace TaobaoSite
 	{
 		/// <summary>The listing form: field name, control, options ("value|text;...").</summary>
 		static readonly string[][] FormFields = {
-			new string[] { "_fma.publi._0.a", "radio", "a|一口价;b|拍卖" }, new string[] { "_fma.publi._0.ca", "hidden" },
+			new string[] { "_fma.publi._0.a", "radio", "a|拍卖;b|一口价" }, new string[] { "_fma.publi._0.ca", "hidden" },
 			new string[] { "_fma.publi._0.t", "text" }, new string[] { "_fma.publi._0.st", "radio", "5|全新;6|二手;8|闲置" },
 			new string[] { "_fma.publi._0.im", "file" }, new string[] { "_fma.publi._0.pi", "hidden" },
 			new string[] { "_fma.publi._0.d", "textarea" }, new string[] { "oldDesc", "hidden" }, new string[] { "_fma.publi._0.q", "text" },

@@ -45,7 +45,7 @@ namespace EShopAssistant.Tests
 		[InlineData("运费", "nudPostFreight=5;nudExpressFreight=10;nudEMSFreight=20", "PostFreight=5;ExpressFreight=10;EMSFreight=20")]
 		[InlineData("数量", "nudQuantity=7", "Quantity=7")]
 		[InlineData("宝贝描述", "chkSuffix=true;txtSuffix=<p>;txtOldWord1=纯棉;txtNewWord1=全棉", "Remark=全棉<p>")]
-		[InlineData("运费支付", "rbFreightPay2=true", "FreightPay=2")]
+		[InlineData("运费支付", "rbFreightPay1=true", "FreightPay=2")]
 		[InlineData("新旧程度", "rbProductType2=true", "ProductType=6")]
 		[InlineData("图片", "txtImageFileName=/tmp/shirt.jpg", "ImageFileName=/tmp/shirt.jpg")]
 		[InlineData("上架时间", "rbUpShelfType1=true;dtpUpShelfDate=2030-05-06 07:08", "UpShelfType=1;UpShelfDate=2030-05-06 07:08:01")]
