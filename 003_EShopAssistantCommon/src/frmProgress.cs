@@ -97,7 +97,7 @@ namespace EShopAssistantCommon
         #endregion
 
         /// <summary>
-        /// Runs on a worker thread and sets label, progress bar and Close directly. Seven steps of
+        /// Runs on a worker thread and sets label, progress bar and Close through OnWindowThread. Seven steps of
         /// 10 each reach the bar maximum of 80 only with the initial 10.
         /// </summary>
         private void Run()
@@ -109,42 +109,42 @@ namespace EShopAssistantCommon
             
             try
             {
-                this.lblStatusInfo.Text = "正在获取类目属性...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取类目属性..."; });
                 if (!taobaoOnlineCategoryProperty.GetCategoryProperty())
                 {
-                    // When the first step returns false the bar gets 70 and Close is called, but
-                    // execution continues to the later steps.
-                    pbProgress.Value = pbProgress.Value + 70;
-                    this.lblStatusInfo.Text = "完成";
-                    this.Close();
+                    // When the first step returns false the bar gets 70 and Close is called; the
+                    // closing aborts this worker, so the later steps do not run.
+                    OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 70; });
+                    OnWindowThread(delegate { this.lblStatusInfo.Text = "完成"; });
+                    OnWindowThread(delegate { this.Close(); });
                 }
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "正在获取属性文字...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取属性文字..."; });
                 taobaoOnlineCategoryProperty.GetPropertyContent();
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "正在获取类目属性值...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取类目属性值..."; });
                 taobaoOnlineCategoryProperty.GetCategoryPropertyValue4();
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "正在获取值内容...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取值内容..."; });
                 taobaoOnlineCategoryProperty.GetValueContent();
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "正在获取属性值...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取属性值..."; });
                 taobaoOnlineCategoryProperty.GetPropertyValue4();
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "正在获取属性值关联关系...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取属性值关联关系..."; });
                 taobaoOnlineCategoryProperty.GetPropertyValueRelation4();
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "正在获取属性关联关系...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "正在获取属性关联关系..."; });
                 taobaoOnlineCategoryProperty.GetPropertyRelation();
-                pbProgress.Value = pbProgress.Value + 10;
+                OnWindowThread(delegate { pbProgress.Value = pbProgress.Value + 10; });
 
-                this.lblStatusInfo.Text = "数据保存中...";
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "数据保存中..."; });
                 // Polls every 2 seconds until saving is done; with no end flag it waits forever
                 // until aborted.
                 while (true)
@@ -155,10 +155,18 @@ namespace EShopAssistantCommon
                     }
                     System.Threading.Thread.CurrentThread.Join(2000);
                 }
-                this.lblStatusInfo.Text = "完成";
-                this.Close();
+                OnWindowThread(delegate { this.lblStatusInfo.Text = "完成"; });
+                OnWindowThread(delegate { this.Close(); });
             }
             catch { }
+        }
+
+        /// <summary>
+        /// The worker changes the label, the bar and the window on the window's own thread.
+        /// </summary>
+        private void OnWindowThread(MethodInvoker change)
+        {
+            this.Invoke(change);
         }
 
         /// <summary>
