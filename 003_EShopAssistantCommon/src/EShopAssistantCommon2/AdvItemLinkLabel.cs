@@ -70,12 +70,12 @@ namespace EShopAssistantCommon2
         /// </summary>
         private void InitData()
         {
+            m_Pos = 0;
+            m_AdvList = new ArrayList();
+
             Thread td = new Thread(new ThreadStart(GetAdvList));
             td.IsBackground = true;
             td.Start();
-
-            m_Pos = 0;
-            m_AdvList = new ArrayList();
         }
 
         /// <summary>
