@@ -255,7 +255,8 @@ namespace TaobaoSite
 			sb.Append("Content-Type: " + resp.ContentType + "\r\n");
 			sb.Append("Content-Length: " + resp.Body.Length + "\r\n");
 			foreach (string c in resp.SetCookies) sb.Append("Set-Cookie: " + c + "\r\n");
-			sb.Append("Connection: close\r\n\r\n");
+			// Mono reads Proxy-Connection when it goes through a proxy; without it a closed connection is used again
+			sb.Append("Connection: close\r\nProxy-Connection: close\r\n\r\n");
 			byte[] head = Encoding.ASCII.GetBytes(sb.ToString());
 			s.Write(head, 0, head.Length);
 			s.Write(resp.Body, 0, resp.Body.Length);
