@@ -88,6 +88,7 @@ namespace EShopAssistant.Tests
 				zone = (EShopAssistantCommon.frmZone)f;
 				((ComboBox)Field(zone, "cmbProvince")).SelectedIndex = 1;
 				Call(zone, "btnOK_Click");
+				return true;
 			});
 			Assert.NotEqual("", zone.City);
 			Assert.Equal(new[] { "保存成功!" }, Save());
@@ -110,9 +111,13 @@ namespace EShopAssistant.Tests
 				}
 				else if (f is EShopAssistantCommon.frmTaobaoCategoryProperty)
 				{
-					((EShopAssistantCommon.UCPropertyPanel)Field(f, "ucPropertyPanel")).SetPropertyValue("20000:3001;20509:28315;");
+					// the pickers are made at the end of its Load, after the download window has closed
+					EShopAssistantCommon.UCPropertyPanel pickers = (EShopAssistantCommon.UCPropertyPanel)Field(f, "ucPropertyPanel");
+					if (Field(pickers, "m_UCPropertyList") == null) return false;
+					pickers.SetPropertyValue("20000:3001;20509:28315;");
 					Call(f, "btnOK_Click");
 				}
+				return true;
 			});
 			Assert.Equal(new[] { "保存成功!" }, Save());
 			Assert.Equal(new[] { "50005701", "50005701" }, Read("WebsiteCategory"));
@@ -173,8 +178,8 @@ namespace EShopAssistant.Tests
 			return values.ToArray();
 		}
 
-		// Runs the click; each window it opens goes to the handler, message boxes are closed and their text returned.
-		static List<string> Drive(Action click, Action<Form> handler)
+		// Runs the click; each window it opens goes to the handler until it takes it, message boxes are closed and their text returned.
+		static List<string> Drive(Action click, Func<Form, bool> handler)
 		{
 			List<string> messages = new List<string>();
 			List<Form> seen = new List<Form>();
@@ -186,10 +191,9 @@ namespace EShopAssistant.Tests
 				// only the newest window, so one that is still loading under a modal child waits for it
 				Form f = Application.OpenForms.Count > 0 ? Application.OpenForms[Application.OpenForms.Count - 1] : null;
 				if (f == null || !f.Visible || seen.Contains(f)) return;
-				seen.Add(f);
 				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-				if (text != null) { messages.Add((string)text.GetValue(f)); f.Close(); }
-				else if (handler != null) handler(f);
+				if (text != null) { seen.Add(f); messages.Add((string)text.GetValue(f)); f.Close(); }
+				else if (handler != null && handler(f)) seen.Add(f);
 			};
 			timer.Start();
 			try { click(); }
