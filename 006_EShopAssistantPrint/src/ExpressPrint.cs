@@ -220,7 +220,7 @@ namespace EShopAssistantPrint
                                 PrintItemList.Rows[CurrentIndex][item.Field].ToString(),
                                 item.NowFont,
                                 new SolidBrush(item.ShowColor),
-                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height));
+                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
                         }
                         else if (m_CustomItemList.Columns.Contains(item.Field))
                         {
@@ -228,7 +228,7 @@ namespace EShopAssistantPrint
                                 m_CustomItemList.Rows[0][item.Field].ToString(),
                                 item.NowFont,
                                 new SolidBrush(item.ShowColor),
-                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height));
+                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
                         }
                     }
                     else
@@ -239,7 +239,7 @@ namespace EShopAssistantPrint
                                 PrintItemList.Rows[CurrentIndex][item.Field].ToString(),
                                 item.NowFont,
                                   new SolidBrush(item.ShowColor),
-                                  new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height));
+                                  new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
                         }
                         else if (m_CustomItemList.Columns.Contains(item.Field))
                         {
@@ -247,7 +247,7 @@ namespace EShopAssistantPrint
                                 m_CustomItemList.Rows[0][item.Field].ToString(),
                                 item.NowFont,
                                 new SolidBrush(item.ShowColor),
-                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height));
+                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
                         }
                     }
                 }

@@ -23,7 +23,7 @@ namespace EShopAssistantPrint
 
         /// <summary>
         /// True by default. ExpressPrint draws the slip image only while this is true, and sets it
-        /// to false after the last page.
+        /// to false after the last page. The preview sets it, printing clears it.
         /// </summary>
         public bool PrintView = true;
 
@@ -170,14 +170,15 @@ namespace EShopAssistantPrint
             {
                 //打印设置
                 PrintDialog pd = new PrintDialog();
-                // OK in this dialog prints immediately. PrintView is left as it is, so whether the
-                // background prints depends on earlier preview runs.
+                // OK in this dialog prints immediately, without the slip image.
                 pd.AllowSomePages = true;
                 pd.Document = m_PrintDocument;
                 DialogResult result = pd.ShowDialog();
                 if (result == DialogResult.OK)
                 {
                     ps = pd.PrinterSettings;
+                    PrintView = false;
+                    m_PrintDocument.PrintController = new StandardPrintController();
                     m_PrintDocument.Print();
                 }
             }
@@ -208,6 +209,7 @@ namespace EShopAssistantPrint
             {
                 PrintPreviewDialog ppd = new PrintPreviewDialog();
                 ppd.Document = m_PrintDocument;
+                m_PrintDocument.PrintController = new StandardPrintController();
                 // Set before showing so the preview pages include the slip image.
                 PrintView=true;
                 DialogResult dr=ppd.ShowDialog();

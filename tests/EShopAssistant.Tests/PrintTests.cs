@@ -228,13 +228,74 @@ namespace EShopAssistant.Tests
 			using (Answer(DialogResult.OK, seen))
 			{
 				Assert.Same(pps.PrintDocument.DefaultPageSettings, pps.ShowPageSetupDialog());
-				pps.PrintDocument.PrintController = new PreviewPrintController();
 				pps.ShowPrintSetupDialog();
 				Assert.Equal(2, pages);
 				pps.ShowPrintPreviewDialog();
 				Assert.Equal(4, pages);
 			}
 			Assert.Equal(new object[] { "DialogForm", "DialogForm", "PrintPreviewDialog" }, seen.ToArray());   // and no message box
+		}
+
+		// Runs print (answering its dialogs with OK) and gives the PDF that the CUPS PDF queue made of the job: its text
+		// (pdftotext -layout) and its image list (pdfimages -list), or null when no job was printed. Earlier jobs are let finish first.
+		static string[] Pdf(PrinterPageSetting pps, Action print)
+		{
+			string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+			for (DateTime end = DateTime.Now.AddSeconds(30); Run("lpstat", "-o") != "" && DateTime.Now < end; ) System.Threading.Thread.Sleep(200);
+			ArrayList before = new ArrayList(Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]);
+			using (Answer(DialogResult.OK, new ArrayList())) print();
+			for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; System.Threading.Thread.Sleep(200))
+			{
+				string[] files = Array.FindAll(Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0], f => !before.Contains(f));
+				if (files.Length == 0) continue;
+				System.Threading.Thread.Sleep(500);
+				return new[] { Run("pdftotext", "-layout " + files[0] + " -"), Run("pdfimages", "-list " + files[0]) };
+			}
+			return null;
+		}
+
+		static string Run(string tool, string args)
+		{
+			using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(tool, args) { UseShellExecute = false, RedirectStandardOutput = true }))
+			{
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return output;
+			}
+		}
+
+		[Fact]
+		public void PrintedSlipsCarryEachOrdersTextOnItsOwnPage()
+		{
+			PrinterPageSetting pps = new PrinterPageSetting();
+			new ExpressPrint(pps, Orders(), Template()).PrintScale = 1;
+			pps.PrintView = false;
+			string text = Pdf(pps, () => pps.PrintDocument.Print())[0];
+			string[] pages = text.Split('\f');
+			Assert.Contains("张三", pages[0]);
+			Assert.Contains("13800000001", pages[0]);
+			Assert.Contains("李四光", pages[1]);
+			Assert.Contains("13900000002", pages[1]);
+		}
+
+		[Fact]
+		public void APrintBeforeAnyPreviewLeavesTheSlipPictureOut()
+		{
+			PrinterPageSetting pps = new PrinterPageSetting();
+			new ExpressPrint(pps, Orders(), Template()).PrintScale = 1;
+			string images = Pdf(pps, () => pps.ShowPrintSetupDialog())[1];
+			Assert.DoesNotContain("image", images.Substring(images.IndexOf("---")));
+		}
+
+		[Fact]
+		public void APrintAfterAPreviewIsSentToThePrinter()
+		{
+			PrinterPageSetting pps = new PrinterPageSetting();
+			new ExpressPrint(pps, Orders(), Template()).PrintScale = 1;
+			using (Answer(DialogResult.OK, new ArrayList())) pps.ShowPrintPreviewDialog();
+			string[] pdf = Pdf(pps, () => pps.ShowPrintSetupDialog());
+			Assert.NotNull(pdf);
+			Assert.Contains("李四光", pdf[0]);
 		}
 	}
 }
