@@ -517,12 +517,10 @@ namespace TaobaoDataAction
                     Send.Append("<quantity>" + _O_SellProductInfo.Quantity + "</quantity>");//一口价个数             
                     Send.Append("<secureTradeAgree>true</secureTradeAgree>");//是否同意使用技术交易服务                  
                     Send.Append("<shippingOption>" + _O_SellProductInfo.FreightPay + "</shippingOption>");//邮费承担方式
-                    Send.Append("<shopCategoryId>19200677</shopCategoryId>");
+                    Send.Append("<shopCategoryId>" + _O_SellProductInfo.StoreCategory + "</shopCategoryId>");
                     Send.Append("<shopWindow>" + (_O_SellProductInfo.Recommend=="1"?"true":"false") + "</shopWindow>"); //是否推荐              
-                    // An UpShelfType of "1" sends a fixed past start date here, while the other
-                    // NewProduct overload sends the schedule fields only for "1". The two
-                    // overloads give this flag opposite meanings.
-                    if (_O_SellProductInfo.UpShelfType == "1")
+                    // As in the other NewProduct overload, only an UpShelfType of "1" sends the set time.
+                    if (_O_SellProductInfo.UpShelfType != "1")
                     {
                         Send.Append("<startDate>1980-01-01 00:00:00</startDate>"); 
                     }
@@ -695,11 +693,8 @@ namespace TaobaoDataAction
                 _NameValue = (NameValue)postDataAL[i];
                 if (_NameValue.Name == "_fma.publi._0.t")
                 {
-                    // Lowercasing the whole template makes the "[title]" placeholder
-                    // case-insensitive, but any fixed text around it is also lowercased. The
-                    // original title is inserted unchanged, for example "new [Title]!" with "Bag"
-                    // gives "new Bag!".
-                    _NameValue.Value = this.OnlineProductEditCondition.Title.ToLower().Replace("[title]",_NameValue.Value);
+                    // The "[title]" placeholder is matched without case; the text around it stays as typed.
+                    _NameValue.Value = Regex.Replace(this.OnlineProductEditCondition.Title, Regex.Escape("[title]"), _NameValue.Value.Replace("$", "$$"), RegexOptions.IgnoreCase);
                     // Replacement rules run after the template, so they can also change text from
                     // the original title.
                     _NameValue = GetReplaceValue(_NameValue);

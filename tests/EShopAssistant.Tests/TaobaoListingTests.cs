@@ -77,14 +77,14 @@ namespace EShopAssistant.Tests
 				loaded.ReadSet();
 				Assert.Equal(2, loaded.GetReplaceContextList().Count);
 				O_OnlineProductEditCondition condition = new O_OnlineProductEditCondition();
-				condition.Title = "新款[Title]"; condition.Remark = "[Remark]<p>包邮</p>"; condition.Price = "[price]*2+1";
+				condition.Title = "新款[title] NEW"; condition.Remark = "[Remark]<p>包邮</p>"; condition.Price = "[price]*2+1";
 				condition.Post = "5"; condition.Express = "-1"; condition.EMS = "20"; condition.Privoce = "江苏"; condition.City = "苏州";
 				condition.NowReplaceContext = loaded;
 				online.OnlineProductEditCondition = condition;
 				online.EditProduct(p);
 			}
 			info = online.GetProductInfo(p);
-			Assert.Equal("新款韩版印花真丝连衣裙", info.Title);
+			Assert.Equal("新款韩版印花真丝连衣裙 NEW", info.Title);
 			Assert.Equal("<p>韩版印花真丝连衣裙，质量保证，欢迎选购。</p><p>包邮</p>", info.Remark);
 			Assert.Equal(179m, decimal.Parse(info.OldPrice));
 			Assert.Equal("5", info.PostFreight);
@@ -97,11 +97,11 @@ namespace EShopAssistant.Tests
 			info.Quantity = "9";
 			online.EditProduct(info, out error);
 			Assert.Equal("", error);
-			Assert.Equal("9", Find(store.GetOnSaleProductList(1, "", ""), "新款韩版印花真丝连衣裙").Quantity);
+			Assert.Equal("9", Find(store.GetOnSaleProductList(1, "", ""), "新款韩版印花真丝连衣裙 NEW").Quantity);
 			info.Title = "";
 			online.EditProduct(info, out error);
 			Assert.Equal("宝贝标题不能为空", error);
-			Assert.Equal("新款韩版印花真丝连衣裙", online.GetProductInfo(p).Title);
+			Assert.Equal("新款韩版印花真丝连衣裙 NEW", online.GetProductInfo(p).Title);
 		}
 
 		[Fact]
@@ -134,6 +134,28 @@ namespace EShopAssistant.Tests
 			Assert.Equal(picture, seller.Items.Find(i => i.Id.ToString() == soap.ProductID).Picture);
 			online.NewProduct(NewListing("", ImageFile(picture)), SiteFixture.SellerName, out error);
 			Assert.Equal("宝贝标题不能为空", error);
+		}
+
+		[Fact]
+		public void ItemsPublishedByTheAssistantServiceKeepTheirShopCategoryAndUpShelfTime()
+		{
+			TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
+			TaobaoOnlineProduct online = new TaobaoOnlineProduct();
+			online.NowHttpRequest = m_Site.Login().NowHttpRequest;
+			TaobaoSite.Seller seller = m_Site.Site.FindSeller(SiteFixture.SellerName);
+			DateTime start = DateTime.Today.AddDays(1).AddHours(9).AddMinutes(5).AddSeconds(1);
+			string error;
+			O_SellProductInfo later = NewListing("定时上架的宝贝", ImageFile(new byte[] { 1 }));
+			later.StoreCategory = seller.Cats[1].Id.ToString();
+			later.UpShelfType = "1"; later.UpShelfDate = start.ToString("yyyy-MM-dd"); later.UpShelfHour = "9"; later.UpShelfMinute = "5";
+			online.NewProduct(later, SiteFixture.SellerName, out error);
+			O_SellProductInfo now = NewListing("立刻上架的宝贝", ImageFile(new byte[] { 1 }));
+			now.StoreCategory = seller.Cats[2].Id.ToString();
+			online.NewProduct(now, SiteFixture.SellerName, out error);
+
+			TaobaoSite.Item a = seller.Items.Find(i => i.Title == "定时上架的宝贝"), b = seller.Items.Find(i => i.Title == "立刻上架的宝贝");
+			Assert.Equal(new object[] { later.StoreCategory, false, start }, new object[] { a["_fma.publi._0.sho"], a.OnSale, a.Listed });
+			Assert.Equal(new object[] { now.StoreCategory, true }, new object[] { b["_fma.publi._0.sho"], b.OnSale });
 		}
 
 		[Fact]
