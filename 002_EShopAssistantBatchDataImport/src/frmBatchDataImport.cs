@@ -364,11 +364,14 @@ namespace EShopAssistantBatchDataImport
 					m_SellProductInfo.Warranty=m_frmProductInfo2.Warranty;
 					m_SellProductInfo.Invoice=m_frmProductInfo2.Invoice;
 					m_SellProductInfo.FreightPay=m_frmProductInfo2.FreightPay;
-					// Only FreightPay "2" sets FreightTemplate; other choices leave its earlier
-					// value.
+					// Only FreightPay "2" uses the freight template.
 					if(m_SellProductInfo.FreightPay=="2")
 					{
 						m_SellProductInfo.FreightTemplate="true";
+					}
+					else
+					{
+						m_SellProductInfo.FreightTemplate="false";
 					}
 					m_SellProductInfo.PostFreight=m_frmProductInfo2.PostFreight;
 					m_SellProductInfo.ExpressFreight=m_frmProductInfo2.ExpressFreight;

@@ -435,6 +435,7 @@ namespace EShopAssistantBatchDataImport
                 {
                     txtProductAttribute.Text = frm.PropertyText;
                     txtProductAttribute.Tag = frm.PropertyValue;
+                    btnProperty.Visible = true;
                 }
                 else
                 {

@@ -100,7 +100,8 @@ namespace EShopAssistantCommon
 
         private void btnOK_Click(object sender, System.EventArgs e)
         {
-            if (tvCategory.SelectedNode == null)
+            // 只有末级类目可以发布宝贝
+            if (tvCategory.SelectedNode == null || tvCategory.SelectedNode.Nodes.Count > 0)
             {
                 MessageBox.Show("请选择淘宝类目!");
                 return;

@@ -29,6 +29,8 @@ namespace EShopAssistant.Tests
 		public void Dispose()
 		{
 			TaobaoDataAction.Global.ValidCode = null;
+			EShopAssistantCommon.Global.NowUserLogin = null;
+			EShopAssistantCommon.Global.IfSelectStore = false;
 			foreach (Form f in m_Forms) f.Dispose();
 			Directory.Delete(m_Dir, true);
 		}
@@ -58,8 +60,9 @@ namespace EShopAssistant.Tests
 			return file;
 		}
 
-		// Runs act while a timer answers the dialogs it opens: message boxes are noted and confirmed, frmZone takes its first province and city.
-		private static List<string> Answer(Action act)
+		// Runs act while a timer answers the dialogs it opens: message boxes are noted and confirmed, frmZone takes its first province and city,
+		// frmTaobaoCategory takes the named clothing category and frmTaobaoCategoryProperty is confirmed once its pickers exist.
+		private static List<string> Answer(Action act, string category = null)
 		{
 			List<string> texts = new List<string>();
 			List<Form> seen = new List<Form>();
@@ -74,6 +77,18 @@ namespace EShopAssistant.Tests
 					if (seen.Contains(f)) continue;
 					if (f.GetType().Name == "MessageBoxForm") { seen.Add(f); texts.Add((string)Get(f, "msgbox_text")); f.DialogResult = DialogResult.OK; }
 					else if (f is EShopAssistantCommon.frmZone && f.Visible) { seen.Add(f); ((Button)Get(f, "btnOK")).PerformClick(); }
+					else if (f is EShopAssistantCommon.frmTaobaoCategory && f.Visible)
+					{
+						seen.Add(f);
+						TreeView tree = (TreeView)Get(f, "tvCategory");
+						foreach (TreeNode node in tree.Nodes[0].Nodes) if (node.Text == category) tree.SelectedNode = node;
+						((Button)Get(f, "btnOK")).PerformClick();
+					}
+					else if (f is EShopAssistantCommon.frmTaobaoCategoryProperty && f.Visible && Get(Get(f, "ucPropertyPanel"), "m_UCPropertyList") != null)
+					{
+						seen.Add(f);
+						((Button)Get(f, "btnOK")).PerformClick();
+					}
 				}
 			};
 			timer.Start();
@@ -173,6 +188,38 @@ namespace EShopAssistant.Tests
 		}
 
 		[Fact]
+		public void ARunWithTheBuyerPayingSendsNoFreightTemplate()
+		{
+			TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
+			frmBatchDataImport frm = OpenScreen(m_Site.Login());
+			foreach (string pay in new string[] { "2", "1" })
+			{
+				((RadioButton)Get(Get(frm, "m_frmProductInfo2"), "rbFreightPay" + pay)).Checked = true;
+				((ListBox)Get(Get(frm, "m_frmSet"), "lstFile")).Items.Clear();
+				Fill(frm, new string[] { Csv(pay + ".csv", "运费" + pay, "5") }, "50010850", "1", pay == "2");
+				Press(frm);
+				WaitFor(() => !((Thread)Get(frm, "m_MainThread")).IsAlive);
+			}
+			List<TaobaoSite.Item> items = m_Site.Site.FindSeller(SiteFixture.SellerName).Items.FindAll(i => i.Title.StartsWith("运费"));
+			Assert.Equal(new string[] { "true", "false" }, items.ConvertAll(i => i["_fma.publi._0.isa"]).ToArray());
+		}
+
+		[Fact]
+		public void TheAttributeButtonShowsAgainForACategoryWithAttributes()
+		{
+			EShopAssistantCommon.Global.NowUserLogin = m_Site.Login();
+			EShopAssistantCommon.Global.IfSelectStore = true;
+			frmBatchDataImport frm = OpenScreen(null);
+			((TabControl)Get(frm, "m_TabControl")).SelectedIndex = 1;
+			frmProductInfo1 info1 = (frmProductInfo1)Get(frm, "m_frmProductInfo1");
+			Button property = (Button)Get(info1, "btnProperty");
+			Answer(() => ((Button)Get(info1, "btnSelectCategory")).PerformClick(), "衬衫");
+			Assert.False(property.Visible);
+			Answer(() => ((Button)Get(info1, "btnSelectCategory")).PerformClick(), "T恤");
+			Assert.True(property.Visible);
+		}
+
+		[Fact]
 		public void MissingInputIsRefusedOnItsTab()
 		{
 			frmBatchDataImport frm = OpenScreen(null);
@@ -241,6 +288,9 @@ namespace EShopAssistant.Tests
 			Assert.Equal("", count.Text + ((TextBox)Get(log, "txtLog")).Text);
 			log.AddUpshelfInfo(info, "");
 			Assert.Equal("记录数:1条;已上架成功:1条;已上传失败:0条", count.Text);
+			// the name of an uploaded row (no address yet) opens nothing
+			Control name = (Control)Get(((RenveRix.Control.LORVATECGrid)Get(log, "m_ContextGrid"))[1, 2], "Control");
+			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(name, new object[] { EventArgs.Empty });
 		}
 	}
 }

@@ -37,6 +37,9 @@ namespace EShopAssistant.Tests
 		{
 			frmTaobaoCategory frm = new frmTaobaoCategory();
 			TreeView tree = (TreeView)Field(frm, "tvCategory");
+			tree.SelectedNode = tree.Nodes[0];
+			Assert.Equal(new[] { "请选择淘宝类目!" }, Drive(() => Call(frm, "btnOK_Click")).ToArray());   // a category with children is refused
+			Assert.NotEqual(DialogResult.OK, frm.DialogResult);
 			tree.SelectedNode = tree.Nodes[0].Nodes[0];
 			Call(frm, "btnOK_Click");
 			Assert.Equal(DialogResult.OK, frm.DialogResult);

@@ -100,7 +100,10 @@ namespace RenveRix.Common
 		/// </summary>
 		public static void OpenUrl(string url)
 		{
-			Process.Start(url);
+			if (!string.IsNullOrEmpty(url))
+			{
+				Process.Start(url);
+			}
 		}
 
 		/// <summary>
