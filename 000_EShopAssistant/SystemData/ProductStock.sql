@@ -7,10 +7,10 @@ create table M_ProductList (
   ProductType text,
   StockQuantity integer,
   LimitStockQuantity integer,
-  MarketPrice real,
-  PurchasePrice real,
-  SellPrice real,
-  VipPrice real,
+  MarketPrice double,
+  PurchasePrice double,
+  SellPrice double,
+  VipPrice double,
   Remark text,
   ProductImage text,
   Attribute1 text,
@@ -205,6 +205,12 @@ insert into M_GroupDetailListInfo (GroupDetailListCode, GroupCode, Text1, Text2,
 insert into M_GroupDetailListInfo (GroupDetailListCode, GroupCode, Text1, Text2, Text3, SystemUse, Pos, Remark) values ('BigAttribute3', 'AttributeList', '使用说明', '', '', '1', 23, '');
 insert into M_GroupDetailListInfo (GroupDetailListCode, GroupCode, Text1, Text2, Text3, SystemUse, Pos, Remark) values ('BigAttribute4', 'AttributeList', '注意事项', '', '', '1', 24, '');
 insert into M_GroupDetailListInfo (GroupDetailListCode, GroupCode, Text1, Text2, Text3, SystemUse, Pos, Remark) values ('BigAttribute5', 'AttributeList', '详细介绍', '', '', '1', 25, '');
+-- 本地商品类目:编号为 5 位数字(CategoryList.GetCategoryCode 按此续号),顶级类目的上级为 '0'
+insert into M_CategoryList (CategoryCode, CategoryName, ParentCategoryCode, Pos) values ('00001', '服装', '0', 1);
+insert into M_CategoryList (CategoryCode, CategoryName, ParentCategoryCode, Pos) values ('00002', '女装', '00001', 2);
+insert into M_CategoryList (CategoryCode, CategoryName, ParentCategoryCode, Pos) values ('00003', '男装', '00001', 3);
+insert into M_CategoryList (CategoryCode, CategoryName, ParentCategoryCode, Pos) values ('00004', '数码', '0', 4);
+insert into M_CategoryList (CategoryCode, CategoryName, ParentCategoryCode, Pos) values ('00005', '手机', '00004', 5);
 -- 各商品类型的参数名称先取缺省名称
 insert into M_AttributeList (TypeCode, AttributeCode, CustomText)
   select T.GroupDetailListCode, A.GroupDetailListCode, A.Text1 from M_GroupDetailListInfo T, M_GroupDetailListInfo A

@@ -35,6 +35,7 @@ namespace EShopAssistant
 			this.tabMain.TabPages.Add(new EShopAssistantCommon.ChildTabPage(new EShopAssistantBatchDataImport.frmBatchDataImport(), "批量上传商品"));
 			this.mnuMain = new MainMenu();
 			MenuItem mnuData = this.mnuMain.MenuItems.Add("数据");
+			mnuData.MenuItems.Add("导入CSV文件到库存商品", new EventHandler(this.mnuImportCsv_Click));
 			mnuData.MenuItems.Add("批量更新库存商品", new EventHandler(this.mnuBatchUpdate_Click));
 			this.Menu = this.mnuMain;
 		}
@@ -113,6 +114,32 @@ namespace EShopAssistant
 				}
 				this.SetNowUserLogin(control, login);
 			}
+		}
+
+		/// <summary>
+		/// 导入上传数据文件(CSV)到库存商品(M_StockProductList)
+		/// </summary>
+		private void mnuImportCsv_Click(object sender, EventArgs e)
+		{
+			OpenFileDialog dlg = new OpenFileDialog();
+			dlg.Filter = "CSV文件(*.csv)|*.csv|所有文件(*.*)|*.*";
+			if (dlg.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			EShopAssistantAction.ImportCsvFile importCsvFile = new EShopAssistantAction.ImportCsvFile();
+			importCsvFile.FileName = dlg.FileName;
+			try
+			{
+				importCsvFile.ImportData();
+			}
+			catch (Exception ex)
+			{
+				EShopAssistantAction.Util.WriteLog(ex.ToString());
+				EShopAssistantAction.Util.ShowWarnMessage("导入失败,请选择正确的数据文件!");
+				return;
+			}
+			EShopAssistantAction.Util.ShowOKMessage("导入成功!");
 		}
 
 		/// <summary>

@@ -114,8 +114,7 @@ namespace EShopAssistantAction
 
                 newRow["UpshelfFailure"] = "";
                 newRow["UpdateDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                // ShopCategoryID gets column 0, the same field as Title.
-                newRow["ShopCategoryID"] = srcDataList.Rows[i][0].ToString(); ;
+                newRow["ShopCategoryID"] = "";
                 newRow["ShopID"] = "";
                 this.m_DataList.Rows.Add(newRow);
             }

@@ -69,8 +69,7 @@ namespace EShopAssistant.Tests
 			Assert.True(list.IfExistChildCategory("00009"));
 			Assert.False(list.IfExistChildCategory("00010"));
 			DataTable roots = list.GetCategoryList("0");
-			Assert.Equal(1, roots.Rows.Count);
-			Assert.Equal("00009", roots.Rows[0]["CategoryCode"].ToString());
+			Assert.Equal(new[] { "00001", "00004", "00009" }, Array.ConvertAll(roots.Select(), r => r["CategoryCode"].ToString()));   // two shipped
 		}
 
 		[Fact]
@@ -157,6 +156,7 @@ namespace EShopAssistant.Tests
 			Assert.Equal("说明,含逗号", dt.Rows[0]["Remark"].ToString());
 			Assert.Equal("a.jpg", dt.Rows[0]["ImageFileName"].ToString());
 			Assert.NotEqual("", dt.Rows[0]["ProductID"].ToString());
+			Assert.Equal("", dt.Rows[0]["ShopCategoryID"].ToString());
 		}
 
 		[Fact]

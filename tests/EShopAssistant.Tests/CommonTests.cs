@@ -203,6 +203,22 @@ namespace EShopAssistant.Tests
 			main.Close();
 		}
 
+		[Fact]
+		public void MainWindow_ImportsACsvFileIntoStockAndRefusesAWrongOne()
+		{
+			string good = Path.Combine(Path.GetTempPath(), "import_" + Guid.NewGuid().ToString("N") + ".csv"), wrong = good + ".txt";
+			File.WriteAllText(good, "标题\r\n甲" + new string('\t', 25) + "\r\n乙" + new string('\t', 25) + "\r\n丙" + new string('\t', 25) + "\r\n", System.Text.Encoding.Unicode);
+			File.WriteAllText(wrong, "标题\r\n甲\t乙\r\n", System.Text.Encoding.Unicode);
+			EShopAssistant.frmMain main = new EShopAssistant.frmMain();
+			main.Show();
+			MenuItem import = main.mnuMain.MenuItems[0].MenuItems[0];
+			Assert.Equal(new[] { "导入成功!" }, Drive(() => import.PerformClick(), good).ToArray());
+			Assert.Equal(new[] { "导入失败,请选择正确的数据文件!" }, Drive(() => import.PerformClick(), wrong).ToArray());
+			DataTable stock = new EShopAssistantAction.StockProductList().GetStockProductList(new EShopAssistantAction.Object.O_StockProductCondition());
+			Assert.Equal(new[] { "甲", "乙", "丙" }, Array.ConvertAll(stock.Select(), r => r["Title"].ToString()));
+			main.Close();
+		}
+
 		static int Rows(string table)
 		{
 			return CommonGlobal.GetDBOperator().Query("select * from " + table).Tables[0].Rows.Count;
@@ -220,8 +236,8 @@ namespace EShopAssistant.Tests
 			return System.Text.RegularExpressions.Regex.Match(text, pattern).Groups[1].Value;
 		}
 
-		// Runs the action; message boxes it opens are closed and their text returned.
-		static List<string> Drive(Action action)
+		// Runs the action; message boxes it opens are closed and their text returned, a file dialog opens the given file.
+		static List<string> Drive(Action action, string file = null)
 		{
 			List<string> messages = new List<string>();
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
@@ -232,6 +248,11 @@ namespace EShopAssistant.Tests
 				{
 					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 					if (text != null && f.Visible) { messages.Add((string)text.GetValue(f)); f.Close(); }
+					if (file == null || f.GetType().Name != "DialogForm" || !f.Visible) continue;
+					foreach (Control c in f.Controls)
+						if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = file;
+					foreach (Control c in f.Controls) if (c.Text == "Open") ((Button)c).PerformClick();
+					file = null;
 				}
 			};
 			timer.Start();

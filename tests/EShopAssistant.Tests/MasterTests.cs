@@ -25,9 +25,7 @@ namespace EShopAssistant.Tests
 		[Fact]
 		public void ProductListSearchesSelectsAllDeletesTheCheckedAndOpensTheEditor()
 		{
-			AddCategory("00001", "服装", "0");
-			AddCategory("00002", "T恤", "00001");
-			AddCategory("00003", "数码", "0");
+			// the shipped categories: 服装 00001 (女装 00002, 男装 00003), 数码 00004 (手机 00005)
 			AddProduct("P1", "红色T恤", "00002");
 			AddProduct("P2", "白色T恤", "00002");
 			AddProduct("P3", "T恤印花机", "00003");
@@ -43,7 +41,7 @@ namespace EShopAssistant.Tests
 				Assert.Equal(4, grid.RowsCount);
 
 				Drive(delegate { Call(list, "llSelectCategory_LinkClicked"); }, delegate(Form f) { PickCategory(f, "00002"); });
-				Assert.Equal("T恤", ((TextBox)Field(list, "txtCategoryName")).Text);
+				Assert.Equal("女装", ((TextBox)Field(list, "txtCategoryName")).Text);
 				Call(list, "btnSearch_Click");
 				Assert.Equal(3, grid.RowsCount);
 
@@ -65,7 +63,6 @@ namespace EShopAssistant.Tests
 		[Fact]
 		public void ProductEditorRefusesAnEmptyNameAndAddsEditsAndDeletesAProduct()
 		{
-			AddCategory("00001", "服装", "0");
 			frmProductInfo editor = new frmProductInfo();
 			editor.Show();
 			Assert.Equal(new[] { "商品名称不能为空" }, Drive(delegate { Call(editor, "btnSave_Click"); }, null));
@@ -74,7 +71,7 @@ namespace EShopAssistant.Tests
 			Text(editor, "txtProductName").Text = "羊毛衫";
 			Text(editor, "txtStockQuantity").Text = "12";
 			Text(editor, "txtLimitStockQuantity").Text = "3";
-			Text(editor, "txtSellPrice").Text = "99.5";
+			Text(editor, "txtSellPrice").Text = "9.9";
 			Text(editor, "txtBigAttribute5").Text = "详细介绍文字";
 			Drive(delegate { Call(editor, "llSelectCategory_LinkClicked"); }, delegate(Form f) { PickCategory(f, "00001"); });
 			Grid grid = (Grid)Field(editor, "m_AttributeGrid");
@@ -102,6 +99,7 @@ namespace EShopAssistant.Tests
 			Assert.Equal(12, saved.StockQuantity);
 			Assert.Equal(3, saved.LimitStockQuantity);
 			Assert.Equal("00001", saved.CategoryCode);
+			Assert.Equal(9.9, saved.SellPrice);   // kept when saved again
 
 			Drive(delegate { Call(reopened, "btnDelete_Click"); }, null);
 			Assert.False(Exists(id));
@@ -186,13 +184,6 @@ namespace EShopAssistant.Tests
 				if (found != null) return found;
 			}
 			return null;
-		}
-
-		static void AddCategory(string code, string name, string parent)
-		{
-			O_CategoryInfo category = new O_CategoryInfo();
-			category.CategoryCode = code; category.CategoryName = name; category.ParentCategoryCode = parent;
-			new ObjectManage().InsertObject(category);
 		}
 
 		static void AddProduct(string id, string name, string category)
