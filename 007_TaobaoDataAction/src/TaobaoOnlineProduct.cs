@@ -462,7 +462,7 @@ namespace TaobaoDataAction
                 Send.Append("<goods>");
                     Send.Append("<approveStatus>"+_O_SellProductInfo.UpShelfType.ToString()+"</approveStatus>");
                     Send.Append("<auctionType>"+_O_SellProductInfo.TradeType+"</auctionType>");//出售类型
-                    Send.Append("<autoRepost>" + _O_SellProductInfo.AutoUpShelf.ToString().ToLower()+ "</autoRepost>");//是否循环上架
+                    Send.Append("<autoRepost>" + (_O_SellProductInfo.AutoUpShelf=="A"?"true":"false")+ "</autoRepost>");//是否循环上架
                     Send.Append("<bulkPrice>0</bulkPrice>");//一口价,不用管
                     Send.Append("<bulkSaleQuantity>0</bulkSaleQuantity>"); //一口价个数,不用管
                     Send.Append("<category>"+_O_SellProductInfo.WebsiteCategory+"</category>");//二级目录

@@ -162,6 +162,7 @@ namespace TaobaoSite
 			ApplyForm(changed, req);
 			string error = Check(changed);
 			if (error != "") return FormPage("编辑宝贝", changed, action, error);
+			if (changed["_fma.publi._0.b"] != "") changed["t"] = changed["_fma.publi._0.b"];
 			item.F = changed.F;
 			SyncFeatured(item);
 			return Page("编辑宝贝", "<div class=\"ok\">宝贝修改成功</div><a href=\"" + item.Url + "\">" + H(item.Title) + "</a>");

@@ -87,6 +87,7 @@ namespace EShopAssistant.Tests
 			Assert.Equal("新款韩版印花真丝连衣裙 NEW", info.Title);
 			Assert.Equal("<p>韩版印花真丝连衣裙，质量保证，欢迎选购。</p><p>包邮</p>", info.Remark);
 			Assert.Equal(179m, decimal.Parse(info.OldPrice));
+			Assert.Equal(179m, decimal.Parse(info.Price));
 			Assert.Equal("5", info.PostFreight);
 			Assert.Equal("15", info.ExpressFreight);
 			Assert.Equal("20", info.EMSFreight);
@@ -137,7 +138,7 @@ namespace EShopAssistant.Tests
 		}
 
 		[Fact]
-		public void ItemsPublishedByTheAssistantServiceKeepTheirShopCategoryAndUpShelfTime()
+		public void ItemsPublishedByTheAssistantServiceKeepTheirShopCategoryUpShelfTimeAndAutoRelist()
 		{
 			TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
 			TaobaoOnlineProduct online = new TaobaoOnlineProduct();
@@ -147,15 +148,15 @@ namespace EShopAssistant.Tests
 			string error;
 			O_SellProductInfo later = NewListing("定时上架的宝贝", ImageFile(new byte[] { 1 }));
 			later.StoreCategory = seller.Cats[1].Id.ToString();
-			later.UpShelfType = "1"; later.UpShelfDate = start.ToString("yyyy-MM-dd"); later.UpShelfHour = "9"; later.UpShelfMinute = "5";
+			later.AutoUpShelf = "A"; later.UpShelfType = "1"; later.UpShelfDate = start.ToString("yyyy-MM-dd"); later.UpShelfHour = "9"; later.UpShelfMinute = "5";
 			online.NewProduct(later, SiteFixture.SellerName, out error);
 			O_SellProductInfo now = NewListing("立刻上架的宝贝", ImageFile(new byte[] { 1 }));
-			now.StoreCategory = seller.Cats[2].Id.ToString();
+			now.StoreCategory = seller.Cats[2].Id.ToString(); now.AutoUpShelf = "";
 			online.NewProduct(now, SiteFixture.SellerName, out error);
 
 			TaobaoSite.Item a = seller.Items.Find(i => i.Title == "定时上架的宝贝"), b = seller.Items.Find(i => i.Title == "立刻上架的宝贝");
-			Assert.Equal(new object[] { later.StoreCategory, false, start }, new object[] { a["_fma.publi._0.sho"], a.OnSale, a.Listed });
-			Assert.Equal(new object[] { now.StoreCategory, true }, new object[] { b["_fma.publi._0.sho"], b.OnSale });
+			Assert.Equal(new object[] { later.StoreCategory, false, start, "A" }, new object[] { a["_fma.publi._0.sho"], a.OnSale, a.Listed, a["_fma.publi._0.r"] });
+			Assert.Equal(new object[] { now.StoreCategory, true, "" }, new object[] { b["_fma.publi._0.sho"], b.OnSale, b["_fma.publi._0.r"] });
 		}
 
 		[Fact]
