@@ -74,6 +74,7 @@ namespace EShopAssistantAction
             // The indexer arguments give the row and column range read from the file; the code
             // below reads source columns by position, from 0 to 25.
             DataTable srcDataList = csv[2, -1, 1, -1];
+            this.m_DataList.Rows.Clear();
             for (int i = 0; i < srcDataList.Rows.Count; i++)
             {
                 DataRow newRow = this.m_DataList.NewRow();

@@ -54,7 +54,7 @@ namespace EShopAssistantAction
             }
             catch
             {
-                Set.PrintScale = 0;
+                Set.PrintScale = 1;
             }
         }
 

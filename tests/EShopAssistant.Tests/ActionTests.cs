@@ -51,6 +51,26 @@ namespace EShopAssistant.Tests
 			Assert.False(m.QueryObject(read));
 		}
 
+		class BlankProduct : O_LocalProductInfo
+		{
+			public BlankProduct(bool baseInit)
+			{
+				if (baseInit) Init(); else InitData();
+			}
+		}
+
+		[Fact]
+		public void LocalProductInitBlanksItsTextFields()
+		{
+			foreach (bool baseInit in new[] { false, true })
+			{
+				BlankProduct p = new BlankProduct(baseInit);
+				Assert.Equal("", p.ProductName);
+				Assert.Equal("", p.UpdateDate);
+				Assert.Equal(0, p.StockQuantity);
+			}
+		}
+
 		[Fact]
 		public void CategoriesGiveNamesChildrenAndTheNextCode()
 		{

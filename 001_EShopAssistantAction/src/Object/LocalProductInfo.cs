@@ -21,18 +21,16 @@ namespace EShopAssistantAction.Object
         }
 
         /// <summary>
-        /// Writes "" through reflection to every writable public property of the runtime type,
-        /// including those of subclasses.
+        /// Writes "" through reflection to every writable public string property of the runtime
+        /// type, including those of subclasses.
         /// </summary>
         protected void Init()
         {
             System.Reflection.PropertyInfo[] p = this.GetType().GetProperties();
             for (int i = 0; i < p.Length; i++)
             {
-                if (p[i].CanWrite)
+                if (p[i].CanWrite && p[i].PropertyType == typeof(string))
                 {
-                    // SetValue with a string throws ArgumentException on a non-string property, so
-                    // calling this on O_LocalProductInfo fails at its int or double members.
                     p[i].SetValue(this, "", null);
                 }
             }
@@ -131,17 +129,16 @@ namespace EShopAssistantAction.Object
         }
 
         /// <summary>
-        /// The same reflection pass as Init in the base class, with the same limit: only string
-        /// properties accept "".
+        /// The same reflection pass as Init in the base class: only string properties get "".
         /// </summary>
         protected void InitData()
         {
             System.Reflection.PropertyInfo[] p = this.GetType().GetProperties();
             for (int i = 0; i < p.Length; i++)
             {
-                // Properties with no setter are skipped; the rest get "" whatever their declared
-                // type.
-                if (p[i].CanWrite)
+                // Properties with no setter are skipped, and so are the int and double ones, which
+                // keep their value.
+                if (p[i].CanWrite && p[i].PropertyType == typeof(string))
                 {
                     p[i].SetValue(this, "", null);
                 }
