@@ -201,9 +201,11 @@ namespace EShopAssistantPrint
                     printScale = PrintScale;
                 }
 
+                StringFormat format = new StringFormat(StringFormatFlags.NoClip);
                 for (int i = 0; i < m_ExpressTemplate.ItemList.Count; i++)
                 {
                     O_Item item = (O_Item)(m_ExpressTemplate.ItemList[i]);
+                    SolidBrush brush = new SolidBrush(item.ShowColor);
                     // On the first page of the first run, X and Y are multiplied by 1.15 and 1.35, so
                     // X=100 becomes 115 and Y=100 becomes 135. The result is stored back into the
                     // template item, so later pages and later runs reuse it.
@@ -219,16 +221,16 @@ namespace EShopAssistantPrint
                             g.DrawString(
                                 PrintItemList.Rows[CurrentIndex][item.Field].ToString(),
                                 item.NowFont,
-                                new SolidBrush(item.ShowColor),
-                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
+                                brush,
+                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), format);
                         }
                         else if (m_CustomItemList.Columns.Contains(item.Field))
                         {
                             g.DrawString(
                                 m_CustomItemList.Rows[0][item.Field].ToString(),
                                 item.NowFont,
-                                new SolidBrush(item.ShowColor),
-                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
+                                brush,
+                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), format);
                         }
                     }
                     else
@@ -238,19 +240,21 @@ namespace EShopAssistantPrint
                             g.DrawString(
                                 PrintItemList.Rows[CurrentIndex][item.Field].ToString(),
                                 item.NowFont,
-                                  new SolidBrush(item.ShowColor),
-                                  new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
+                                  brush,
+                                  new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), format);
                         }
                         else if (m_CustomItemList.Columns.Contains(item.Field))
                         {
                             g.DrawString(
                                 m_CustomItemList.Rows[0][item.Field].ToString(),
                                 item.NowFont,
-                                new SolidBrush(item.ShowColor),
-                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), new StringFormat(StringFormatFlags.NoClip));
+                                brush,
+                                new RectangleF((x + item.X + PrintLeft) * printScale, (y + item.Y + PrintTop) * printScale, item.Width, item.Height), format);
                         }
                     }
+                    brush.Dispose();
                 }
+                format.Dispose();
 
                 m_Scaled = true;
                 CurrentTop += tmp;

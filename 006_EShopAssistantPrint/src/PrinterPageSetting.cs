@@ -217,6 +217,7 @@ namespace EShopAssistantPrint
                 {
                     PrintView=false;
                 }
+                ppd.Dispose();
             }
             catch (InvalidPrinterException)
             {

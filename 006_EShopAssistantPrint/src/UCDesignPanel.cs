@@ -22,6 +22,11 @@ namespace EShopAssistantPrint
         /// </summary>
         private O_ExpressTemplate m_ExpressTemplate;
 
+        /// <summary>
+        /// 从文件加载的背景图片
+        /// </summary>
+        private Image m_FileImage;
+
         public UCDesignPanel()
 		{
 			// 该调用是 Windows.Forms 窗体设计器所必需的。
@@ -73,7 +78,12 @@ namespace EShopAssistantPrint
         /// <param name="fileName">图片文件名称</param>
         public void SetBackgroundImage(string fileName)
         {
-            this.BackgroundImage = Image.FromFile(fileName);
+            Image oldImage = m_FileImage;
+            this.BackgroundImage = m_FileImage = Image.FromFile(fileName);
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
         }
 
         /// <summary>
@@ -182,7 +192,9 @@ namespace EShopAssistantPrint
                 }
                 if (!flag)
                 {
+                    Control removed = this.Controls[i];
                     this.Controls.RemoveAt(i);
+                    removed.Dispose();
                 }
             }
 
@@ -206,6 +218,15 @@ namespace EShopAssistantPrint
         public void Clear()
         {
             this.BackgroundImage = null;
+            if (m_FileImage != null)
+            {
+                m_FileImage.Dispose();
+                m_FileImage = null;
+            }
+            for (int i = this.Controls.Count - 1; i >= 0; i--)
+            {
+                this.Controls[i].Dispose();
+            }
             this.Controls.Clear();
         }
 
