@@ -296,6 +296,7 @@ namespace EShopAssistantMaster
                 // so both must be set together.
                 this.txtCategoryName.Tag = frmSelectCategory.CategoryCode;
             }
+            frmSelectCategory.Dispose();
         }
         /// <summary>
         /// 获得商品参数对象

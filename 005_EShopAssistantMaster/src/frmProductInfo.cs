@@ -961,13 +961,14 @@ namespace EShopAssistantMaster
                         oProductInfo.ProductID = m_ProductID;
                         new ObjectManage().DeleteObject(oProductInfo);
                         // Marked as changed before closing so the change is recorded. On failure
-                        // the form stays open and the error is only logged.
+                        // the form stays open and the error is logged and reported.
                         m_UpdateData = true;
                         this.Close();
                     }
                     catch (Exception ex)
                     {
                         Util.WriteLog(ex.ToString());
+                        Util.ShowWarnMessage("删除失败!");
                     }
                     finally
                     {
@@ -994,7 +995,12 @@ namespace EShopAssistantMaster
             if (System.IO.File.Exists(fileName))
             {
                 pbProductImage.Tag = fileName;
+                System.Drawing.Image oldImage = pbProductImage.Image;
                 pbProductImage.Image = System.Drawing.Image.FromFile(fileName);
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
             }
         }
         private void lblSelectImage_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -1020,6 +1026,7 @@ namespace EShopAssistantMaster
                 txtCategoryName.Text = oSelectProductType.CategoryName;
                 txtCategoryName.Tag = oSelectProductType.CategoryCode;
             }
+            oSelectProductType.Dispose();
         }
   
     }
