@@ -50,20 +50,19 @@ namespace TaobaoDataAction
 		private void Parse()
 		{
 			this.m_NowFormControl = new FormControl();
-			// The name pattern needs a character after the closing quote. For example, `name="a" `
-			// gives "a", but a name that ends right at the '>' is not found.
-			this.m_NowFormControl.Name = ParseContext.GetKeyWord(this.m_ControlTag, "name=.(?<KeyWord>.+?). ", "KeyWord");
+			// The name ends at its closing quote followed by a space, a '/' or the '>'.
+			this.m_NowFormControl.Name = ParseContext.GetKeyWord(this.m_ControlTag, "name=.(?<KeyWord>.+?).[\\s/>]", "KeyWord");
 			// This finds "value" anywhere in the tag, in any case. The pattern below is
 			// case-sensitive and stops at the first double quote.
 			if(this.m_ControlTag.ToLower().IndexOf("value") != -1)
 			{
-				this.m_NowFormControl.ControlValue = ParseContext.GetKeyWord(this.m_ControlTag, "value=.(?<KeyWord>.+?)\"", "KeyWord");
+				this.m_NowFormControl.ControlValue = ParseContext.GetKeyWord(this.m_ControlTag, "value=.(?<KeyWord>.*?)\"", "KeyWord");
 			}
 			else
 			{
 				this.m_NowFormControl.ControlValue = "";
 			}
-			this.m_NowFormControl.Type = ParseContext.GetKeyWord(this.m_ControlTag, "type=.(?<KeyWord>.+?). ", "KeyWord");
+			this.m_NowFormControl.Type = ParseContext.GetKeyWord(this.m_ControlTag, "type=.(?<KeyWord>.+?).[\\s/>]", "KeyWord");
 			this.m_NowFormControl.Tag = this.m_ControlTag;
 
 			// A tag containing "buynow" anywhere, even in another attribute, gets this name in

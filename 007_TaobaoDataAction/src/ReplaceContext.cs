@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Text.RegularExpressions;
 using RenveRix.Common;
 using System.Windows.Forms;
 
@@ -55,8 +56,8 @@ namespace TaobaoDataAction
 		}
 		/// <summary>
 		/// Replacements run in list order, each on the result of the one before, so an earlier one
-		/// can change text a later one would match. The regex flag is not used here; every match is
-		/// plain text.
+		/// can change text a later one would match. An entry with the regex flag "1" is a pattern;
+		/// the others are matched as plain text.
 		/// </summary>
 		public string ReplaceWord(string oldWord)
 		{
@@ -65,7 +66,14 @@ namespace TaobaoDataAction
 				O_ReplaceContext oneReplaceContext=(O_ReplaceContext)m_ReplaceContextList[i];
 				if(oneReplaceContext.OldWord!="")
 				{
-					oldWord=oldWord.Replace(oneReplaceContext.OldWord,oneReplaceContext.NewWord);
+					if(oneReplaceContext.IsRegex=="1")
+					{
+						oldWord=Regex.Replace(oldWord,oneReplaceContext.OldWord,oneReplaceContext.NewWord);
+					}
+					else
+					{
+						oldWord=oldWord.Replace(oneReplaceContext.OldWord,oneReplaceContext.NewWord);
+					}
 				}
 			}
 			return oldWord;

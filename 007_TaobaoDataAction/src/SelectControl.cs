@@ -55,13 +55,15 @@ namespace TaobaoDataAction
 			// Unlike input and textarea, this name pattern ends at a double quote rather than a
 			// following character.
 			this.m_NowFormControl.Name = ParseContext.GetKeyWord(this.m_ControlTag, "name=.(?<KeyWord>.+?)\"", "KeyWord");
+			// With no option marked selected, the first option's value is sent, as a browser does.
+			if(optionAL.Count > 0) this.m_NowFormControl.ControlValue = ParseContext.GetKeyWord(optionAL[0].ToString(), "value=.(?<KeyWord>.*?)\"", "KeyWord");
 			for(int i = 0; i < optionAL.Count; i ++)
 			{
-				// Takes the first option with "selected" anywhere in its text. With none,
-				// ControlValue stays null, so PostDataAL passes null to HtmlDecode.
+				// Takes the first option with "selected" anywhere in its text. A select without
+				// options leaves ControlValue null, so PostDataAL passes null to HtmlDecode.
 				if(optionAL[i].ToString().IndexOf("selected") != -1)
 				{
-					this.m_NowFormControl.ControlValue = ParseContext.GetKeyWord(optionAL[i].ToString(), "value=.(?<KeyWord>.+?). ", "KeyWord");
+					this.m_NowFormControl.ControlValue = ParseContext.GetKeyWord(optionAL[i].ToString(), "value=.(?<KeyWord>.*?)\"", "KeyWord");
 					break;
 				}
 			}

@@ -303,11 +303,11 @@ namespace TaobaoDataAction
                 _O_OrderInfo.RateState = DeleteOtherChar(ParseContext.GetHandleGroupResultValue(trContext, "href=.http...my.taobao.com.mytaobao.rate.+?>(?<RateState>.*?)</a>"));
                 _O_OrderInfo.RateUrl = DeleteOtherChar(ParseContext.GetHandleGroupResultValue(trContext, "href=.(?<RateUrl>http...rate.taobao.com.remarkBuyer.jhtml[^<>]+?)\""));
                 _O_OrderInfo.TradeDate = DeleteOtherChar(ParseContext.GetHandleGroupResultValue(trContext, "<td>(?<RateState>.{1,50}gray.time.+?)</span>"));
-                // The raw date text must be at least 15 characters long, or Substring throws
-                // ArgumentOutOfRangeException. The first 10 characters are taken as the date and
-                // the next 5 as the time, with a space between them. For example,
-                // "2009-05-1214:30" becomes "2009-05-12 14:30".
-                _O_OrderInfo.TradeDate = _O_OrderInfo.TradeDate.Substring(0, 10) + " " + _O_OrderInfo.TradeDate.Substring(10, 5);
+                // A raw date text of at least 15 characters has its first 10 characters taken as
+                // the date and the next 5 as the time, with a space between them. For example,
+                // "2009-05-1214:30" becomes "2009-05-12 14:30". A shorter or missing one is kept.
+                if (_O_OrderInfo.TradeDate.Length >= 15)
+                    _O_OrderInfo.TradeDate = _O_OrderInfo.TradeDate.Substring(0, 10) + " " + _O_OrderInfo.TradeDate.Substring(10, 5);
 
                 // A rating link that points only at the general rating page does not belong to
                 // this order. It is cleared so callers can treat an empty RateUrl as "nothing to

@@ -126,8 +126,8 @@ namespace TaobaoDataAction
             {
                 WriteFailureLog(_O_ProductInfo.ProductID, _O_ProductInfo.XID, "更新失败,淘宝服务器出现异常!");
                 // This allows at most three retries, for up to four posts per product. The counter
-                // lives on the instance and is reset only when the limit is reached, so retries
-                // used by one product reduce the retries left for the next.
+                // lives on the instance and is reset once the product's retries end, so each
+                // product gets its own three.
                 if (m_ReEditCount < 3)
                 {
                     Util.WriteLog("更新失败,停止30秒之后重新进行更新");
@@ -138,6 +138,7 @@ namespace TaobaoDataAction
                     // The retry is recursive and fetches the edit page again, so every field
                     // modification is reapplied to fresh form data.
                     this.EditProduct(_O_ProductInfo);
+                    m_ReEditCount = 0;
                 }
                 else
                 {
@@ -485,12 +486,11 @@ namespace TaobaoDataAction
                     Send.Append("<postageId>0</postageId>");                   
                     Send.Append("<price>" + _O_SellProductInfo.Price + "</price>");//单价
                     //商品属性
-                    string[] nowAttributeArr = _O_SellProductInfo.ProductAttribute.Split(';');
+                    string[] nowAttributeArr = _O_SellProductInfo.ProductAttribute.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     if (_O_SellProductInfo.ProductAttribute != "")
                     {
-                        // The declared array length counts every split piece, including an empty
-                        // one after a trailing ';'. Empty pieces are skipped below, so "a:1;"
-                        // declares 2 but writes 1 element.
+                        // Empty pieces, such as one after a trailing ';', are dropped by the split,
+                        // so the declared array length is the number of elements written.
                         Send.Append("<properties xmlns:q1=\"http://dataobject.tbassistant4.webservice.biz.taobao.com\" soapenc:arrayType=\"q1:GoodsProperty[" + nowAttributeArr.Length + "]\">");
                     }
                     else
@@ -611,8 +611,8 @@ namespace TaobaoDataAction
                 {
                     continue;
                 }
-                // This value is a leftover produced when the form parser misreads an input, so it
-                // is cleared before posting.
+                // This value is what the form parser once read for an empty value followed by
+                // size=, so it is cleared before posting.
                 if (_NameValue.Value == "\" size=")
                 {
                     _NameValue.Value = "";
@@ -788,9 +788,9 @@ namespace TaobaoDataAction
         /// <param name="postDataAL"></param>
         void ModifyPost(ArrayList postDataAL)
         {
-            // "-1" means leave the fee alone. IsMatch needs only one digit or dot anywhere, so
-            // "5yuan" passes and is posted as it is.
-            if (OnlineProductEditCondition .Post.Trim() != "-1" && Regex.IsMatch(OnlineProductEditCondition.Post.Trim(),@"[\d\.]+"))
+            // "-1" means leave the fee alone. Only a fee of digits and dots is posted; "5yuan"
+            // leaves the fee alone too.
+            if (OnlineProductEditCondition .Post.Trim() != "-1" && Regex.IsMatch(OnlineProductEditCondition.Post.Trim(),@"^[\d\.]+$"))
             {
                 NameValue _NameValue;
                 for (int i = 0; i < postDataAL.Count; i++)
@@ -811,7 +811,7 @@ namespace TaobaoDataAction
         /// <param name="postDataAL"></param>
         void ModifyExpress(ArrayList postDataAL)
         {
-            if (OnlineProductEditCondition.Express != null && OnlineProductEditCondition.Express.Trim() != "-1" && Regex.IsMatch(OnlineProductEditCondition.Express.Trim(), @"[\d\.]+"))
+            if (OnlineProductEditCondition.Express != null && OnlineProductEditCondition.Express.Trim() != "-1" && Regex.IsMatch(OnlineProductEditCondition.Express.Trim(), @"^[\d\.]+$"))
             {
                 NameValue _NameValue;
                 for (int i = 0; i < postDataAL.Count; i++)
@@ -833,7 +833,7 @@ namespace TaobaoDataAction
         /// <param name="postDataAL"></param>
         void ModifyEMS(ArrayList postDataAL)
         {
-            if (OnlineProductEditCondition.EMS != null && OnlineProductEditCondition.EMS.Trim() != "-1" && Regex.IsMatch(OnlineProductEditCondition.EMS.Trim(), @"[\d\.]+"))
+            if (OnlineProductEditCondition.EMS != null && OnlineProductEditCondition.EMS.Trim() != "-1" && Regex.IsMatch(OnlineProductEditCondition.EMS.Trim(), @"^[\d\.]+$"))
             {
                 NameValue _NameValue;
                 for (int i = 0; i < postDataAL.Count; i++)

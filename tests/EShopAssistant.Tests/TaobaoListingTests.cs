@@ -76,6 +76,7 @@ namespace EShopAssistant.Tests
 				ReplaceContext loaded = new ReplaceContext();
 				loaded.ReadSet();
 				Assert.Equal(2, loaded.GetReplaceContextList().Count);
+				Assert.Equal("韩版印花真丝连衣裙", loaded.ReplaceWord("韩版碎花雪纺连衣裙"));
 				O_OnlineProductEditCondition condition = new O_OnlineProductEditCondition();
 				condition.Title = "新款[title] NEW"; condition.Remark = "[Remark]<p>包邮</p>"; condition.Price = "[price]*2+1";
 				condition.Post = "5"; condition.Express = "-1"; condition.EMS = "20"; condition.Privoce = "江苏"; condition.City = "苏州";
@@ -103,6 +104,17 @@ namespace EShopAssistant.Tests
 			online.EditProduct(info, out error);
 			Assert.Equal("宝贝标题不能为空", error);
 			Assert.Equal("新款韩版印花真丝连衣裙 NEW", online.GetProductInfo(p).Title);
+		}
+
+		[Fact]
+		public void ListingFormIsReadAsABrowserPostsIt()
+		{
+			ArrayList fields = new PageFormInfo("<form name=\"mainform\"><input type=\"hidden\" value=\"\" name=\"_fma.publi._0.v\">"
+				+ "<input name=\"_fma.publi._0.t\" value=\"连衣裙\" type=\"text\"><select name=\"_fma.publi._0.pr\"><option value=\"浙江\">浙江</option>"
+				+ "<option value=\"江苏\">江苏</option></select></form>").PostDataAL;
+			ArrayList posted = new ArrayList();
+			foreach (NameValue f in fields) posted.Add(f.Name + "=" + f.Value);
+			Assert.Equal(new ArrayList { "_fma.publi._0.v=", "_fma.publi._0.t=连衣裙", "_fma.publi._0.pr=浙江" }, posted);
 		}
 
 		[Fact]
