@@ -48,7 +48,7 @@ namespace TaobaoDataAction
 		private void Parse()
 		{
 			this.m_NowFormControl = new FormControl();
-			this.m_NowFormControl.Name = ParseContext.GetKeyWord(this.m_ControlTag, "name=.(?<KeyWord>.+?). ", "KeyWord");
+			this.m_NowFormControl.Name = ParseContext.GetKeyWord(this.m_ControlTag, "name=.(?<KeyWord>.+?).[\\s/>]", "KeyWord");
 			// The value is the raw text between the tags. It is HTML-decoded later in
 			// PageFormInfo.PostDataAL.
 			this.m_NowFormControl.ControlValue = ParseContext.GetKeyWord(this.m_ControlTag, "<textarea.+?>(?<KeyWord>.*?)<.textarea>", "KeyWord");

@@ -111,10 +111,10 @@ namespace EShopAssistant.Tests
 		{
 			ArrayList fields = new PageFormInfo("<form name=\"mainform\"><input type=\"hidden\" value=\"\" name=\"_fma.publi._0.v\">"
 				+ "<input name=\"_fma.publi._0.t\" value=\"连衣裙\" type=\"text\"><select name=\"_fma.publi._0.pr\"><option value=\"浙江\">浙江</option>"
-				+ "<option value=\"江苏\">江苏</option></select></form>").PostDataAL;
+				+ "<option value=\"江苏\">江苏</option></select><textarea name=\"_fma.publi._0.d\">新 款</textarea></form>").PostDataAL;
 			ArrayList posted = new ArrayList();
 			foreach (NameValue f in fields) posted.Add(f.Name + "=" + f.Value);
-			Assert.Equal(new ArrayList { "_fma.publi._0.v=", "_fma.publi._0.t=连衣裙", "_fma.publi._0.pr=浙江" }, posted);
+			Assert.Equal(new ArrayList { "_fma.publi._0.v=", "_fma.publi._0.t=连衣裙", "_fma.publi._0.pr=浙江", "_fma.publi._0.d=新 款" }, posted);
 		}
 
 		[Fact]
