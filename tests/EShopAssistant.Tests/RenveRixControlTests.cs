@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -52,6 +53,8 @@ namespace EShopAssistant.Tests
 			box.IntegerLen = 5;
 			box.DecimalLen = 2;
 			Assert.Equal(8, box.MaxLength);
+			// The designer keeps a DecimalLen of 2: it differs from the box's initial 0.
+			Assert.True(TypeDescriptor.GetProperties(box)["DecimalLen"].ShouldSerializeValue(box));
 
 			box.Text = "12.3";
 			box.SelectionStart = box.Text.Length;
@@ -66,6 +69,10 @@ namespace EShopAssistant.Tests
 			Assert.Equal("12.34", box.Text);
 			box.Text = "1.234";
 			Assert.Equal("12.34", box.Text);
+			box.Text = "12.ab";
+			Assert.Equal("12.34", box.Text);
+			box.Text = "";
+			Assert.Equal("", box.Text);
 
 			box.DecimalLen = 0;
 			Assert.Equal(5, box.MaxLength);

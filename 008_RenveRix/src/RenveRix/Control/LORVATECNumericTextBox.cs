@@ -86,7 +86,7 @@ namespace RenveRix.Control
 		/// <summary>
 		/// 小数部分的长度
 		/// </summary>
-		[Description("小数部分的长度"),DefaultValue(2)]
+		[Description("小数部分的长度"),DefaultValue(0)]
 		public int DecimalLen
 		{
 			get
@@ -112,9 +112,9 @@ namespace RenveRix.Control
 		{
 			set
 			{
-				// A value that does not contain at least one allowed character is ignored without
-				// an error, and the old text stays.
-				if(System.Text.RegularExpressions.Regex.IsMatch(value,this.GetMatchPattern()))
+				// An empty value clears the box; any other value that does not contain at least one
+				// allowed character is ignored without an error, and the old text stays.
+				if(string.IsNullOrEmpty(value) || System.Text.RegularExpressions.Regex.IsMatch(value,this.GetMatchPattern()))
 				{
 					base.Text = value;
 				}
@@ -216,10 +216,10 @@ namespace RenveRix.Control
 
 									//获取按键后的位置
 									_textOld = this.Text.Substring(0, base.SelectionStart);
-									_textMiddle = this.Text.Substring(base.SelectionStart, this.Text.Length - base.SelectionStart);
-									// The new text is built as if the key were inserted at the
-									// caret, then parsed; if it does not parse as a number, the
-									// key is rejected.
+									_textMiddle = this.Text.Substring(base.SelectionStart + base.SelectionLength, this.Text.Length - base.SelectionStart - base.SelectionLength);
+									// The new text is built as if the key replaced the selection
+									// at the caret, then parsed; if it does not parse as a number,
+									// the key is rejected.
 									_textNew = _textOld + e.KeyChar.ToString() + _textMiddle;
 
 									//处理小数位数和方式
@@ -275,9 +275,9 @@ namespace RenveRix.Control
 					return;
 				}
 
-				// With decimals, whole numbers and numbers with up to DecimalLen characters after
+				// With decimals, whole numbers and numbers with up to DecimalLen digits after
 				// the point are kept; anything else is rolled back with the caret position kept.
-				if(this.m_DecimalLen > 0.0 && !System.Text.RegularExpressions.Regex.IsMatch(this.Text,"^\\d+$") && !System.Text.RegularExpressions.Regex.IsMatch(this.Text,"^\\d+\\..{0," + m_DecimalLen.ToString() + "}$"))
+				if(this.m_DecimalLen > 0.0 && !System.Text.RegularExpressions.Regex.IsMatch(this.Text,"^\\d+$") && !System.Text.RegularExpressions.Regex.IsMatch(this.Text,"^\\d+\\.\\d{0," + m_DecimalLen.ToString() + "}$"))
 				{
 					int _tempI = this.SelectionStart;
 					base.Text = m_OldData;
