@@ -104,9 +104,8 @@ namespace TaobaoDataAction
 				myProxy.Address = new System.Uri(this.m_ProxyUrl);	
 			}
 			myWebRequest.ContentType = "application/x-www-form-urlencoded";
-			// Length is counted in characters, while the writer below sends bytes in CodeName.
-			// Non-ASCII data encoded to more bytes than characters will not match this length.
-			myWebRequest.ContentLength = indata.Length;
+			// Length is counted in the bytes that the writer below sends in CodeName.
+			myWebRequest.ContentLength = Encoding.GetEncoding(this.m_CodeName).GetByteCount(indata);
 			myWebRequest.Method = "POST";
 			myWebRequest.Timeout = 120000;
 			myWebRequest.CookieContainer = this.m_MyCookieContainer;	
@@ -136,10 +135,9 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				// If GetRequestStream throws, sw and myStream are still null here and these Close
-				// calls throw NullReferenceException, which hides the first error.
-				sw.Close();
-				myStream.Close() ;
+				// If GetRequestStream throws, sw and myStream are still null here.
+				if(sw != null) sw.Close();
+				if(myStream != null) myStream.Close() ;
 			}
 			
 			//获取http响应对象
@@ -164,7 +162,7 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				srResponse.Close();
+				if(srResponse != null) srResponse.Close();
 				responseStream.Close();
 				myWebResponse.Close() ;
 			}
@@ -214,7 +212,7 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				myStream.Close() ;
+				if(myStream != null) myStream.Close() ;
 			}
 			
 			//获取http响应对象
@@ -330,7 +328,7 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				myStream.Close() ;
+				if(myStream != null) myStream.Close() ;
 			}
 			
 			//获取http响应对象
@@ -409,10 +407,9 @@ namespace TaobaoDataAction
 					sb.Append("Content-Disposition: form-data; name=\"");
 					sb.Append(valueStrArr[0]);
 					sb.Append("\";filename=\"");
-					// The filename header carries the full local path, while the shortened name
-					// from Util.GetFileName is never used. Every file is labelled image/pjpeg,
-					// whatever its contents.
-					sb.Append(valueStrArr[1] + "\"\r\nContent-Type: image/pjpeg\r\n\r\n");
+					// The filename header carries the short name from Util.GetFileName. Every file is
+					// labelled image/pjpeg, whatever its contents.
+					sb.Append(fileName + "\"\r\nContent-Type: image/pjpeg\r\n\r\n");
 					myStream.Write(Encoding.GetEncoding(54936).GetBytes(sb.ToString()),0 , Encoding.GetEncoding(54936).GetBytes(sb.ToString()).Length);
 					myStream.Write(postedFileBytes ,0 , postedFileBytes.Length);
 					myStream.Write(Encoding.GetEncoding(54936).GetBytes("\r\n") , 0 , Encoding.GetEncoding(54936).GetBytes("\r\n").Length);
@@ -442,7 +439,7 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				myStream.Close() ;
+				if(myStream != null) myStream.Close() ;
 			}
 			
 			//获取http响应对象
@@ -455,9 +452,7 @@ namespace TaobaoDataAction
 			try
 			{
 				responseStream = myWebResponse.GetResponseStream();	
-				// Reads the reply with CodeName, not ResponseCodeName, unlike the url-encoded
-				// post.
-				srResponse = new StreamReader(responseStream, Encoding.GetEncoding(this.m_CodeName));	
+				srResponse = new StreamReader(responseStream, Encoding.GetEncoding(this.m_ResponseCodeName));	
 				rtString = srResponse.ReadToEnd();
 			}
 			catch(Exception ee)
@@ -466,7 +461,7 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				srResponse.Close();
+				if(srResponse != null) srResponse.Close();
 				responseStream.Close();
 				myWebResponse.Close() ;
 			}
@@ -518,7 +513,7 @@ namespace TaobaoDataAction
 			}
 			finally
 			{
-				srResponse.Close();
+				if(srResponse != null) srResponse.Close();
 				responseStream.Close();
 				myWebResponse.Close() ;
 			}

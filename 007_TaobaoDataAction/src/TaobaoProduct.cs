@@ -43,7 +43,7 @@ namespace TaobaoDataAction
             {
                 return value;
             }
-            else if (url.Length > 0)
+            else if (url.Length - url.LastIndexOf("-") > 6)
             {
                 int Pos = url.LastIndexOf("-");
                 return url.Substring(Pos + 1, url.Length - Pos - 1 - 6);

@@ -103,7 +103,7 @@ namespace TaobaoDataAction
             m_NowHttpRequest.CodeName = CodeName;
 
             string postBuffer =  "TPL_username="+HtmlPage.GetFormatCodeText(m_Name, 54936);
-             postBuffer= postBuffer+ "&TPL_password="+m_Password;
+             postBuffer= postBuffer+ "&TPL_password="+HtmlPage.GetFormatCodeText(m_Password, 54936);
             postBuffer += "&pstrong=2&action=Authenticator&user_login=&event_submit_do_login=anything";
 
             try
@@ -115,6 +115,7 @@ namespace TaobaoDataAction
                     throw new Exception();
                 }
                 Logined = true;
+                if (m_LoginTimer != null) m_LoginTimer.Enabled = true;//登出时停止的自动保持登陆重新开始
 
             }
             catch (Exception err)
@@ -144,6 +145,7 @@ namespace TaobaoDataAction
                 throw err;
             }
             Logined = false;
+            if (m_LoginTimer != null) m_LoginTimer.Enabled = false;//登出后不再自动登陆
             return true;
         }
 

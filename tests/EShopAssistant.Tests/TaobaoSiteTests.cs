@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using EShopAssistantAction;
@@ -67,6 +68,38 @@ namespace EShopAssistant.Tests
 			login.Logout();
 			Assert.False(login.Logined);
 			Assert.DoesNotContain("卖家信用", session.GetPageContextByGet("http://my.taobao.com/mytaobao/home/my_taobao.jhtml"));
+
+			// the keep-alive stops at logout and starts again at the next login
+			((System.Windows.Forms.Timer)typeof(UserLogin).GetField("m_LoginTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(login)).Interval = 50;
+			for (int i = 0; i < 40; i++) { System.Windows.Forms.Application.DoEvents(); Thread.Sleep(25); }
+			Assert.False(login.Logined);
+			login.Login();
+			login.Logined = false;
+			for (int i = 0; i < 200 && !login.Logined; i++) { System.Windows.Forms.Application.DoEvents(); Thread.Sleep(25); }
+			Assert.True(login.Logined);
+			login.Logout();
+		}
+
+		[Fact]
+		public void LoginSendsAPasswordWithFormSignsAndAPostSendsChineseText()
+		{
+			m_Site.Site.AddSeller("淘宝卖家", "a&b+c=d%e");
+			Assert.True(new UserLogin("淘宝卖家", "a&b+c=d%e").Login());
+
+			HttpRequest2 request = new HttpRequest2();
+			request.CodeName = "gb2312";
+			Assert.Contains("登录成功", request.GetPageContextByPost("http://member1.taobao.com/member/login.jhtml?ssl=false", "TPL_username=淘宝卖家&TPL_password=a%26b%2Bc%3Dd%25e"));
+		}
+
+		[Fact]
+		public void APostWhenTheSiteCannotBeReachedReportsTheConnectionError()
+		{
+			IWebProxy site = WebRequest.DefaultWebProxy;
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+			HttpRequest2 request = new HttpRequest2();
+			request.CodeName = "gb2312";
+			try { Assert.Throws<WebException>(() => request.GetPageContextByPost("http://member1.taobao.com/member/login.jhtml?ssl=false", "TPL_username=tbseller")); }
+			finally { WebRequest.DefaultWebProxy = site; }
 		}
 
 		[Fact]
