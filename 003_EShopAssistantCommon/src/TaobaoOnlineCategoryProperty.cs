@@ -78,6 +78,11 @@ namespace EShopAssistantCommon
         bool m_ValueContentFinished = false;
 
         /// <summary>
+        /// 批量保存失败时的错误
+        /// </summary>
+        Exception m_SaveError;
+
+        /// <summary>
         /// 初始化
         /// </summary>
         public TaobaoOnlineCategoryProperty()
@@ -159,8 +164,13 @@ namespace EShopAssistantCommon
             {
                 // Each flag is set only at the end of its own save thread, after the batch write
                 // has been tried. The result is true only when all seven saves have run. If
-                // GetCategoryProperty finds no aliasName, no save thread starts, its flag stays
-                // false, and this stays false for this instance.
+                // GetCategoryProperty finds no aliasName, no save thread starts and it sets its
+                // flag itself. A batch write that failed is thrown here instead of being reported
+                // as finished.
+                if (m_SaveError != null)
+                {
+                    throw m_SaveError;
+                }
                 if (m_CategoryPropertyTextFinished && m_PropertyContentFinished && m_CategoryPropertyValue4Finished
                     && m_PropertyValue4Finished && m_PropertyValueRelation4Finished && m_PropertyRelationFinished
                     && m_ValueContentFinished)
@@ -192,7 +202,7 @@ namespace EShopAssistantCommon
             m_CategoryPropertyText = strResponse;
             // A response with no aliasName element is treated as having no category properties.
             // Nothing is saved, the method returns false, and m_CategoryPropertyTextFinished is
-            // never set.
+            // set here, as there is nothing to save.
             if (strResponse.IndexOf("<aliasName") != -1)
             {
                 //启动一个线程保存类目属性
@@ -201,6 +211,7 @@ namespace EShopAssistantCommon
             }
             else
             {
+                m_CategoryPropertyTextFinished = true;
                 return false;
             }
             return true;
@@ -290,9 +301,11 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
-            // This is set whether or not the batch write succeeded, so IfFinished reports
-            // completion, not success.
+            // This is set whether or not the batch write succeeded; a failed write has left its
+            // error in m_SaveError, which IfFinished throws.
             m_CategoryPropertyTextFinished = true;
         }
 
@@ -373,6 +386,8 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
             // This is set after the batch write attempt, whatever its result.
             m_PropertyContentFinished = true;
@@ -453,6 +468,8 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
             // This is set after the write attempt, whatever its result.
             m_CategoryPropertyValue4Finished = true;
@@ -524,6 +541,8 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
             // This is set after the write attempt.
             m_PropertyValue4Finished = true;
@@ -604,6 +623,8 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
             // This is set after the write attempt.
             m_PropertyValueRelation4Finished = true;
@@ -689,6 +710,8 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
             // This is set after the write attempt.
             m_PropertyRelationFinished = true;
@@ -769,6 +792,8 @@ namespace EShopAssistantCommon
             }
             catch (Exception ex)
             {
+                Util.WriteLog(ex.ToString());
+                m_SaveError = ex;
             }
             // This is set after the write attempt, which completes the set checked by IfFinished.
             m_ValueContentFinished = true;

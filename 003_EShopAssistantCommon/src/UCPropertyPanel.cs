@@ -58,6 +58,10 @@ namespace EShopAssistantCommon
 		/// </summary>
 		public void ReadCategoryProperty(string categoryID)
 		{
+			for(int i=this.Controls.Count-1;i>=0;i--)
+			{
+				this.Controls[i].Dispose();
+			}
 			this.Controls.Clear();
 			m_UCPropertyList=new System.Collections.ArrayList();
 			CategoryProperty _CategoryProperty=new CategoryProperty();
@@ -214,11 +218,10 @@ namespace EShopAssistantCommon
 			int posY=((Control)(UCSingleProperty)sender).Location.Y+((Control)(UCSingleProperty)sender).Height;
 			
 			// Walks backwards so RemoveAt does not skip the next control. A sub-picker's Tag holds
-			// the top-level picker it descends from, so a top-level sender loses its whole
-			// subtree.
+			// the picker it was opened under, so the sender loses its whole subtree.
 			for(int i=this.Controls.Count-1;i>=0;i--)
 			{
-				if(this.Controls[i].Tag==sender)
+				if(IsChildOf(this.Controls[i],sender))
 				{
 					UCSingleProperty _UCSingleProperty=(UCSingleProperty)this.Controls[i];
 					this.Controls.RemoveAt(i);
@@ -228,7 +231,7 @@ namespace EShopAssistantCommon
 
 			for(int i=m_UCPropertyList.Count-1;i>=0;i--)
 			{
-				if(sender==((Control)m_UCPropertyList[i]).Tag)
+				if(IsChildOf((Control)m_UCPropertyList[i],sender))
 				{
 					m_UCPropertyList.RemoveAt(i);
 				}
@@ -255,14 +258,7 @@ namespace EShopAssistantCommon
 				// Sub-pickers are never required, so CheckData never stops on them.
 				_UCSingleProperty.IsRequire=false;
 				_UCSingleProperty.Level=((UCSingleProperty)sender).Level+1;
-				if(((Control)(UCSingleProperty)sender).Tag!=null)
-				{
-					_UCSingleProperty.Tag=((Control)(UCSingleProperty)sender).Tag;
-				}
-				else
-				{
-					_UCSingleProperty.Tag=sender;
-				}
+				_UCSingleProperty.Tag=sender;
 
 				DataTable PropertyValueTable=_CategoryProperty.GetPropertyValueList(PropertyID);
 				for(int j=0;j<PropertyValueTable.Rows.Count;j++)
@@ -281,6 +277,21 @@ namespace EShopAssistantCommon
 
 			RefreshPosition();
 
+		}
+
+		/// <summary>
+		/// Whether the picker hangs under parent, following the Tags up to a top-level picker.
+		/// </summary>
+		private bool IsChildOf(Control control,object parent)
+		{
+			for(object tag=control.Tag;tag!=null;tag=((Control)tag).Tag)
+			{
+				if(tag==parent)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 

@@ -158,7 +158,13 @@ namespace EShopAssistantCommon
                 OnWindowThread(delegate { this.lblStatusInfo.Text = "完成"; });
                 OnWindowThread(delegate { this.Close(); });
             }
-            catch { }
+            catch (ThreadAbortException) { }
+            catch (Exception ex)
+            {
+                // A failed request or save is shown, and the window closes instead of staying
+                // half-finished.
+                OnWindowThread(delegate { MessageBox.Show("类目属性获取失败:" + ex.Message); this.Close(); });
+            }
         }
 
         /// <summary>

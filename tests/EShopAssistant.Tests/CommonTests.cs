@@ -92,7 +92,43 @@ namespace EShopAssistant.Tests
 			Call(again, "btnOK_Click");
 			Assert.Equal(frm.PropertyValue, again.PropertyValue);
 			Assert.Equal(frm.PropertyText, again.PropertyText);
+
+			// N95 brings in its own sub-attribute, which goes again when 型号 changes to N73
+			CommonGlobal.GetDBOperator().Exec("insert into TbPropertyRelation (ChildrenPropertyId,PropertyId,Status,ValueId) values (1627207,20001,'0',3102)");
+			UCPropertyPanel againPanel = (UCPropertyPanel)Field(again, "ucPropertyPanel");
+			UCSingleProperty model = (UCSingleProperty)Pickers(againPanel)[1];
+			model.SetPropertyValue("20001:3101");
+			model.SetPropertyValue("20001:3102");
+			Assert.Equal(4, Pickers(againPanel).Count);
+			model.SetPropertyValue("20001:3101");
+			Assert.Equal(3, Pickers(againPanel).Count);
+			Assert.Equal(3, againPanel.Controls.Count);
 			again.Close();
+		}
+
+		[Fact]
+		public void PropertyDownload_FinishesOnlyWhenSaved()
+		{
+			CommonGlobal.NowUserLogin = m_Site.Login();
+			// a table the download cannot write: the progress window says so instead of closing as done
+			CommonGlobal.GetDBOperator().Exec("alter table TbPropertyValueRelation rename to Gone");
+			frmTaobaoCategoryProperty frm = new frmTaobaoCategoryProperty();
+			frm.CategoryID = "1512";
+			List<string> messages = Drive(() => frm.Show());
+			frm.Close();
+			Assert.Single(messages);
+			Assert.StartsWith("类目属性获取失败:", messages[0]);
+			CommonGlobal.GetDBOperator().Exec("alter table Gone rename to TbPropertyValueRelation");
+
+			// each of the seven saves: a failed write is not reported as finished
+			foreach (string table in new[] { "TbCategoryProperty", "TbPropertyContent", "TbCategoryPropertyValue", "TbValueContent", "TbPropertyValue", "TbPropertyValueRelation", "TbPropertyRelation" })
+			{
+				CommonGlobal.GetDBOperator().Exec("alter table " + table + " rename to Gone");
+				Assert.ThrowsAny<Exception>(() => Saved(Download("1512")));
+				CommonGlobal.GetDBOperator().Exec("alter table Gone rename to " + table);
+			}
+			// a category without attributes finishes
+			Assert.True(Saved(Download("1102")));
 		}
 
 		[Fact]
@@ -217,6 +253,22 @@ namespace EShopAssistant.Tests
 			DataTable stock = new EShopAssistantAction.StockProductList().GetStockProductList(new EShopAssistantAction.Object.O_StockProductCondition());
 			Assert.Equal(new[] { "甲", "乙", "丙" }, Array.ConvertAll(stock.Select(), r => r["Title"].ToString()));
 			main.Close();
+		}
+
+		static TaobaoOnlineCategoryProperty Download(string categoryID)
+		{
+			TaobaoOnlineCategoryProperty download = new TaobaoOnlineCategoryProperty();
+			download.NowUserLogin = CommonGlobal.NowUserLogin;
+			download.CategoryID = categoryID;
+			download.GetPropertyInfo();
+			return download;
+		}
+
+		// Waits up to 10 s for the download's saves; IfFinished throws a failed one.
+		static bool Saved(TaobaoOnlineCategoryProperty download)
+		{
+			for (int i = 0; i < 100 && !download.IfFinished; i++) Thread.Sleep(100);
+			return download.IfFinished;
 		}
 
 		static int Rows(string table)
