@@ -189,6 +189,7 @@ namespace EShopAssistantData
                 {
                     txtAttributeText.Text = frmTaobaoCategoryProperty.PropertyText;
                     txtAttributeText.Tag = frmTaobaoCategoryProperty.PropertyValue;
+                    btnSelectAttribute.Visible = true;
                 }
                 else
                 {

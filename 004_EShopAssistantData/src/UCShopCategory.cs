@@ -103,6 +103,11 @@ namespace EShopAssistantData
 
                 System.Collections.ArrayList categoryList = TaobaoStoreCategory.GetTaoBaoCategoryByUrl(url);
 
+				// The list is fetched on this background thread; the combo is filled on the
+				// panel's own thread. A panel closed while the fetch ran is left alone.
+				if (this.IsDisposed) return;
+				this.Invoke(new MethodInvoker(delegate
+				{
 				// A failed fetch leaves the combo untouched, since it is cleared only after the
 				// list arrives.
 				cmbCategory.Items.Clear();
@@ -119,6 +124,7 @@ namespace EShopAssistantData
 				{
 					this.cmbCategory.SelectedIndex = 0;
 				}
+				}));
 			}
 			catch(System.Exception e)
 			{

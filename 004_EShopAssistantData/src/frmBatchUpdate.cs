@@ -160,7 +160,8 @@ namespace EShopAssistantData
         private void lbItemList_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             // Clearing first keeps exactly one handler in the panel, which btnSave_Click reads as
-            // Controls[0].
+            // Controls[0]; the old handler is disposed, not just removed.
+            if (ContextPanel.Controls.Count > 0) ContextPanel.Controls[0].Dispose();
             ContextPanel.Controls.Clear();
             O_BatchItem childItem = (O_BatchItem)lbItemList.Items[lbItemList.SelectedIndex];
             // Type.GetType returns null for a name it cannot resolve, and CreateInstance then

@@ -132,7 +132,11 @@ namespace EShopAssistant.Tests
 			m_Site.Reset();
 			EShopAssistantCommon.Global.NowUserLogin = new TaobaoDataAction.UserLogin(SiteFixture.SellerName, SiteFixture.SellerPassword);
 			ComboBox combo = (ComboBox)Field(Select("店铺类目"), "cmbCategory");
+			// the list is fetched in the background but put into the combo on the window's thread
+			int filledOn = 0;
+			combo.SelectedIndexChanged += delegate { filledOn = System.Threading.Thread.CurrentThread.ManagedThreadId; };
 			for (DateTime end = DateTime.Now.AddSeconds(20); combo.Items.Count == 0 && DateTime.Now < end; ) Application.DoEvents();
+			Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, filledOn);
 
 			combo.SelectedItem = "服装";
 			Assert.Equal(new[] { "不能选择店铺大类目,请选择该类目下面的小分类!", "保存成功!" }, Save());
