@@ -210,13 +210,13 @@ namespace EShopAssistantBatchDataImport
 		#region UpshelfProduct
 		/// <summary>
 		/// Runs on the background thread; a failing file is logged and the loop moves to the next
-		/// one.
+		/// one. The button and the log are changed on the window's thread (Invoke).
 		/// </summary>
 		private void UpshelfProduct()
 		{
 			try
 			{
-				btnUpshelf.Text="上传商品中...";
+				this.Invoke(new MethodInvoker(delegate { btnUpshelf.Text="上传商品中..."; }));
 				TaobaoDataAction.TaobaoOnlineProduct _TaobaoOnlineProduct=new TaobaoDataAction.TaobaoOnlineProduct();
 
 				string strRet="";
@@ -264,6 +264,9 @@ namespace EShopAssistantBatchDataImport
 								}
 								catch(Exception exp)
 								{
+									// The error is the row's result (not the previous row's), so
+									// it is logged as a failure and kept locally.
+									strRet=exp.Message;
 									// On an internal server error, retries once with the other
 									// overload and keeps it for later rows. For example, FlagNum 1
 									// fails, the named call runs, and FlagNum becomes 2.
@@ -305,12 +308,12 @@ namespace EShopAssistantBatchDataImport
 									Thread.CurrentThread.Join(1000*3);
 								}
 							}
-							m_frmLog.AddLog(FileName+"已完成");
+							this.Invoke(new MethodInvoker(delegate { m_frmLog.AddLog(FileName+"已完成"); }));
 						}// end if(dtRow!=null)
 					}//end try
 					catch(Exception exp)
 					{
-						m_frmLog.AddLog(exp.ToString());
+						this.Invoke(new MethodInvoker(delegate { m_frmLog.AddLog(exp.ToString()); }));
 					}
 					//测试版本，暂时限制只是上传前两个文件
 					if(i == 1)
@@ -326,8 +329,11 @@ namespace EShopAssistantBatchDataImport
 			}
 			finally
 			{
+				this.Invoke(new MethodInvoker(delegate
+				{
 				btnUpshelf.Text="上传商品";
 				btnUpshelf.Tag="0";
+				}));
 			}
 		}
 		#endregion

@@ -162,11 +162,11 @@ namespace EShopAssistantBatchDataImport
         public void AddUpshelfInfo(O_SellProductInfo _O_SellProductInfo, string errorInfo)
         {
             delegateFunctionType _delegate = new delegateFunctionType(AddUpshelfInfo);
-            // Off the UI thread the call is re-posted to the form's thread and returns at once, so
-            // the row appears later, not before this method returns.
+            // Off the UI thread the call is passed to the form's thread and returns once the row is
+            // added, before the caller changes the product object for its next row.
             if (this.InvokeRequired == true)
             {
-                this.BeginInvoke(_delegate, new object[] { _O_SellProductInfo, errorInfo});
+                this.Invoke(_delegate, new object[] { _O_SellProductInfo, errorInfo});
                 return;
             }
 

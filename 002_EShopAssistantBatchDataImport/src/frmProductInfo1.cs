@@ -455,8 +455,10 @@ namespace EShopAssistantBatchDataImport
                         btnProperty.Visible = false;
                     }
                 }
+                frm.Dispose();
 
             }
+            frmCategory.Dispose();
         }
 
         private void btnProperty_Click(object sender, EventArgs e)
@@ -473,6 +475,7 @@ namespace EShopAssistantBatchDataImport
                     txtProductAttribute.Text = frm.PropertyText;
                     txtProductAttribute.Tag = frm.PropertyValue;
                 }
+                frm.Dispose();
             }
         }
     }

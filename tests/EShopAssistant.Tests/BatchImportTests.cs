@@ -205,6 +205,28 @@ namespace EShopAssistant.Tests
 		}
 
 		[Fact]
+		public void ARowFailingAfterAGoodOneIsLoggedAsFailedAndKept()
+		{
+			TaobaoDataAction.Global.ValidCode = "ZCTaobaoDataAction2008-2009";
+			frmBatchDataImport frm = OpenScreen(m_Site.Login());
+			string file = Csv("a.csv", "好行", "5", "坏行", "5"), picture = Path.Combine(m_Dir, "坏行.jpg");
+			File.WriteAllText(file, File.ReadAllText(file).Replace("描述坏行\t", "描述坏行\t" + picture), Encoding.Unicode);
+			File.WriteAllBytes(picture, new byte[] { 1 });
+			Fill(frm, new string[] { file }, "50010850", "1", true);
+			((TabControl)Get(frm, "m_TabControl")).SelectedIndex = 4; // the log is watched while the rows go up
+			// the picture is held open by another program, so its row cannot be sent
+			using (new FileStream(picture, FileMode.Open, FileAccess.Read, FileShare.None))
+			{
+				Press(frm);
+				WaitFor(() => !((Thread)Get(frm, "m_MainThread")).IsAlive);
+			}
+			RenveRix.Control.LORVATECGrid grid = (RenveRix.Control.LORVATECGrid)Get(Get(frm, "m_frmLog"), "m_ContextGrid");
+			Assert.Equal("好行 成功|坏行 False", grid[1, 2].Value + " " + grid[1, 3].Value + "|" + grid[2, 2].Value + " " + (grid[2, 3].Value.ToString() == "成功"));
+			DataTable stock = new EShopAssistantAction.StockProductList().GetStockProductList(new EShopAssistantAction.Object.O_StockProductCondition());
+			Assert.Equal(new string[] { "坏行" }, Array.ConvertAll(stock.Select(), r => r["Title"].ToString()));
+		}
+
+		[Fact]
 		public void TheAttributeButtonShowsAgainForACategoryWithAttributes()
 		{
 			EShopAssistantCommon.Global.NowUserLogin = m_Site.Login();
@@ -248,9 +270,13 @@ namespace EShopAssistant.Tests
 			long before = File.Exists(logFile) ? new FileInfo(logFile).Length : 0;
 			frmBatchDataImport frm = OpenScreen(m_Site.Login());
 			Fill(frm, new string[] { Csv("a.csv", "无码甲", "1") }, "50010850", "1", true);
+			// the upload thread changes the button only on the window's thread
+			List<bool> onWindowThread = new List<bool>();
+			((Button)Get(frm, "btnUpshelf")).TextChanged += delegate { onWindowThread.Add(!frm.InvokeRequired); };
 			Press(frm);
 			WaitFor(() => !((Thread)Get(frm, "m_MainThread")).IsAlive);
 			Assert.Equal("上传商品", ((Button)Get(frm, "btnUpshelf")).Text);
+			Assert.Equal(new bool[] { true, true }, onWindowThread.ToArray());
 			byte[] all = File.ReadAllBytes(logFile);
 			Assert.Contains("你没有使用当前dll的权限", Encoding.Default.GetString(all, (int)before, all.Length - (int)before));
 			Assert.DoesNotContain(m_Site.Site.FindSeller(SiteFixture.SellerName).Items, i => i.Title == "无码甲");
