@@ -45,10 +45,10 @@ namespace EShopAssistantMaster
         private RenveRix.Control.LORVATECLabel label8;
         private RenveRix.Control.LORVATECComboBox cmbProductType;
         private RenveRix.Control.LORVATECGrid m_AttributeGrid;
-        private RenveRix.Control.LORVATECTextBox txtAttribute12;
-        private RenveRix.Control.LORVATECTextBox txtAttribute13;
-        private RenveRix.Control.LORVATECTextBox txtAttribute14;
-        private RenveRix.Control.LORVATECTextBox txtAttribute15;
+        private RenveRix.Control.LORVATECTextBox txtBigAttribute1;
+        private RenveRix.Control.LORVATECTextBox txtBigAttribute2;
+        private RenveRix.Control.LORVATECTextBox txtBigAttribute3;
+        private RenveRix.Control.LORVATECTextBox txtBigAttribute4;
         private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Label label10;
         private System.Windows.Forms.Label label11;
@@ -151,13 +151,13 @@ namespace EShopAssistantMaster
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.AttributePanel = new System.Windows.Forms.Panel();
             this.tabPage3 = new System.Windows.Forms.TabPage();
-            this.txtAttribute12 = new RenveRix.Control.LORVATECTextBox();
+            this.txtBigAttribute1 = new RenveRix.Control.LORVATECTextBox();
             this.tabPage4 = new System.Windows.Forms.TabPage();
-            this.txtAttribute13 = new RenveRix.Control.LORVATECTextBox();
+            this.txtBigAttribute2 = new RenveRix.Control.LORVATECTextBox();
             this.tabPage5 = new System.Windows.Forms.TabPage();
-            this.txtAttribute14 = new RenveRix.Control.LORVATECTextBox();
+            this.txtBigAttribute3 = new RenveRix.Control.LORVATECTextBox();
             this.tabPage6 = new System.Windows.Forms.TabPage();
-            this.txtAttribute15 = new RenveRix.Control.LORVATECTextBox();
+            this.txtBigAttribute4 = new RenveRix.Control.LORVATECTextBox();
             this.btnDelete = new RenveRix.Control.LORVATECButton();
             this.btnSave = new RenveRix.Control.LORVATECButton();
             this.btnClose = new RenveRix.Control.LORVATECButton();
@@ -511,83 +511,83 @@ namespace EShopAssistantMaster
             // 
             // tabPage3
             // 
-            this.tabPage3.Controls.Add(this.txtAttribute12);
+            this.tabPage3.Controls.Add(this.txtBigAttribute1);
             this.tabPage3.Location = new System.Drawing.Point(4, 21);
             this.tabPage3.Name = "tabPage3";
             this.tabPage3.Size = new System.Drawing.Size(656, 391);
             this.tabPage3.TabIndex = 2;
             this.tabPage3.Text = "商品参数2";
             // 
-            // txtAttribute12
+            // txtBigAttribute1
             // 
-            this.txtAttribute12.Location = new System.Drawing.Point(16, 8);
-            this.txtAttribute12.Multiline = true;
-            this.txtAttribute12.Name = "txtAttribute12";
-            this.txtAttribute12.RequireEnterEvent = true;
-            this.txtAttribute12.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txtAttribute12.Size = new System.Drawing.Size(632, 376);
-            this.txtAttribute12.TabIndex = 0;
-            this.txtAttribute12.Text = "";
+            this.txtBigAttribute1.Location = new System.Drawing.Point(16, 8);
+            this.txtBigAttribute1.Multiline = true;
+            this.txtBigAttribute1.Name = "txtBigAttribute1";
+            this.txtBigAttribute1.RequireEnterEvent = true;
+            this.txtBigAttribute1.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtBigAttribute1.Size = new System.Drawing.Size(632, 376);
+            this.txtBigAttribute1.TabIndex = 0;
+            this.txtBigAttribute1.Text = "";
             // 
             // tabPage4
             // 
-            this.tabPage4.Controls.Add(this.txtAttribute13);
+            this.tabPage4.Controls.Add(this.txtBigAttribute2);
             this.tabPage4.Location = new System.Drawing.Point(4, 21);
             this.tabPage4.Name = "tabPage4";
             this.tabPage4.Size = new System.Drawing.Size(656, 391);
             this.tabPage4.TabIndex = 3;
             this.tabPage4.Text = "商品参数3";
             // 
-            // txtAttribute13
+            // txtBigAttribute2
             // 
-            this.txtAttribute13.Location = new System.Drawing.Point(16, 8);
-            this.txtAttribute13.Multiline = true;
-            this.txtAttribute13.Name = "txtAttribute13";
-            this.txtAttribute13.RequireEnterEvent = true;
-            this.txtAttribute13.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txtAttribute13.Size = new System.Drawing.Size(632, 376);
-            this.txtAttribute13.TabIndex = 0;
-            this.txtAttribute13.Text = "";
+            this.txtBigAttribute2.Location = new System.Drawing.Point(16, 8);
+            this.txtBigAttribute2.Multiline = true;
+            this.txtBigAttribute2.Name = "txtBigAttribute2";
+            this.txtBigAttribute2.RequireEnterEvent = true;
+            this.txtBigAttribute2.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtBigAttribute2.Size = new System.Drawing.Size(632, 376);
+            this.txtBigAttribute2.TabIndex = 0;
+            this.txtBigAttribute2.Text = "";
             // 
             // tabPage5
             // 
-            this.tabPage5.Controls.Add(this.txtAttribute14);
+            this.tabPage5.Controls.Add(this.txtBigAttribute3);
             this.tabPage5.Location = new System.Drawing.Point(4, 21);
             this.tabPage5.Name = "tabPage5";
             this.tabPage5.Size = new System.Drawing.Size(656, 391);
             this.tabPage5.TabIndex = 4;
             this.tabPage5.Text = "商品参数4";
             // 
-            // txtAttribute14
+            // txtBigAttribute3
             // 
-            this.txtAttribute14.Location = new System.Drawing.Point(16, 8);
-            this.txtAttribute14.Multiline = true;
-            this.txtAttribute14.Name = "txtAttribute14";
-            this.txtAttribute14.RequireEnterEvent = true;
-            this.txtAttribute14.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txtAttribute14.Size = new System.Drawing.Size(632, 376);
-            this.txtAttribute14.TabIndex = 0;
-            this.txtAttribute14.Text = "";
+            this.txtBigAttribute3.Location = new System.Drawing.Point(16, 8);
+            this.txtBigAttribute3.Multiline = true;
+            this.txtBigAttribute3.Name = "txtBigAttribute3";
+            this.txtBigAttribute3.RequireEnterEvent = true;
+            this.txtBigAttribute3.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtBigAttribute3.Size = new System.Drawing.Size(632, 376);
+            this.txtBigAttribute3.TabIndex = 0;
+            this.txtBigAttribute3.Text = "";
             // 
             // tabPage6
             // 
-            this.tabPage6.Controls.Add(this.txtAttribute15);
+            this.tabPage6.Controls.Add(this.txtBigAttribute4);
             this.tabPage6.Location = new System.Drawing.Point(4, 21);
             this.tabPage6.Name = "tabPage6";
             this.tabPage6.Size = new System.Drawing.Size(656, 391);
             this.tabPage6.TabIndex = 5;
             this.tabPage6.Text = "商品参数5";
             // 
-            // txtAttribute15
+            // txtBigAttribute4
             // 
-            this.txtAttribute15.Location = new System.Drawing.Point(16, 8);
-            this.txtAttribute15.Multiline = true;
-            this.txtAttribute15.Name = "txtAttribute15";
-            this.txtAttribute15.RequireEnterEvent = true;
-            this.txtAttribute15.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txtAttribute15.Size = new System.Drawing.Size(632, 376);
-            this.txtAttribute15.TabIndex = 0;
-            this.txtAttribute15.Text = "";
+            this.txtBigAttribute4.Location = new System.Drawing.Point(16, 8);
+            this.txtBigAttribute4.Multiline = true;
+            this.txtBigAttribute4.Name = "txtBigAttribute4";
+            this.txtBigAttribute4.RequireEnterEvent = true;
+            this.txtBigAttribute4.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtBigAttribute4.Size = new System.Drawing.Size(632, 376);
+            this.txtBigAttribute4.TabIndex = 0;
+            this.txtBigAttribute4.Text = "";
             // 
             // btnDelete
             // 
@@ -809,12 +809,10 @@ namespace EShopAssistantMaster
                 m_AttributeGrid[20, 2].Value = oProductInfo.Attribute20;
 
                
-                // BigAttribute1 to 4 map to txtAttribute12 to 15, and BigAttribute5 maps to
-                // txtBigAttribute5. GetProductInfo uses the same mapping.
-                txtAttribute12.Text = oProductInfo.BigAttribute1;
-                txtAttribute13.Text = oProductInfo.BigAttribute2;
-                txtAttribute14.Text = oProductInfo.BigAttribute3;
-                txtAttribute15.Text = oProductInfo.BigAttribute4;
+                txtBigAttribute1.Text = oProductInfo.BigAttribute1;
+                txtBigAttribute2.Text = oProductInfo.BigAttribute2;
+                txtBigAttribute3.Text = oProductInfo.BigAttribute3;
+                txtBigAttribute4.Text = oProductInfo.BigAttribute4;
                 txtBigAttribute5.Text = oProductInfo.BigAttribute5;
             }
             catch (Exception ex)
@@ -884,10 +882,10 @@ namespace EShopAssistantMaster
             oProductInfo.Attribute19 = m_AttributeGrid[19, 2].Value == null ? "" : m_AttributeGrid[19, 2].Value.ToString();
             oProductInfo.Attribute20 = m_AttributeGrid[20, 2].Value == null ? "" : m_AttributeGrid[20, 2].Value.ToString();
 
-            oProductInfo.BigAttribute1 = txtAttribute12.Text.Trim();
-            oProductInfo.BigAttribute2 = txtAttribute13.Text.Trim();
-            oProductInfo.BigAttribute3 = txtAttribute14.Text.Trim();
-            oProductInfo.BigAttribute4 = txtAttribute15.Text.Trim();
+            oProductInfo.BigAttribute1 = txtBigAttribute1.Text.Trim();
+            oProductInfo.BigAttribute2 = txtBigAttribute2.Text.Trim();
+            oProductInfo.BigAttribute3 = txtBigAttribute3.Text.Trim();
+            oProductInfo.BigAttribute4 = txtBigAttribute4.Text.Trim();
             oProductInfo.BigAttribute5 = txtBigAttribute5.Text.Trim();
 
             return oProductInfo;
@@ -1018,15 +1016,15 @@ namespace EShopAssistantMaster
 
         private void llSelectCategory_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
-            frmSelectCategory oSelectProductType = new frmSelectCategory();
+            frmSelectCategory frmSelectCategory = new frmSelectCategory();
             // Category name and code change only when the selection dialog returns OK. Cancelling
             // keeps the current category.
-            if (oSelectProductType.ShowDialog() == DialogResult.OK)
+            if (frmSelectCategory.ShowDialog() == DialogResult.OK)
             {
-                txtCategoryName.Text = oSelectProductType.CategoryName;
-                txtCategoryName.Tag = oSelectProductType.CategoryCode;
+                txtCategoryName.Text = frmSelectCategory.CategoryName;
+                txtCategoryName.Tag = frmSelectCategory.CategoryCode;
             }
-            oSelectProductType.Dispose();
+            frmSelectCategory.Dispose();
         }
   
     }
