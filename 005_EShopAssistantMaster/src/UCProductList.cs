@@ -321,8 +321,8 @@ namespace EShopAssistantMaster
             DataTable dt = ProductList.GetProductList(productCondition);
             // A single view object is shared by every price and stock cell. Changing it changes
             // the alignment of all those cells at once.
-            SourceGrid3.Cells.Views.Cell HeadText = new SourceGrid3.Cells.Views.Cell();
-            HeadText.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleRight;
+            SourceGrid3.Cells.Views.Cell rightAlignedView = new SourceGrid3.Cells.Views.Cell();
+            rightAlignedView.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleRight;
 
             // One controller instance is shared by all name links. The handler tells rows apart
             // only by the clicked cell's position.
@@ -351,17 +351,17 @@ namespace EShopAssistantMaster
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 2].AddController(productNameClickEvent);
 
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 3] = new SourceGrid3.Cells.Real.Cell(dt.Rows[i]["MarketPrice"].ToString());
-                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 3].View = HeadText;
+                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 3].View = rightAlignedView;
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 4] = new SourceGrid3.Cells.Real.Cell(dt.Rows[i]["PurchasePrice"].ToString());
-                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 4].View = HeadText;
+                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 4].View = rightAlignedView;
 
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 5] = new SourceGrid3.Cells.Real.Cell(dt.Rows[i]["SellPrice"].ToString());
-                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 5].View = HeadText;
+                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 5].View = rightAlignedView;
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 6] = new SourceGrid3.Cells.Real.Cell(dt.Rows[i]["VipPrice"].ToString());
-                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 6].View = HeadText;
+                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 6].View = rightAlignedView;
 
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 7] = new SourceGrid3.Cells.Real.Cell(dt.Rows[i]["StockQuantity"].ToString());
-                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 7].View = HeadText;
+                this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 7].View = rightAlignedView;
                 // Every product row gets the same upload link. The row is identified only through
                 // its column 0 Tag.
                 this.m_ContextGrid[m_ContextGrid.RowsCount - 1, 8] = new SourceGrid3.Cells.Real.Link("上传至淘宝店铺");
@@ -375,7 +375,6 @@ namespace EShopAssistantMaster
         private void productNameClickEvent_Click(object sender, EventArgs e)
         {
             SourceGrid3.CellContext cellContext = (SourceGrid3.CellContext)sender;
-            ArrayList arrList = (ArrayList)this.m_ContextGrid.Tag;
            
             string productID = this.m_ContextGrid[cellContext.Position.Row, 0].Tag.ToString();
 
@@ -392,7 +391,6 @@ namespace EShopAssistantMaster
         private void upshelfProductClickEvent_Click(object sender, EventArgs e)
         {
             SourceGrid3.CellContext cellContext = (SourceGrid3.CellContext)sender;
-            ArrayList arrList = (ArrayList)this.m_ContextGrid.Tag;
             string productID = this.m_ContextGrid[cellContext.Position.Row, 0].Tag.ToString();
             if (productID != null)
             {
