@@ -11,7 +11,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 005 jobs (J1, J2): the local product list, the product editor and the attribute captions, on a new ProductStock.mdb.
+	// The local product list, the product editor and the attribute captions, on a new ProductStock.mdb.
 	public class MasterTests : IClassFixture<SiteFixture>
 	{
 		private readonly SiteFixture m_Site;
