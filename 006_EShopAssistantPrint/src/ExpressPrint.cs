@@ -177,7 +177,7 @@ namespace EShopAssistantPrint
             paperWidth = m_PrinterPageSetting.PrintDocument.DefaultPageSettings.PaperSize.Width - x - m_PrinterPageSetting.PrintDocument.DefaultPageSettings.Margins.Right;
             paperHeight = m_PrinterPageSetting.PrintDocument.DefaultPageSettings.PaperSize.Height - y - m_PrinterPageSetting.PrintDocument.DefaultPageSettings.Margins.Bottom;
             // The full paper height, which is added to CurrentTop once per page.
-            float tmp = m_PrinterPageSetting.PrintDocument.DefaultPageSettings.PaperSize.Height;
+            float paperFullHeight = m_PrinterPageSetting.PrintDocument.DefaultPageSettings.PaperSize.Height;
             if (m_PrinterPageSetting.PrintDocument.DefaultPageSettings.Landscape)
             {
                 Swap(ref paperWidth, ref paperHeight);
@@ -191,8 +191,7 @@ namespace EShopAssistantPrint
                 //如果是打印预览状态，因为在预览模式下，控件自动产生了页边距，因此页边距是通过控件自己设置的，而不能自己去设置
                 if (m_PrinterPageSetting.PrintView)
                 {
-                    RectangleF rect = mainGridPage;
-                    g.DrawImage(m_ExpressTemplate.BackgroudImage, rect);
+                    g.DrawImage(m_ExpressTemplate.BackgroudImage, mainGridPage);
                 }
                 else
                 {
@@ -257,7 +256,7 @@ namespace EShopAssistantPrint
                 format.Dispose();
 
                 m_Scaled = true;
-                CurrentTop += tmp;
+                CurrentTop += paperFullHeight;
 
                 CurrentIndex++;
             }

@@ -104,27 +104,27 @@ namespace EShopAssistantPrint
             ds.Tables.Add(dt_Main);
 
             //2.创建数据表并保存明细项目数据
-            DataTable dt_Product = new DataTable();
-            dt_Product.Columns.Add("X");
-            dt_Product.Columns.Add("Y");
-            dt_Product.Columns.Add("Width");
-            dt_Product.Columns.Add("Height");
-            dt_Product.Columns.Add("Field");
-            dt_Product.Columns.Add("ShowText");
-            dt_Product.Columns.Add("FontName");
-            dt_Product.Columns.Add("FontSize");
-            dt_Product.Columns.Add("FontBold");
-            dt_Product.Columns.Add("FontItalic");
-            dt_Product.Columns.Add("FontUnderline");
-            dt_Product.Columns.Add("FontStrikeout");
-            dt_Product.Columns.Add("R");
-            dt_Product.Columns.Add("G");
-            dt_Product.Columns.Add("B");
+            DataTable dt_Item = new DataTable();
+            dt_Item.Columns.Add("X");
+            dt_Item.Columns.Add("Y");
+            dt_Item.Columns.Add("Width");
+            dt_Item.Columns.Add("Height");
+            dt_Item.Columns.Add("Field");
+            dt_Item.Columns.Add("ShowText");
+            dt_Item.Columns.Add("FontName");
+            dt_Item.Columns.Add("FontSize");
+            dt_Item.Columns.Add("FontBold");
+            dt_Item.Columns.Add("FontItalic");
+            dt_Item.Columns.Add("FontUnderline");
+            dt_Item.Columns.Add("FontStrikeout");
+            dt_Item.Columns.Add("R");
+            dt_Item.Columns.Add("G");
+            dt_Item.Columns.Add("B");
 
             for (int i = 0; i < _O_ExpressTemplate.ItemList.Count; i++)
             {
                 EShopAssistantPrint.Object.O_Item item = (EShopAssistantPrint.Object.O_Item)_O_ExpressTemplate.ItemList[i];
-                DataRow dr = dt_Product.NewRow();
+                DataRow dr = dt_Item.NewRow();
                 dr["X"] = item.X;
                 dr["Y"] = item.Y;
                 dr["Width"] = item.Width;
@@ -140,10 +140,10 @@ namespace EShopAssistantPrint
                 dr["R"] = item.ShowColor.R.ToString();
                 dr["G"] = item.ShowColor.G.ToString();
                 dr["B"] = item.ShowColor.B.ToString();
-                dt_Product.Rows.Add(dr);
+                dt_Item.Rows.Add(dr);
             }
 
-            ds.Tables.Add(dt_Product);
+            ds.Tables.Add(dt_Item);
 
             // The schema is written with the data so GetExpressTemplate can read it back with
             // ReadSchema.

@@ -17,7 +17,7 @@ namespace EShopAssistantPrint
         /// 构造函数
         /// </summary>
         public PrinterPageSetting()
-            : this((PrintDocument)null)
+            : this(null)
         {
         }
 
