@@ -14,7 +14,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 006: the express-slip designer (J11) and slip printing/preview (J12). Printing needs a CUPS printer
+	// The express-slip designer and slip printing/preview. Printing needs a CUPS printer
 	// (Mono refuses page sizes without one); pages are rendered to images by PreviewPrintController.
 	public class PrintTests
 	{
