@@ -41,14 +41,10 @@ namespace EShopAssistantData
 			this.label1.TabIndex = 0;
 			this.label1.Text = "商品数量";
 			this.nudQuantity.Location = new Point(0x68, 0x10);
-			NumericUpDown nudQuantity = this.nudQuantity;
-			int[] bits = new int[] { 0x2710, 0, 0, 0 };
-			nudQuantity.Maximum = new decimal(bits);
+			this.nudQuantity.Maximum = new decimal(new int[] { 0x2710, 0, 0, 0 });
 			this.nudQuantity.Name = "nudQuantity";
 			this.nudQuantity.TabIndex = 1;
-			NumericUpDown num2 = this.nudQuantity;
-			bits = new int[] { 10, 0, 0, 0 };
-			num2.Value = new decimal(bits);
+			this.nudQuantity.Value = new decimal(new int[] { 10, 0, 0, 0 });
 			base.Controls.Add(this.nudQuantity);
 			base.Controls.Add(this.label1);
 			base.Name = "UCQuantityBatch";
@@ -61,31 +57,31 @@ namespace EShopAssistantData
 		/// </summary>
 		public override void Update(ArrayList productList)
 		{
-			string sql = "select ProductID,Quantity from M_StockProductList where ";
-			string str2 = "";
+			string query = "select ProductID,Quantity from M_StockProductList where ";
+			string sql = "";
 			for (int i = 0; i < productList.Count; i++)
 			{
 				if (i == 0)
 				{
-					str2 = sql;
+					sql = query;
 				}
-				if (str2 != sql)
+				if (sql != query)
 				{
-					str2 = str2 + " or ";
+					sql = sql + " or ";
 				}
-				str2 = str2 + " ProductID = " + RenveRix.DB.Util.FormatSqlParamter(productList[i].ToString());
+				sql = sql + " ProductID = " + RenveRix.DB.Util.FormatSqlParamter(productList[i].ToString());
 				// Each chunk is flushed at index 200, 400, ... and at the last index, so 450
 				// products go as 201, 200 and 49 ids. Resetting to the bare select keeps the next
 				// id from getting a leading "or".
 				if (((i > 0) && ((i % 200) == 0)) || (i == (productList.Count - 1)))
 				{
-					DataTable table = Global.GetProductListDBOperator().Query(str2).Tables[0];
+					DataTable table = Global.GetProductListDBOperator().Query(sql).Tables[0];
 					for (int j = 0; j < table.Rows.Count; j++)
 					{
 						table.Rows[j]["Quantity"] = this.nudQuantity.Value.ToString();
 					}
 					Global.GetProductListDBOperator().BatchUpdateExec(table, "update M_StockProductList set ProductID = @ProductID ,Quantity = @Quantity where ProductID = @ProductID");
-					str2 = sql;
+					sql = query;
 				}
 			}
 		}
