@@ -225,22 +225,22 @@ namespace EShopAssistantData
 		/// </summary>
 		public override void Update(ArrayList productList)
 		{
-			string sql = "select ProductID,Remark from M_StockProductList where ";
-			string str2 = "";
+			string query = "select ProductID,Remark from M_StockProductList where ";
+			string sql = "";
 			for (int i = 0; i < productList.Count; i++)
 			{
 				if (i == 0)
 				{
-					str2 = sql;
+					sql = query;
 				}
-				if (str2 != sql)
+				if (sql != query)
 				{
-					str2 = str2 + " or ";
+					sql = sql + " or ";
 				}
-				str2 = str2 + " ProductID = " + RenveRix.DB.Util.FormatSqlParamter(productList[i].ToString());
+				sql = sql + " ProductID = " + RenveRix.DB.Util.FormatSqlParamter(productList[i].ToString());
 				if (((i > 0) && ((i % 200) == 0)) || (i == (productList.Count - 1)))
 				{
-					DataTable table = Global.GetProductListDBOperator().Query(str2).Tables[0];
+					DataTable table = Global.GetProductListDBOperator().Query(sql).Tables[0];
 					for (int j = 0; j < table.Rows.Count; j++)
 					{
 						if (this.chkPrefix.Checked)
@@ -281,7 +281,7 @@ namespace EShopAssistantData
 						}
 					}
 					Global.GetProductListDBOperator().BatchUpdateExec(table, "update M_StockProductList set ProductID = @ProductID ,Remark = @Remark where ProductID = @ProductID");
-					str2 = sql;
+					sql = query;
 				}
 			}
 		}

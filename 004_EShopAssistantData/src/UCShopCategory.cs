@@ -141,27 +141,27 @@ namespace EShopAssistantData
 				// and nothing is written.
 				if(((O_CategoryInfo)m_CategoryList[this.cmbCategory.SelectedIndex]).Url.ToLower().IndexOf("javascript") == -1)
 				{
-					string sql = "select ProductID,ShopCategoryID from M_StockProductList where ";
+					string query = "select ProductID,ShopCategoryID from M_StockProductList where ";
 
-					string str2 = "";
+					string sql = "";
 
 
 					for(int i = 0; i < productList.Count; i++)
 					{
 						if(i == 0)
 						{
-							str2 = sql;
+							sql = query;
 						}
 
-						if(str2 != sql)
+						if(sql != query)
 						{
-							str2 += " or ";
+							sql += " or ";
 						}
-						str2 += " ProductID = " + RenveRix.DB.Util.FormatSqlParamter(productList[i].ToString());
+						sql += " ProductID = " + RenveRix.DB.Util.FormatSqlParamter(productList[i].ToString());
 						// This uses the same 200-step chunking as the other batch panels.
 						if((i > 0 && i%200 == 0) || i == productList.Count - 1)
 						{
-							DataTable dt = EShopAssistantAction.Global.GetProductListDBOperator().Query(str2).Tables[0];
+							DataTable dt = EShopAssistantAction.Global.GetProductListDBOperator().Query(sql).Tables[0];
 							for(int j = 0; j < dt.Rows.Count; j++)
 							{
 								O_CategoryInfo category = (O_CategoryInfo)m_CategoryList[this.cmbCategory.SelectedIndex];
@@ -172,7 +172,7 @@ namespace EShopAssistantData
 								dt,
 								"update M_StockProductList set ProductID = @ProductID ,ShopCategoryID = @ShopCategoryID where ProductID = @ProductID");
 
-							str2 = sql;
+							sql = query;
 						}
 					}
 				}
