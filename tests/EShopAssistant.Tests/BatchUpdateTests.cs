@@ -12,7 +12,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 004 (J5): frmBatchUpdate and its panels, driven as a user would, on stock products in a fresh ProductStock.mdb.
+	// frmBatchUpdate and its panels, driven as a user would, on stock products in a fresh ProductStock.mdb.
 	public class BatchUpdateTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		static readonly string[] Listed = { "B1", "B2" };
