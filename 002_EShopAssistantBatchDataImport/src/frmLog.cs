@@ -161,7 +161,7 @@ namespace EShopAssistantBatchDataImport
         /// </summary>
         public void AddUpshelfInfo(O_SellProductInfo _O_SellProductInfo, string errorInfo)
         {
-            delegateFunctionType _delegate = new delegateFunctionType(AddUpshelfInfo);
+            AddUpshelfInfoHandler _delegate = new AddUpshelfInfoHandler(AddUpshelfInfo);
             // Off the UI thread the call is passed to the form's thread and returns once the row is
             // added, before the caller changes the product object for its next row.
             if (this.InvokeRequired == true)
@@ -251,6 +251,6 @@ namespace EShopAssistantBatchDataImport
             RenveRix.Common.Util.OpenUrl(m_ContextGrid[context.Position.Row, context.Position.Column].Tag.ToString());
         }
 
-        private delegate void delegateFunctionType(O_SellProductInfo _O_SellProductInfo, string errorInfo);
+        private delegate void AddUpshelfInfoHandler(O_SellProductInfo _O_SellProductInfo, string errorInfo);
 	}
 }
