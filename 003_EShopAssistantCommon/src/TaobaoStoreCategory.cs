@@ -64,7 +64,7 @@ namespace EShopAssistantCommon
                 // Line breaks are removed before trimming, so a link text spread over several
                 // lines is compared as one line.
                 thisInfo.CategoryText = RenveRix.Common.Util.DeleteEnter(
-                    ((Capture)((GroupCollection)arrValue[i])["Text"]).ToString()).Trim();
+                    ((GroupCollection)arrValue[i])["Text"].ToString()).Trim();
                 if (thisInfo.CategoryText.IndexOf("<img") != -1)
                 {
                     // For image links, the text after alt=' is kept. Example: "<img src=a.gif
@@ -76,12 +76,12 @@ namespace EShopAssistantCommon
                 //所有宝贝这样的类去掉加粗标记
                 if ("所有宝贝" != thisInfo.CategoryText)
                 {
-                    thisInfo.Url = ((Capture)((GroupCollection)arrValue[i])["URL"]).ToString();
+                    thisInfo.Url = ((GroupCollection)arrValue[i])["URL"].ToString();
                     arrReturn.Add(thisInfo);
                 }
                 else
                 {
-                    thisInfo.Url = ((Capture)((GroupCollection)arrValue[i])["URL"]).ToString();
+                    thisInfo.Url = ((GroupCollection)arrValue[i])["URL"].ToString();
                     thisInfo.CategoryText = thisInfo.CategoryText.Replace("<b>", "").Replace("</b>", "");
                     arrReturn.Add(thisInfo);
                 }

@@ -215,7 +215,7 @@ namespace EShopAssistantCommon
 			DataTable ChildTable=_CategoryProperty.GetChildPropertyID(ItemArray[0],ItemArray[1]);
 
 			int posX=0;
-			int posY=((Control)(UCSingleProperty)sender).Location.Y+((Control)(UCSingleProperty)sender).Height;
+			int posY=((UCSingleProperty)sender).Location.Y+((UCSingleProperty)sender).Height;
 			
 			// Walks backwards so RemoveAt does not skip the next control. A sub-picker's Tag holds
 			// the picker it was opened under, so the sender loses its whole subtree.

@@ -85,14 +85,14 @@ namespace EShopAssistantCommon2
         public void GetAdvList()
         {
             string sUrl = "http://ads.example/Adv/Soft.xml" ;
-            const int timeLimit = 54936;
-            string context = RenveRix.Common.HtmlPage.GetPageContextByGet(sUrl, timeLimit);
+            const int codePage = 54936;
+            string context = RenveRix.Common.HtmlPage.GetPageContextByGet(sUrl, codePage);
 
             //解析
             ArrayList arrlist = RenveRix.Common.ParseContext.GetHandleGroupResult(context,"<Item>(?<ItemContext>.+?)</Item>");
             for (int i = 0; i < arrlist.Count; i++)
             {
-                string str = ((System.Text.RegularExpressions.Capture)((System.Text.RegularExpressions.GroupCollection)arrlist[i])["ItemContext"]).ToString();
+                string str = ((System.Text.RegularExpressions.GroupCollection)arrlist[i])["ItemContext"].ToString();
                 AdvItemLinkLabel.Item obj = new AdvItemLinkLabel.Item();
                 obj.Text = RenveRix.Common.ParseContext.GetHandleGroupResultValue(str, "<Text value=.(?<ItemText>.+?)./>") ;
                 obj.Url = RenveRix.Common.ParseContext.GetHandleGroupResultValue(str, "<Url value=.(?<ItemText>.+?)./>") ;
