@@ -223,9 +223,6 @@ namespace EShopAssistantCommon
         private void SaveCategoryProperty()
         {
             string strResponse = m_CategoryPropertyText;
-            // DataOperator is passed here, but the rows below are written through
-            // Global.GetDBOperator().
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
             int startIndex = 0;
             int endIndex = 0;
 
@@ -333,7 +330,6 @@ namespace EShopAssistantCommon
         private void SavePropertyContent()
         {
             string strResponse = m_PropertyContent;
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
             int startIndex = 0;
             int endIndex = 0;
 
@@ -424,7 +420,6 @@ namespace EShopAssistantCommon
             // multiRef blocks in the same response are skipped. The ItemContext group holds the
             // block body from its first text up to the closing tag.
             ArrayList arrValue = ParseContext.GetHandleGroupResult(strResponse, "<multiRef.+?>(?<ItemContext>[^<]+?<categoryId.+?)</multiRef>");
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
 
             DataTable dt = new DataTable();
             dt.Columns.Add("CategoryId");
@@ -438,7 +433,7 @@ namespace EShopAssistantCommon
                 {
                     // Each item in the list is the GroupCollection of one match, and ItemContext
                     // is read from it by name.
-                    string itemContext = ((Capture)((GroupCollection)arrValue[i])["ItemContext"]).ToString();
+                    string itemContext = ((GroupCollection)arrValue[i])["ItemContext"].ToString();
                     //实例化实体
                     O_CategoryPropertyValue thisObject = new O_CategoryPropertyValue();
                     thisObject.CategoryId = ParseContext.GetHandleGroupResultValue(itemContext, "<categoryId.+?>(?<categoryId>.+?)</categoryId>");
@@ -504,7 +499,6 @@ namespace EShopAssistantCommon
             // Here, blocks qualify by containing an order element, which is how property value
             // records are told apart in this response.
             ArrayList arrValue = ParseContext.GetHandleGroupResult(strResponse, "<multiRef.+?>(?<ItemContext>[^<]+?<order.+?)</multiRef>");
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
 
             DataTable dt = new DataTable();
             dt.Columns.Add("ObjOrder");
@@ -515,7 +509,7 @@ namespace EShopAssistantCommon
             {
                 try
                 {
-                    string itemContext = ((Capture)((GroupCollection)arrValue[i])["ItemContext"]).ToString();
+                    string itemContext = ((GroupCollection)arrValue[i])["ItemContext"].ToString();
                     //实例化实体
                     O_PropertyValue thisObject = new O_PropertyValue();
                     thisObject.ObjOrder = ParseContext.GetHandleGroupResultValue(itemContext, "<order.+?>(?<order>.+?)</order>");
@@ -575,7 +569,6 @@ namespace EShopAssistantCommon
             string strResponse = m_PropertyValueRelation4;
             // Only multiRef blocks containing affectProperties are treated as relation records.
             ArrayList arrValue = ParseContext.GetHandleGroupResult(strResponse, "<multiRef.+?>(?<ItemContext>[^<]+?<affectProperties.+?)</multiRef>");
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
 
             DataTable dt = new DataTable();
             dt.Columns.Add("AffectProperties");
@@ -589,7 +582,7 @@ namespace EShopAssistantCommon
             {
                 try
                 {
-                    string itemContext = ((Capture)((GroupCollection)arrValue[i])["ItemContext"]).ToString();
+                    string itemContext = ((GroupCollection)arrValue[i])["ItemContext"].ToString();
                     //实例化实体
                     O_PropertyValueRelation thisObject = new O_PropertyValueRelation();
                     thisObject.AffectProperties = ParseContext.GetHandleGroupResultValue(itemContext, "<affectProperties.+?>(?<affectProperties>.+?)</affectProperties>");
@@ -654,7 +647,6 @@ namespace EShopAssistantCommon
         private void SavePropertyRelation()
         {
             string strResponse = m_PropertyRelation;
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
             int startIndex = 0;
             int endIndex = 0;
 
@@ -741,7 +733,6 @@ namespace EShopAssistantCommon
         private void SaveValueContent()
         {
             string strResponse = m_ValueContent;
-            DBEntityObjectManage entityManage = new DBEntityObjectManage(DataOperator, true);
             int startIndex = 0;
             int endIndex = 0;
 
