@@ -11,7 +11,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 002 (J3, J4): the batch upload screen, under Xvfb; message boxes and frmZone are answered in code.
+	// The batch upload screen, under Xvfb; message boxes and frmZone are answered in code.
 	public class BatchImportTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		private readonly SiteFixture m_Site;
