@@ -13,7 +13,7 @@ using CommonGlobal = EShopAssistantCommon.Global;
 
 namespace EShopAssistant.Tests
 {
-	// Part 003 (J6-J10) and the program's store sign-in (J0), against the stand-in site, on a fresh DataCenter.mdb.
+	// EShopAssistantCommon's screens and pickers and the program's store sign-in, against the stand-in site, on a fresh DataCenter.mdb.
 	public class CommonTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		readonly SiteFixture m_Site;
