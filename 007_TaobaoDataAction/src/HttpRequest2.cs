@@ -254,8 +254,7 @@ namespace TaobaoDataAction
 			// The boundary is built from the current tick count in hex, for example "----------" +
 			// "8d9f3a2b1c4e5f6". It is stored on the instance, so a concurrent call on the same
 			// object can change it mid-request.
-			string boundary = "----------" + DateTime.Now.Ticks.ToString("x");
-			this.MultiPartBoundary = boundary;
+			this.MultiPartBoundary = "----------" + DateTime.Now.Ticks.ToString("x");
 			//创建http 请求
 			string rtString = "";
 			HttpWebRequest myWebRequest;
@@ -366,8 +365,7 @@ namespace TaobaoDataAction
 		/// <returns></returns>
 		public string GetPageContextByPost(string url)
 		{
-			string boundary = "----------" + DateTime.Now.Ticks.ToString("x");
-			this.MultiPartBoundary = boundary;
+			this.MultiPartBoundary = "----------" + DateTime.Now.Ticks.ToString("x");
 			//创建http 请求
 			string rtString = "";
 			HttpWebRequest myWebRequest;

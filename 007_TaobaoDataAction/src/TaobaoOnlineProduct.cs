@@ -540,8 +540,7 @@ namespace TaobaoDataAction
             Send.Append("</snp:uploadGoods4>");
             Send.Append("</soap:Body>");
             Send.Append("</soap:Envelope>");
-            string tempUrl = Send.ToString();
-            errorInfo = NowHttpRequest.GetPageContextByXmlPost("http://upload.taobao.com/services/tbassistant4", tempUrl);
+            errorInfo = NowHttpRequest.GetPageContextByXmlPost("http://upload.taobao.com/services/tbassistant4", Send.ToString());
             // Success is detected by the substring "成功" anywhere in the SOAP reply. Only then is
             // the goods ID read and the picture uploaded.
             if (errorInfo.IndexOf("成功") != -1)
@@ -645,7 +644,6 @@ namespace TaobaoDataAction
         string GetPostData(O_SellProductInfo _O_SellProductInfo)
         {
             string context = "0=0";
-            string nameValueString = "";
             DataFieldAttribute _DataFieldAttribute;
             object getValue;
             foreach (PropertyInfo _PropertyInfo in _O_SellProductInfo.GetType().GetProperties())
@@ -660,8 +658,7 @@ namespace TaobaoDataAction
                         // Anything else, including spaces, is encoded in the 54936 code page.
                         if (Regex.IsMatch(getValue.ToString(), @"[^a-zA-Z0-9\.]"))
                         {
-                            nameValueString = getValue.ToString();
-                            context = context + "&" + _DataFieldAttribute.FieldName + "=" + HtmlPage.GetFormatCodeText(nameValueString, 54936);
+                            context = context + "&" + _DataFieldAttribute.FieldName + "=" + HtmlPage.GetFormatCodeText(getValue.ToString(), 54936);
                         }
                         else
                         {
@@ -926,8 +923,7 @@ namespace TaobaoDataAction
             // array containing this city. The label text, up to 20 characters, is returned as the
             // province. smallCity is inserted unescaped, so regex characters in it change the
             // pattern.
-            string nowSmallCity = @"case .(?<BigCity>.{0,20})\"" :.{0,20}var cityOptions = new Array[^a]+?" + smallCity;  
-            return ParseContext.GetKeyWord(pageContext, nowSmallCity, "BigCity");
+            return ParseContext.GetKeyWord(pageContext, @"case .(?<BigCity>.{0,20})\"" :.{0,20}var cityOptions = new Array[^a]+?" + smallCity, "BigCity");
         }        
     }
 }
