@@ -249,7 +249,7 @@ namespace TaobaoDataAction
 		/// field "image". The file is read whole into memory, and Read is assumed to fill the
 		/// buffer in one call.
 		/// </summary>
-		public string GetPageContextByXmlPost2(string url, string fileName, string taobaoFileName, string id)
+		public string GetPageContextByImagePost(string url, string fileName, string taobaoFileName, string id)
 		{
 			// The boundary is built from the current tick count in hex, for example "----------" +
 			// "8d9f3a2b1c4e5f6". It is stored on the instance, so a concurrent call on the same

@@ -425,7 +425,7 @@ namespace TaobaoDataAction
             // comment is kept when the page shows it.
             _O_RateInfo.Context = _O_RateInfo.Context.Replace(" ", "&nbsp;&nbsp;");
             string postData = "0=0&_fmr.ra._0.r=" + _O_RateInfo.RateType;
-            postData += "&_fmr.ra._0.c=" + _O_RateInfo.LinkMothed;
+            postData += "&_fmr.ra._0.c=" + _O_RateInfo.LinkMethod;
             postData += "&_fmr.ra._0.t=" + _O_RateInfo.PayFor;
             postData += "&_fmr.ra._0.f=" + HtmlPage.GetFormatCodeText(_O_RateInfo.Context, 54936);
             // Any "%D%A" sequence in the fields built so far is rewritten as "%0D%0A". This sends

@@ -68,7 +68,7 @@ namespace TaobaoDataAction
             string pageContext;
 
             PageFormInfo _PageFormInfo;
-            string httpConext;
+            string httpContext;
             string errorMsg;
 
             url = "http://upload.taobao.com/auction/publish/edit.htm?id=" + _O_ProductInfo.ProductID + "&x_id=" + _O_ProductInfo.XID + "&auto=false";
@@ -112,17 +112,17 @@ namespace TaobaoDataAction
             }
 
             NowHttpRequest.Referer = url;
-            httpConext = NowHttpRequest.GetPageContextByPost(url, GetPostData(PostDataAL));
+            httpContext = NowHttpRequest.GetPageContextByPost(url, GetPostData(PostDataAL));
             if (IfOutputDetailInfo)
             {
                 Util.WriteLog("编辑后的内容");
-                Util.WriteLog(httpConext);
+                Util.WriteLog(httpContext);
             }
 
             // This marker text in the reply is treated as a server-side failure rather than a form
             // error. It is logged as a failure on every attempt, including the ones that are
             // retried.
-            if (httpConext.IndexOf("类目即将删除") != -1)
+            if (httpContext.IndexOf("类目即将删除") != -1)
             {
                 WriteFailureLog(_O_ProductInfo.ProductID, _O_ProductInfo.XID, "更新失败,淘宝服务器出现异常!");
                 // This allows at most three retries, for up to four posts per product. The counter
@@ -150,7 +150,7 @@ namespace TaobaoDataAction
             // The form error block is taken from the formError div up to the closing table. The
             // tags are then stripped and whitespace is removed, so an empty result means the post
             // was accepted.
-            errorMsg = ParseContext.GetHandleGroupResultValue(httpConext, "<div class=.formError.>(?<formError>.+?)</table>");
+            errorMsg = ParseContext.GetHandleGroupResultValue(httpContext, "<div class=.formError.>(?<formError>.+?)</table>");
           
             errorMsg =Regex.Replace(errorMsg, "<.+?>", "");
             errorMsg = DeleteOtherContext(errorMsg);
@@ -176,20 +176,20 @@ namespace TaobaoDataAction
             // properties without loading the edit page first. It also sets no Referer and never
             // retries.
             string url;           
-            string httpConext;
+            string httpContext;
 
             url = "http://upload.taobao.com/auction/publish/edit.htm?id=" + _O_SellProductInfo.ProductID + "&x_id=" + _O_SellProductInfo.XID + "&auto=false";            
 
-            httpConext = NowHttpRequest.GetPageContextByPost(url, GetPostData(_O_SellProductInfo));
+            httpContext = NowHttpRequest.GetPageContextByPost(url, GetPostData(_O_SellProductInfo));
             if (IfOutputDetailInfo)
             {
                Util.WriteLog("编辑后的内容");
-                Util.WriteLog(httpConext);
+                Util.WriteLog(httpContext);
             }
 
             // errorInfo is always assigned, so the caller receives either an empty string or the
             // cleaned error text.
-            errorInfo = ParseContext.GetHandleGroupResultValue(httpConext, "<div class=.formError.>(?<formError>.+?)</table>");
+            errorInfo = ParseContext.GetHandleGroupResultValue(httpContext, "<div class=.formError.>(?<formError>.+?)</table>");
 
             errorInfo = Regex.Replace(errorInfo, "<.+?>", "");           
             errorInfo = DeleteOtherContext(errorInfo);
@@ -408,8 +408,8 @@ namespace TaobaoDataAction
 
             // This relies on the data queued by AddPostData above. Nothing is passed in the call
             // itself.
-            string httpConext = NowHttpRequest.GetPageContextByPost("http://upload.taobao.com/auction/publish/publish.htm");
-            errorInfo = ParseContext.GetHandleGroupResultValue(httpConext, "<div class=.formError.>(?<formError>.+?)</table>");
+            string httpContext = NowHttpRequest.GetPageContextByPost("http://upload.taobao.com/auction/publish/publish.htm");
+            errorInfo = ParseContext.GetHandleGroupResultValue(httpContext, "<div class=.formError.>(?<formError>.+?)</table>");
 
             errorInfo = Regex.Replace(errorInfo, "<.+?>", "");        
           
@@ -548,7 +548,7 @@ namespace TaobaoDataAction
                 string ProductID = this.GetProductID(errorInfo);
                 // On success, errorInfo is replaced by the image upload reply, so the caller sees
                 // the upload result, not the listing result.
-                errorInfo = NowHttpRequest.GetPageContextByXmlPost2("http://upload.taobao.com/auction/AssistantUploadImageGateWay.do", _O_SellProductInfo.ImageFileName, imageBack + ".tbi", ProductID);
+                errorInfo = NowHttpRequest.GetPageContextByImagePost("http://upload.taobao.com/auction/AssistantUploadImageGateWay.do", _O_SellProductInfo.ImageFileName, imageBack + ".tbi", ProductID);
             }
             else
             {
@@ -853,7 +853,7 @@ namespace TaobaoDataAction
         {
             // The address changes only when both city and province are non-empty. Otherwise the
             // province taken from the page stays.
-            if (OnlineProductEditCondition.City != null && OnlineProductEditCondition.City !="" && OnlineProductEditCondition.Privoce != null && OnlineProductEditCondition.Privoce !="")
+            if (OnlineProductEditCondition.City != null && OnlineProductEditCondition.City !="" && OnlineProductEditCondition.Province != null && OnlineProductEditCondition.Province !="")
             {
                 NameValue _NameValue;
                 for (int i = 0; i < postDataAL.Count; i++)
@@ -865,7 +865,7 @@ namespace TaobaoDataAction
                     }
                     else if (_NameValue.Name == "_fma.publi._0.pr")
                     {
-                        _NameValue.Value = OnlineProductEditCondition.Privoce;
+                        _NameValue.Value = OnlineProductEditCondition.Province;
                     }
                 }
             }

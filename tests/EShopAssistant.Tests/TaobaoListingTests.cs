@@ -79,7 +79,7 @@ namespace EShopAssistant.Tests
 				Assert.Equal("韩版印花真丝连衣裙", loaded.ReplaceWord("韩版碎花雪纺连衣裙"));
 				O_OnlineProductEditCondition condition = new O_OnlineProductEditCondition();
 				condition.Title = "新款[title] NEW"; condition.Remark = "[Remark]<p>包邮</p>"; condition.Price = "[price]*2+1";
-				condition.Post = "5"; condition.Express = "-1"; condition.EMS = "20"; condition.Privoce = "江苏"; condition.City = "苏州";
+				condition.Post = "5"; condition.Express = "-1"; condition.EMS = "20"; condition.Province = "江苏"; condition.City = "苏州";
 				condition.NowReplaceContext = loaded;
 				online.OnlineProductEditCondition = condition;
 				online.EditProduct(p);

@@ -13,7 +13,7 @@ namespace TaobaoDataAction.Object
 		private string m_Post;
 		private string m_EMS;
 		private string m_Express;
-		public string Privoce;
+		public string Province;
 		public string City;
 		/// <summary>
 		/// Word replacements applied to listing text during the edit.

@@ -17,14 +17,14 @@ namespace TaobaoDataAction.Object
 		public string Context;
 		public string RateType;
 		public string RateTypeText;
-		public string LinkMothed;
+		public string LinkMethod;
 		public string PayFor;
 		public O_RateInfo()
 		{
 		}
 
 		/// <summary>
-		/// XID and ProudctID are worked out from ProductUrl on every read, and a new TaobaoProduct
+		/// XID and ProductID are worked out from ProductUrl on every read, and a new TaobaoProduct
 		/// is created each time.
 		/// </summary>
 		public string XID
@@ -36,7 +36,7 @@ namespace TaobaoDataAction.Object
 				return taobaoProduct.GetXID(ProductUrl);
 			}
 		}
-		public string ProudctID
+		public string ProductID
 		{
 			get 
 			{
