@@ -95,11 +95,11 @@ namespace RenveRix.Control
 			private void InitData(object value, bool automaticSortEnabled)
 			{
 				//初始化抬头栏
-				SourceGrid3.Cells.Views.ColumnHeader _headerViewHas = new SourceGrid3.Cells.Views.ColumnHeader();
+				SourceGrid3.Cells.Views.ColumnHeader _headerView = new SourceGrid3.Cells.Views.ColumnHeader();
 				// Headers and cells both use a 10-point 宋体 font, so the two rows line up visually.
-				_headerViewHas.Font = new Font(new FontFamily("宋体"), 10);
-				_headerViewHas.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleCenter;
-				this.View = _headerViewHas;
+				_headerView.Font = new Font(new FontFamily("宋体"), 10);
+				_headerView.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleCenter;
+				this.View = _headerView;
 
 				// Sorting by clicking a header is off unless the two-argument constructor passes
 				// true.
@@ -164,10 +164,10 @@ namespace RenveRix.Control
 			/// </summary>
 			private void ModifyView()
 			{
-				SourceGrid3.Cells.Views.Cell _viewHas = new SourceGrid3.Cells.Views.Cell();
-				_viewHas.Font = new Font(new FontFamily("宋体"), 10);
-				_viewHas.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleLeft;
-				this.View = _viewHas;
+				SourceGrid3.Cells.Views.Cell _view = new SourceGrid3.Cells.Views.Cell();
+				_view.Font = new Font(new FontFamily("宋体"), 10);
+				_view.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleLeft;
+				this.View = _view;
 			}
 
 			/// <summary>

@@ -16,8 +16,8 @@ namespace RenveRix.Control
 		private const string INTERGERMATCHPATTERN = "[0-9]";
 		//数字型的定义
 		private const string NUMERICMATCHPATTERN = "[0-9\\.]";
-		private const string EXCEPTIONERROR1 = "数字型文本输入控件的整型部分长度必须大于0！";
-		private const string EXCEPTIONERROR2 = "数字型文本输入控件的小数部分长度不能小于0！";
+		private const string INTEGERLENERROR = "数字型文本输入控件的整型部分长度必须大于0！";
+		private const string DECIMALLENERROR = "数字型文本输入控件的小数部分长度不能小于0！";
 
 		//变量定义
 		private int m_IntegerLen;
@@ -75,7 +75,7 @@ namespace RenveRix.Control
 				// than zero.
 				if(value < 0)
 				{
-					throw new Exception(EXCEPTIONERROR1);
+					throw new Exception(INTEGERLENERROR);
 				}
 				m_IntegerLen = value;
 
@@ -97,7 +97,7 @@ namespace RenveRix.Control
 			{
 				if(value < 0)
 				{
-					throw new Exception(EXCEPTIONERROR2);
+					throw new Exception(DECIMALLENERROR);
 				}
 				m_DecimalLen = value;
 
@@ -225,7 +225,7 @@ namespace RenveRix.Control
 									//处理小数位数和方式
 									try
 									{
-										double _tempDouble = double.Parse(_textNew);
+										double.Parse(_textNew);
 
 										//多余的小数位
 										if(m_DecimalLen > 0)
@@ -279,9 +279,9 @@ namespace RenveRix.Control
 				// the point are kept; anything else is rolled back with the caret position kept.
 				if(this.m_DecimalLen > 0.0 && !System.Text.RegularExpressions.Regex.IsMatch(this.Text,"^\\d+$") && !System.Text.RegularExpressions.Regex.IsMatch(this.Text,"^\\d+\\.\\d{0," + m_DecimalLen.ToString() + "}$"))
 				{
-					int _tempI = this.SelectionStart;
+					int _selectionStart = this.SelectionStart;
 					base.Text = m_OldData;
-					this.SelectionStart = _tempI;
+					this.SelectionStart = _selectionStart;
 					return;
 				}
 			}
