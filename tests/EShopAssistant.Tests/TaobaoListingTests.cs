@@ -9,7 +9,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 007 jobs J24 (read and edit listings) and J25 (publish), and the shop-category link, against the Taobao site stand-in.
+	// Reading and editing listings, publishing, and the shop-category link, against the Taobao site stand-in.
 	public class TaobaoListingTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		private readonly SiteFixture m_Site;

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 007 jobs J19-J23, the order download of J13 and the network clock of J18, against the Taobao site stand-in.
+	// Sign-in, item lists and their actions, sold orders, ratings, the order download and the network clock, against the Taobao site stand-in.
 	public class TaobaoSiteTests : IClassFixture<SiteFixture>, IDisposable
 	{
 		private readonly SiteFixture m_Site;
