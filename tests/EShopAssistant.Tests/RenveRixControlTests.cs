@@ -9,7 +9,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	/// <summary>008's own rules, through the real controls (J26).</summary>
+	/// <summary>RenveRix's own rules, through the real controls.</summary>
 	public class RenveRixControlTests
 	{
 		private const BindingFlags Any = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
