@@ -884,13 +884,13 @@ namespace EShopAssistantAction
 
 		public void AddStore(string name,string url,string userName,string password)
 		{
-			DataRow drash;
-			drash = m_StoreListDT.NewRow();
-			drash[0] = name;
-			drash[1] = url;
-			drash[2] = userName;
-			drash[3] = password;
-			m_StoreListDT.Rows.Add(drash);
+			DataRow dr;
+			dr = m_StoreListDT.NewRow();
+			dr[0] = name;
+			dr[1] = url;
+			dr[2] = userName;
+			dr[3] = password;
+			m_StoreListDT.Rows.Add(dr);
 			Save();
 		}
 

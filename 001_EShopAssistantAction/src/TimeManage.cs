@@ -22,10 +22,10 @@ namespace EShopAssistantAction
         private void ReadTimeInfo()
         {
             string filePath = Global.SystemDataPath + "\\UpShelfTime.csv";
-            CsvStreamReader csvSteamReader=new CsvStreamReader(filePath);
+            CsvStreamReader csvStreamReader=new CsvStreamReader(filePath);
             // The indexer arguments are passed straight to CsvStreamReader; the loop below then
             // skips the first row it returns as the header.
-            DataTable tempdt = csvSteamReader[1, -1, 1, -1];
+            DataTable tempdt = csvStreamReader[1, -1, 1, -1];
             // Starting at 1 skips the header row that SaveTimeList writes first, so the file must
             // keep that header or the first window is lost.
             for (int i = 1; i < tempdt.Rows.Count; i++)

@@ -74,11 +74,7 @@ namespace EShopAssistantAction.Object
     {
         private string m_ProductID;
         private string m_ProductName;
-        /// <summary>
-        /// The field is spelled m_CategoryCodee, but it backs the CategoryCode property mapped to
-        /// the CategoryCode column.
-        /// </summary>
-        private string m_CategoryCodee;
+        private string m_CategoryCode;
         private string m_ProductType;
         private int m_StockQuantity;
         private int m_LimitStockQuantity;
@@ -162,8 +158,8 @@ namespace EShopAssistantAction.Object
         [DataField("CategoryCode", false)]
         public string CategoryCode
         {
-            get { return m_CategoryCodee; }
-            set { m_CategoryCodee = value; }
+            get { return m_CategoryCode; }
+            set { m_CategoryCode = value; }
         }
 
         [DataField("ProductType", false)]
