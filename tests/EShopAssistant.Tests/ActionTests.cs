@@ -10,7 +10,7 @@ using Xunit;
 
 namespace EShopAssistant.Tests
 {
-	// Part 001 jobs (J13-J17) through its own classes, on ProductStock.mdb made anew from the shipped schema for each test.
+	// EShopAssistantAction through its own classes, on ProductStock.mdb made anew from the shipped schema for each test.
 	public class ActionTests
 	{
 		public ActionTests()
