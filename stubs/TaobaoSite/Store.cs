@@ -1,6 +1,6 @@
 // Stand-in for the Taobao web site: sign-in, the seller's item lists and their actions (delete, delist,
 // relist, feature), the shop pages, sold orders with the buyer's address, and ratings. Every page is built
-// from the state in Model.cs in the layout 007 TaobaoDataAction's parsers read.
+// from the state in Model.cs in the layout TaobaoDataAction's parsers read.
 using System;
 using System.Collections.Generic;
 using System.Text;
